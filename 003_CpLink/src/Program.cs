@@ -1,0 +1,55 @@
+using System;
+using ZenneVio.RenmeVex.Controls;
+using System.Windows.Forms;
+
+namespace CpLink
+{
+    internal static class Program
+    {
+        #region Main
+        [STAThread]
+        private static void Main()
+        {
+
+                if (ZenneVio.RenmeVex.Utils.SingleInstance.CreateMutex())
+                {
+                    ZenneVio.RenmeVex.Utils.ResourceCulture ri = new ZenneVio.RenmeVex.Utils.ResourceCulture();
+                    // The culture is set before any dialog is built, so the caption and title read
+                    // below come out in the chosen language.
+                    Resources.Strings.Culture = ri.CI; //must add to support localization.
+
+                    if (DialogResult.Yes == new FrmDialog(Resources.Strings.Caption, Resources.Strings.Title,
+                        ZenneVio.RenmeVex.Utils.Common.MyDialogType.Yes).ShowDialog())
+                    {
+                        string tempSolutionName = "ZenneVio";
+                        string pluginSolutionName = "Video Software";
+                        ZenneVio.RenmeVex.Utils.Folder.GetMyDocumentUrl();
+                        string appDataFolder = ZenneVio.RenmeVex.Utils.Folder.AllUserAppdata;
+
+                        // Yields AllUserAppdata\ZenneVio\Video Software\UserData\Uninstall Video
+                        // Software.lnk.
+                        string uninstallServicelnk = appDataFolder + @"\" + tempSolutionName + @"\" + pluginSolutionName + @"\UserData\Uninstall Video Software.lnk";
+                        System.Diagnostics.Process.Start(uninstallServicelnk);
+                    }
+
+                    // Runs whether or not the user confirmed, so a declined dialog still frees the
+                    // mutex.
+                    ZenneVio.RenmeVex.Utils.SingleInstance.ReleaseMutex();
+                }
+                else
+                {
+                    // Another copy holds the mutex, so this one only logs and exits without
+                    // showing a dialog.
+                    ZenneVio.RenmeVex.Utils.TraceMiddleware.Information("Uninstall ZenneVio Video Software HandleRunningInstance");
+                }
+
+
+
+
+
+        }
+
+
+        #endregion Main
+    }
+}

@@ -1,0 +1,524 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using System.IO;
+using ZenneVio.RenmeVex.ImageLib;
+using System.Drawing.Imaging;
+using System.Media;
+using ZenneVio.RenmeVex.Utils.Common;
+using ZenneVio.RenmeVex.Utils;
+using ZenneVio.RenmeVex.Controls;
+
+namespace ZenneVio.RenmeVex.UI
+{
+    public partial class GalleryTab : UserControl
+    {
+        private GroupButton _sortGroup = new GroupButton();
+        private DigitalCameraDevice _driverDetector;
+        private ImportWizard importWizard;
+        private Point pt;
+        private AutoImportEventsHander autoImportVideo;
+        private VideoPlayer _frmPalyer;
+
+        private delegate void AutoImportEventsHander(object sender, EventArgs e);
+
+        public GalleryTab()
+        {
+            InitializeComponent();
+            GetResources();
+            InitButtonStatus();
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+
+            // "All" starts active, matching ShowAll below.
+            btnFilterByNone.Active = true;
+
+            _sortGroup.AddButton(btnFilterByEdit);
+            _sortGroup.AddButton(btnFilterByFavorite);
+            _sortGroup.AddButton(btnFilterByNone);
+            _sortGroup.AddButton(btnFilterByPhoto);
+            _sortGroup.AddButton(btnFilterByVideo);
+
+            // Data is bound before ShowAll, so the first view lists the bound files.
+            m_PhotoViewer.BindData();
+            m_PhotoViewer.ShowAll();
+
+            _driverDetector = new DigitalCameraDevice();
+            _driverDetector.DevicePlugin += new DigitalCameraDevice.DeviceEventHandler(_driverDetector_DevicePlugin);
+            _driverDetector.DeviceRemove += new DigitalCameraDevice.DeviceEventHandler(_driverDetector_DeviceRemove);
+            // The delegate has btnImport_Click's signature so it can be passed to BeginInvoke.
+            autoImportVideo = new AutoImportEventsHander(btnImport_Click);
+            if (btnImport.Enabled && importWizard == null && Common.GetImportDrives().Count > 0)
+            {
+                // BeginInvoke queues the import until OnLoad has returned and the message loop
+                // runs. The two null arguments become the sender and e of btnImport_Click. The
+                // wizard opens only when import is enabled, no wizard is open, and at least one
+                // import drive is present.
+                this.BeginInvoke(autoImportVideo, new object[2]);
+            }
+        }
+
+        void _driverDetector_DeviceRemove(object sender, DriveDetectorEventArgs e)
+        {
+        }
+
+        void _driverDetector_DevicePlugin(object sender, DriveDetectorEventArgs e)
+        {
+            if (importWizard == null)
+            {
+                // A device plug-in opens the wizard only if none is showing, so repeated events
+                // never stack a second wizard.
+                this.BeginInvoke(autoImportVideo, new object[2]);
+            }
+        }
+
+        public new void Show()
+        {
+            m_PhotoViewer.Visible = true;
+            base.Show();
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+
+            // default select the first file.
+            if (this.Visible)
+            {
+                // The first file is picked only when nothing is selected, so returning to the tab
+                // keeps the earlier choice.
+                if (m_PhotoViewer.GetSelectedFiles().Count == 0)
+                    m_PhotoViewer.SelectFirstFile();
+            }
+        }
+
+        private Point ImagePoint
+        {
+            get
+            {
+                // This is the screen position of the viewer's top-left corner, used with
+                // ActiveSize to place the player.
+                return this.m_PhotoViewer.PointToScreen(new Point(0, 0));
+            }
+        }
+        private Size ActiveSize
+        {
+            get
+            {
+                return this.m_PhotoViewer.Size;
+            }
+        }
+
+        #region button event
+        private void btnImport_Click(object sender, EventArgs e)
+        {
+            PlayState ps = new PlayState();
+            // Any playing clip is paused for the dialog and resumed after it. With no player, ps
+            // is never read, because PlayClip needs a player.
+            PlauseClip(ref ps);
+            importWizard = new ImportWizard(false);
+            importWizard.TopMost = true;
+            importWizard.ShowDialog(this);
+            PlayClip(ps);
+            // The reference is cleared only after the modal wizard closes, so plug-ins during the
+            // dialog are ignored.
+            importWizard = null;
+        }
+
+        private void btnDelete_Click(object sender, EventArgs e)
+        {
+            PlayState ps = new PlayState();
+            PlauseClip(ref ps);
+            if (DeleteSelectedFiles())
+            {
+                // Any open player is closed after a confirmed delete, whether or not it shows a
+                // deleted file.
+                if (_frmPalyer != null)
+                {
+                    _frmPalyer.Close();
+                    _frmPalyer = null;
+                }
+            }
+            PlayClip(ps);
+        }
+
+        private void btnFilterByNone_Click(object sender, EventArgs e)
+        {
+            m_PhotoViewer.ShowAll();
+            m_PhotoViewer.SelectFirstFile();
+        }
+
+        private void btnFilterByPhoto_Click(object sender, EventArgs e)
+        {
+            m_PhotoViewer.ShowOnlyPhoto();
+            m_PhotoViewer.SelectFirstFile();
+        }
+
+        private void btnFilterByVideo_Click(object sender, EventArgs e)
+        {
+            // Any open player is closed before the list is filtered.
+            if (UserConfirmColosed())
+            {
+                m_PhotoViewer.ShowOnlyVideo();
+                m_PhotoViewer.SelectFirstFile();
+            }
+        }
+
+        private void btnFilterByFavorite_Click(object sender, EventArgs e)
+        {
+            if (UserConfirmColosed())
+            {
+                m_PhotoViewer.ShowOnlyFavorite();
+                m_PhotoViewer.SelectFirstFile();
+            }
+        }
+
+        private void btnFilterByEdit_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        /// <summary>
+        /// status is set only when a player exists. The player is paused only if it was playing.
+        /// </summary>
+        private void PlauseClip(ref PlayState status)
+        {
+            if (_frmPalyer != null)
+            {
+                status = _frmPalyer.CurrentPlayState;
+                if (status == PlayState.Play)
+                    _frmPalyer.VideoPause();
+            }
+ 
+        }
+        /// <summary>
+        /// Resumes only a player that was playing when PlauseClip ran.
+        /// </summary>
+        private void PlayClip(PlayState status)
+        {
+            if (_frmPalyer != null && status == PlayState.Play)
+                _frmPalyer.VideoPlay();
+        }
+
+        /// <summary>
+        /// Delete is enabled for any non-empty selection. Play is enabled only for a single video,
+        /// through StatusSelectionType.
+        /// </summary>
+        private void m_PhotoViewer_FileSelect(object sender, FileEventArgs e)
+        {
+            if (e.Files.Count > 0)
+            {
+                // select one file.
+                if (e.Files.Count == 1)
+                {
+                    StatusSelectionType(e.Files[0].MediaType);
+                }
+                else
+                {
+                        btnPlayVideo.Enabled = false;
+                }
+                btnDelete.Enabled = true;
+            }
+            else
+            {
+                btnDelete.Enabled = false;
+                btnPlayVideo.Enabled = false;
+            }
+        }
+
+        private bool HasVideoSelect(MediaFileList mfList)
+        {
+            foreach (MediaFile mf in mfList)
+            {
+                if (mf.MediaType == MediaType.Video)
+                    return true;
+            }
+            return false;
+        }
+
+        private bool HasPhotoSelect(MediaFileList mfList)
+        {
+            foreach (MediaFile mf in mfList)
+            {
+                if (mf.MediaType == MediaType.Photo)
+                    return true;
+            }
+            return false;
+        }
+
+        private void m_PhotoViewer_SelectedFileClick(object sender, FileEventArgs e)
+        {
+            StatusSelectionType(e.MediaType);
+            switch(e.MediaType)
+            {
+                case MediaType.Video:
+                    // While a player is open, a click is passed to it instead of opening a second
+                    // window.
+                    if (_frmPalyer != null)
+                    {
+                        _frmPalyer.PausePlay();
+                    }
+                    else
+                    {
+                        _frmPalyer = new VideoPlayer(e.FilePath, ImagePoint, ActiveSize);
+                        // A player whose video failed to initialise is dropped before it is shown
+                        // or wired.
+                        if (!_frmPalyer.IsVideoInit)
+                        {
+                            MessageBoxEx.Show(MessageBoxEx.MessageIcon.Info, UI.Resources.Strings.CodecIncorrect);
+                            _frmPalyer = null;
+                            return;
+                        }
+                        string chksum = Checksum.GetChecksum(e.FilePath);
+                        Image thumb = PhotoImporter.GetDatabaseThumb(e.FilePath, chksum);
+                        if (thumb != null)
+                        {
+                            MemoryStream stream = new MemoryStream();
+                            thumb.Save(stream, ImageFormat.Png);
+                            // This check runs only when the database already has a thumbnail. Yes
+                            // rebuilds the thumbnail and goes on; any other answer cancels
+                            // playback.
+                            if (!Common.CheckVideoThumb(e.FilePath))
+                            {
+                                DialogResult re = MessageBoxEx.Show(MessageBoxEx.MessageIcon.Info,
+                                UI.Resources.Strings.DoYouWantToContinuePlayVideo);
+                                if (re == DialogResult.Yes)
+                                {
+                                    string checksum = Checksum.GetChecksum(e.FilePath);
+                                    PhotoImporter.UpdateThumb(e.FilePath, checksum);
+                                }
+                                else
+                                {
+                                    _frmPalyer = null;
+                                    return;
+                                }
+                            }
+                        }
+
+                        // Handlers are attached only once the player is certain to be shown.
+                        _frmPalyer.FormClosed +=new FormClosedEventHandler(_frmPalyer_FormClosed);
+                        _frmPalyer.PlayStatusChanged += new EventHandler<Playparas>(PlayEvents);
+                        _frmPalyer.Show(this);
+                        // Play stays disabled while the player runs; PlayEvents enables it again
+                        // when the state leaves Play.
+                        btnPlayVideo.Enabled = false;
+                    }
+                    break;
+            }
+        }
+
+        private void PlayEvents(object sender, Playparas pp)
+        {
+            if (_frmPalyer != null)
+            {
+                if (pp.CurrentState == PlayState.Play)
+                    btnPlayVideo.Enabled = false;
+                else
+                    btnPlayVideo.Enabled = true;
+            }
+        }
+
+        /// <summary>
+        /// Clearing the reference lets the next click build a new player. PageChange relies on this
+        /// too.
+        /// </summary>
+        void _frmPalyer_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            _frmPalyer = null;
+            this.Focus();
+        }
+        #endregion
+
+        #region private methods
+        private void GetResources()
+        {
+            ResourceCulture res = new ResourceCulture();
+            // The culture is set before any string is read, so these tooltips replace the designer
+            // text in that culture.
+            UI.Resources.Strings.Culture = res.CI;
+
+            toolTip1.SetToolTip(this.btnDelete, UI.Resources.Strings.RemoveVideo);
+            toolTip1.SetToolTip(this.btnFilterByFavorite, UI.Resources.Strings.ShowFavorite);
+            toolTip1.SetToolTip(this.btnImport, UI.Resources.Strings.ImportWizard);
+            toolTip1.SetToolTip(this.btnFilterByVideo, UI.Resources.Strings.ShowVideos);
+            toolTip1.SetToolTip(this.btnPlayVideo, UI.Resources.Strings.PlayVideo);
+            toolTip1.SetToolTip(this.btnParentControl, UI.Resources.Strings.ParentalControls);
+            toolTip1.SetToolTip(this.btnHelp, UI.Resources.Strings.Help);
+            toolTip1.ShowAlways = true;
+        }
+
+        private void m_PhotoViewer_KeyDown(object sender, KeyEventArgs e)
+        {
+                if (e.KeyCode == Keys.Delete)
+                {
+                    if (DeleteSelectedFiles())
+                    {
+                        // After a keyboard delete the first file is selected, so the grid keeps a
+                        // current item.
+                        m_PhotoViewer.SelectFirstFile();
+                    }
+                }
+        }
+
+        /// <summary>
+        /// Returns true only when something was selected and the user answered Yes.
+        /// </summary>
+        private bool DeleteSelectedFiles()
+        {
+            MediaFileList selectedFiles = m_PhotoViewer.GetSelectedFiles();
+            if (selectedFiles.Count <= 0)
+                return false;
+            string str = string.Empty;
+            if (selectedFiles.Count > 1)
+            {
+                // Image and Photo count as one kind. Photo, Image, Photo keeps isPt true; Photo,
+                // Video sets it false.
+                MediaType toCheckWith = selectedFiles[0].MediaType;
+                bool isPt = true;
+                for (int i = 1; i < selectedFiles.Count; i++)
+                {
+                    if (toCheckWith == MediaType.Image || toCheckWith == MediaType.Photo)
+                    {
+                        if (selectedFiles[i].MediaType != MediaType.Image && selectedFiles[i].MediaType != MediaType.Photo)
+                            isPt = false;
+                    }
+                    else if (toCheckWith != selectedFiles[i].MediaType)
+                    {
+                        isPt = false;
+                    }
+                }
+                if (isPt)
+                {
+                    if (toCheckWith == MediaType.Video)
+                    {
+                        str = UI.Resources.Strings.DelVideos;
+                    }
+                }
+                else
+                {
+                    str = UI.Resources.Strings.DelVideos;
+                }
+            }
+            else
+            {
+                MediaType type = selectedFiles[0].MediaType;
+                if (type == MediaType.Video)
+                {
+                    str = UI.Resources.Strings.DelVideo;
+                }
+            }
+            // Only an explicit Yes deletes; any other answer keeps the files.
+            if (MessageBoxEx.Show(MessageBoxEx.MessageIcon.Question, str, UI.Resources.Strings.RemoveVideo) != DialogResult.Yes)
+            {
+                return false;
+            }
+            m_PhotoViewer.DeleteSelectedFiles();
+            return true;
+        }
+
+        /// <summary>
+        /// Closes any open player. Returns true on every path, so callers always go on to filter.
+        /// </summary>
+        private bool UserConfirmColosed()
+        {
+            if (_frmPalyer == null)
+                return true;
+
+            _frmPalyer.Close();
+            _frmPalyer = null;
+            return true;
+        }
+
+        private bool DetectRemovableDrive()
+        {
+            bool detected = true;
+
+            string importPath = Folder.GetRemovableDrive();
+            // A null or empty drive path means no removable drive.
+            if (string.IsNullOrEmpty(importPath))
+                detected = false;
+
+            return detected;
+        }
+        #endregion
+
+
+        #region private methods, for control toggle button status.
+
+        private void StatusSelectionType(MediaType whichType)
+        {
+            
+            switch (whichType)
+            {
+                // Photos leave the button states as they are.
+                case MediaType.Photo:
+                    break;
+                case MediaType.Video:
+                    btnDelete.Enabled = true;
+                    btnPlayVideo.Enabled = true;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Both buttons stay off until a selection event turns them on.
+        /// </summary>
+        private void InitButtonStatus()
+        {
+            btnPlayVideo.Enabled = false;
+            btnDelete.Enabled = false;
+        }
+        #endregion
+
+        /// <summary>
+        /// Leaving the tab closes the player. The FormClosed handler clears the reference.
+        /// </summary>
+        public void PageChange()
+        {
+            if (_frmPalyer != null)
+            {
+                _frmPalyer.Close();
+            }
+        }
+
+        /// <summary>
+        /// Runs the thumbnail-click path only for a single selected video.
+        /// </summary>
+        private void btnPlayVideo_Click(object sender, EventArgs e)
+        {
+            MediaFileList list = m_PhotoViewer.GetSelectedFiles();
+            if (list != null && list.Count == 1)
+            {
+                if (list[0].MediaType == MediaType.Video)
+                {
+                    FileEventArgs ea = new FileEventArgs(list[0]);
+                    m_PhotoViewer_SelectedFileClick(this, ea);
+                }
+            }
+        }
+
+        private void btnParentControl_Click(object sender, EventArgs e)
+        {
+            PlayState ps = new PlayState();
+            PlauseClip(ref ps);
+            ParentPassword parentControl = new ParentPassword(false);
+            if (parentControl != null && !parentControl.IsDisposed)
+                parentControl.ShowDialog(this);
+
+            PlayClip(ps);
+        }
+
+        private void btnHelp_Click(object sender, EventArgs e)
+        {
+            PlayState ps = new PlayState();
+            PlauseClip(ref ps);
+            Helper helper = new Helper();
+            helper.TopMost = true;
+            helper.ShowDialog(this);
+            PlayClip(ps); 
+        }
+    }
+}
