@@ -45,3 +45,9 @@ int ReleaseDC(void *hwnd, void *hdc) { return 1; }
 void *FindWindow(const char *className, const char *windowName) { return NULL; }
 int PostMessage(void *hwnd, int msg, void *wParam, void *lParam) { return 0; }
 int RegisterWindowMessage(const char *name) { return 0xC000; }
+int ShowWindow(void *hwnd, int cmd) { return 0; }
+int SystemParametersInfoW(int action, int param, void *pv, int winIni) { return 1; }
+void *SetWindowsHookEx(int id, void *proc, void *module, int thread) { return (void *)1; }
+void *CallNextHookEx(void *hook, int code, void *wParam, void *lParam) { return NULL; }
+int EnumDisplaySettings(const char *device, int mode, void *devMode) { return 1; }
+int ChangeDisplaySettings(void *devMode, int flags) { return 0; }
