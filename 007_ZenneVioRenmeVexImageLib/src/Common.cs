@@ -305,13 +305,13 @@ namespace ZenneVio.RenmeVex.ImageLib
                 case "bmp":
                 case "png":
                 case "gif":
-                    return MediaType.FILE;
+                    return MediaType.Photo;
                 case "avi":
                 case "mov":
                 case "mpeg":
-                    return MediaType.VIDEO;
+                    return MediaType.Video;
                 default:
-                    return MediaType.FILE;
+                    return MediaType.Photo;
             }
 
         }
@@ -327,11 +327,11 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// </summary>
         public static System.Drawing.Image GetThumbnail(string filePath, MediaType type)
         {
-            if (type == MediaType.FILE)
+            if (type == MediaType.Photo)
             {
                 return GetImageThumb(filePath);
             }
-            else if (type == MediaType.VIDEO)
+            else if (type == MediaType.Video)
             {
                 return GetVideoThumb(filePath);
             }

@@ -53,7 +53,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			// dirIcon
 			// 
 			this.dirIcon.BackColor = System.Drawing.Color.Transparent;
-			this.dirIcon.Image = ((System.Drawing.Image)(Resources.Folder_Close));
+			this.dirIcon.Image = ((System.Drawing.Image)(Properties.Resources.Folder_Close));
 			this.dirIcon.Location = new System.Drawing.Point(0, 0);
 			this.dirIcon.Name = "dirIcon";
 			this.dirIcon.Size = new System.Drawing.Size(34, 30);

@@ -801,7 +801,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		/// <summary>
 		/// This method will import video and image data to database by file path.
 		/// </summary>
-		public static bool ImportFileData(string filePath, string checksumCode, Common.MediaType type, bool importFlage)
+		public static bool ImportFileData(string filePath, string checksumCode, Utils.Common.MediaType type, bool importFlage)
 		{
 			string fullPath = filePath;
 			// filePath must contain a backslash. A path ending in one gives an empty name and
@@ -822,7 +822,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		/// <summary>
 		/// This method will import the file data to database.
 		/// </summary>
-		public static bool ImportFileData(DataSet.Directory_TableRow dirData, string fileName, string checksumCode, Common.MediaType type, bool importFlage)
+		public static bool ImportFileData(DataSet.Directory_TableRow dirData, string fileName, string checksumCode, Utils.Common.MediaType type, bool importFlage)
 		{
 			if(dirData == null) 
             { 
@@ -856,7 +856,7 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// <param name="thumbnail">The file thumbnail</param> 
         /// <param name="info">The file information</param>
 		/// <returns>if true == successful, if false == fail</returns>
-		public static bool ImportFileData(DataSet.Directory_TableRow dirData, string fileName, string checksumCode, Common.MediaType type, bool importFlage, Image thumbnail, Common.MediaInfo info)
+		public static bool ImportFileData(DataSet.Directory_TableRow dirData, string fileName, string checksumCode, Utils.Common.MediaType type, bool importFlage, Image thumbnail, Common.MediaInfo info)
 		{
 			// Nothing is recorded without a thumbnail or when the file is not on disk.
 			if(dirData == null || thumbnail == null) return false;

@@ -4,12 +4,10 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ZenneVio.RenmeVex.Utils;
-using Dexter;
 using ZenneVio.RenmeVex.DAL;
 using ZenneVio.RenmeVex.Controls;
 using System.IO;
 using System.Drawing.Drawing2D;
-using ImageFilter;
 using System.Security.Cryptography ;
 using System.Runtime.Serialization.Formatters.Binary ;
 using System.Runtime.CompilerServices;
@@ -650,7 +648,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			return data;
 		}
 
-		public static Boolean ImportFileData(String filePath, String checksumCode, Common.MediaType type, Boolean importFlage)
+		public static Boolean ImportFileData(String filePath, String checksumCode, Utils.Common.MediaType type, Boolean importFlage)
 		{
 			String dirPath = filePath.Substring(0, filePath.LastIndexOf('\\'));
 			Directory_TableRow dirData = ImportDirectoryData(dirPath,false);
@@ -665,7 +663,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			return false;
 		}
 
-		public static Boolean ImportFileData(Directory_TableRow dirData, String fileName, String checksumCode, Common.MediaType type, Boolean importFlage)
+		public static Boolean ImportFileData(Directory_TableRow dirData, String fileName, String checksumCode, Utils.Common.MediaType type, Boolean importFlage)
 		{
 			if (dirData == null)
 			{
@@ -684,7 +682,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			}
 		}
 
-		public static Boolean ImportFileData(Directory_TableRow dirData, String fileName, String checksumCode, Common.MediaType type, Boolean importFlage, Image thumbnail, Common.MediaInfo info)
+		public static Boolean ImportFileData(Directory_TableRow dirData, String fileName, String checksumCode, Utils.Common.MediaType type, Boolean importFlage, Image thumbnail, Common.MediaInfo info)
 		{
 			if (dirData == null || thumbnail == null)
 			{

@@ -38,7 +38,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		/// Starting star size; FavoriteFlag replaces it with the size of the image for the new
 		/// state.
 		/// </summary>
-		private Size m_IconSize = Resources.Star_G.Size;
+		private Size m_IconSize = Properties.Resources.Star_G.Size;
 
 		private Rectangle m_ThumbImageRect = new Rectangle(new Point(0, 0), new Size(0, 0));
 		private Rectangle m_FavoriteIconRect = new Rectangle(new Point(0, 0), new Size(0, 0));
