@@ -75,6 +75,7 @@ namespace ZenneVio.Tests
             {
                 UseShellExecute = false,
                 RedirectStandardError = true,
+                RedirectStandardOutput = true,
                 WorkingDirectory = workDir ?? AppDomain.CurrentDomain.BaseDirectory
             };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";

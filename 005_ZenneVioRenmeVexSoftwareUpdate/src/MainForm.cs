@@ -54,7 +54,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
                 string fwVersionInfo = ImageLib.Common.GetFWVersionInfo();
                 if (fwVersionInfo != "")
                 {
-                    string rstF = m_update.GetLatestVersionInfo(fwVersionInfo, Utils.UpdateType.Firmware, ref bGet);
+                    string rstF = m_update.GetLatestVersionInfo(fwVersionInfo, Utils.UpdateType.FIRMWARE, out bGet);
                     if (bGet)
                     {
                         try
@@ -88,7 +88,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
 
             string softwareVersionInfo = Assembly.GetExecutingAssembly().GetName().Version.ToString();
             bGet = false;
-            string rstS = m_update.GetLatestVersionInfo(softwareVersionInfo, Utils.UpdateType.Software, ref bGet);
+            string rstS = m_update.GetLatestVersionInfo(softwareVersionInfo, Utils.UpdateType.SOFTWARE, out bGet);
             if (bGet)
             {
                 try

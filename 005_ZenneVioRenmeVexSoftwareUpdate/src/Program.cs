@@ -17,7 +17,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
             {
                 if (DetectPermissions.GetGuestRole())
                 {
-                    FrmDialog dialog = new FrmDialog(Resources.Strings.notifyIconMiddleText,Resources.Strings.YouDoNotHaveAdministratorRightToRunThisProgram, Common.MyDialogType.OK);
+                    FrmDialog dialog = new FrmDialog(Resources.Strings.notifyIconMiddleText,Resources.Strings.YouDoNotHaveAdministratorRightToRunThisProgram, Utils.Common.MyDialogType.OK);
                     dialog.ShowDialog();
                     return;
                 }

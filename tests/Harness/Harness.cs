@@ -1,0 +1,59 @@
+// Test helper: runs a program's Main in this process after pointing the all-users folder and the
+// settings file at a test folder and adding camera drives, and answers its modal dialogs in turn
+// by clicking the named buttons. Each modal form is printed as "DIALOG <text> | <labels>".
+// Harness.exe [--appdata DIR] [--cfg FILE] [--drive DIR] [--answer BUTTON]... PROGRAM.exe [ARGS]
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ZenneVio.RenmeVex.Utils;
+
+namespace Harness
+{
+    public static class Program
+    {
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            Queue<string> answers = new Queue<string>();
+            int i = 0;
+            for (; i < args.Length && args[i].StartsWith("--"); i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--appdata": Folder.AllUserAppdata = args[i + 1]; break;
+                    case "--cfg": ParentControlCfg.FilePath = args[i + 1]; break;
+                    case "--drive": ZenneVio.RenmeVex.ImageLib.Common.GetImportDrives().Add(args[i + 1]); break;
+                    case "--answer": answers.Enqueue(args[i + 1]); break;
+                }
+            }
+            HashSet<Form> seen = new HashSet<Form>();
+            Application.Idle += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                {
+                    if (seen.Add(form))
+                    {
+                        string labels = string.Join(" | ", form.Controls.OfType<Label>().Select(l => l.Text));
+                        Console.WriteLine("DIALOG " + form.Text + " | " + labels);
+                    }
+                    if (answers.Count > 0)
+                    {
+                        Control[] button = form.Controls.Find(answers.Peek(), true);
+                        if (button.Length > 0)
+                        {
+                            answers.Dequeue();
+                            ((Button)button[0]).PerformClick();
+                        }
+                    }
+                }
+            };
+            Assembly program = Assembly.LoadFrom(args[i]);
+            MethodInfo main = program.EntryPoint;
+            object result = main.Invoke(null, main.GetParameters().Length == 0 ? null : new object[] { args.Skip(i + 1).ToArray() });
+            Console.WriteLine("RETURNED");
+            return result is int ? (int)result : 0;
+        }
+    }
+}
