@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -44,15 +45,18 @@ namespace ZenneVio.Tests
         /// <summary>
         /// Runs the action on the first modal form of type T that opens, once it is shown.
         /// </summary>
+        private static readonly HashSet<Form> answered = new HashSet<Form>();
+
         public static void Answer<T>(Action<T> action) where T : Form
         {
             EventHandler idle = null;
             idle = delegate
             {
-                T form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && f.Modal);
+                T form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && f.Modal && !answered.Contains(f));
                 if (form == null)
                     return;
                 Application.Idle -= idle;
+                answered.Add(form);
                 action(form);
             };
             Application.Idle += idle;
@@ -61,6 +65,25 @@ namespace ZenneVio.Tests
         public static void Click(Form form, string buttonName)
         {
             ((Button)form.Controls.Find(buttonName, true)[0]).PerformClick();
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            return target.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// The text of the balloon tip showing now, or null.
+        /// </summary>
+        public static string Balloon()
+        {
+            Form balloon = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "BalloonWindow");
+            return balloon == null ? null : balloon.Text;
         }
 
         public static void RunMain(string assembly, params string[] args)

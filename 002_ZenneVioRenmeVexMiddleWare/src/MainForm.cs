@@ -63,6 +63,9 @@ namespace ZenneVio.RenmeVex.MiddleWare
             ResourceCulture rc = new ResourceCulture();
             Resources.Strings.Culture = rc.CI;
             InitializeComponent();
+            GetResources();
+            notifyIconMiddle.Icon = Properties.Resources.background;
+            notifyIconMiddle.Visible = true;
             _driverDetector = new DigitalCameraDevice();
             _driverDetector.DevicePlugin += new DigitalCameraDevice.DeviceEventHandler(_driverDetector_DevicePlugin);
             if (startUpdate) 
@@ -316,6 +319,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
                             XmlNode node = doc.SelectSingleNode("//Update");
                             ImageLib.Common.NewFWVer = node.Attributes["NewVersion"].Value;
                             fwLink = node.Attributes["URL"].Value;
+                            firmWareVersioninfo = node.Attributes["Checksum"].Value;
                         }
                         catch
                         {
@@ -346,6 +350,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
                         doc.LoadXml(@"<?xml version=""1.0"" encoding=""utf-8""?>" + softwareversion);
                         XmlNode node = doc.SelectSingleNode("//Update");                       
                         swLink = node.Attributes["URL"].Value;
+                        softWareVersioninfo = node.Attributes["Checksum"].Value;
                     }
                     catch
                     {
@@ -382,7 +387,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
                     {
                         this.Hide();
                     }
-                    if (updateUI.UpdateCode == SoftHardwareUpdate.UpdateCode.c2)
+                    if (updateUI.UpdateCode == SoftHardwareUpdate.UpdateCode.NewerFirmAvailable)
                     {
                         FrmDialog frmd1 = new FrmDialog(Resources.Strings.notifyIconMiddleText, Resources.Strings.UpdateFirmwareSuccessfully, Utils.Common.MyDialogType.Error);
                         frmd1.Change2FirmwareStyle();

@@ -6,7 +6,7 @@ using ZenneVio.RenmeVex.Utils.HttpDownload;
 using ZenneVio.RenmeVex.Utils;
 using ZenneVio.RenmeVex.ImageLib;
 using System.Text;
-using ZenneVio.RenmeVex.Utils.SoftHardwareUpdate;
+using static ZenneVio.RenmeVex.Utils.SoftHardwareUpdate;
 
 namespace ZenneVio.RenmeVex.MiddleWare
 {
@@ -138,7 +138,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
         /// <summary>
         /// Runs on the UI thread. Order matters: verify, unpack to a fresh folder, copy the .bin
         /// files to the device, then write the device version file. The version is recorded only
-        /// after every copy succeeded. Any failure sets FW_UPDATE_FAIL, and the form always closes.
+        /// after every copy succeeded. Any failure sets UpdateFirmFail, and the form always closes.
         /// </summary>
         private void FwDownloadDone()
         {
@@ -208,14 +208,14 @@ namespace ZenneVio.RenmeVex.MiddleWare
                 labInfo.Text = Resources.Strings.UpdateFirmwareSuccessfully;
                 TraceMiddleware.Information("Update firmware successfully.");
                 System.Threading.Thread.Sleep(1000);
-                this.code = UpdateCode.FW_UPDATE_SUCCESS;
+                this.code = UpdateCode.NewerFirmAvailable;
             }
             catch
             {
                 labInfo.Text = Resources.Strings.UpdateFirmwareFail;
                 StringBuilder sb = new StringBuilder(256);
                 TraceMiddleware.Error("Fail to update firmware"+sb.ToString());
-                this.code = UpdateCode.FW_UPDATE_FAIL;
+                this.code = UpdateCode.UpdateFirmFail;
             }
             finally
             {
