@@ -189,7 +189,7 @@ namespace ZenneVio.RenmeVex.UI
             if (_frmPalyer != null)
             {
                 status = _frmPalyer.CurrentPlayState;
-                if (status == PlayState.Play)
+                if (status == PlayState.Playing)
                     _frmPalyer.VideoPause();
             }
  
@@ -199,7 +199,7 @@ namespace ZenneVio.RenmeVex.UI
         /// </summary>
         private void PlayClip(PlayState status)
         {
-            if (_frmPalyer != null && status == PlayState.Play)
+            if (_frmPalyer != null && status == PlayState.Playing)
                 _frmPalyer.VideoPlay();
         }
 
@@ -268,7 +268,7 @@ namespace ZenneVio.RenmeVex.UI
                         // or wired.
                         if (!_frmPalyer.IsVideoInit)
                         {
-                            MessageBoxEx.Show(MessageBoxEx.MessageIcon.Info, UI.Resources.Strings.CodecIncorrect);
+                            MessageBoxEx.Show(MessageBoxEx.MessageIcon.Information, UI.Resources.Strings.CodecIncorrect);
                             _frmPalyer = null;
                             return;
                         }
@@ -283,7 +283,7 @@ namespace ZenneVio.RenmeVex.UI
                             // playback.
                             if (!Common.CheckVideoThumb(e.FilePath))
                             {
-                                DialogResult re = MessageBoxEx.Show(MessageBoxEx.MessageIcon.Info,
+                                DialogResult re = MessageBoxEx.Show(MessageBoxEx.MessageIcon.Information,
                                 UI.Resources.Strings.DoYouWantToContinuePlayVideo);
                                 if (re == DialogResult.Yes)
                                 {
@@ -314,7 +314,7 @@ namespace ZenneVio.RenmeVex.UI
         {
             if (_frmPalyer != null)
             {
-                if (pp.CurrentState == PlayState.Play)
+                if (pp.CurrentState == PlayState.Playing)
                     btnPlayVideo.Enabled = false;
                 else
                     btnPlayVideo.Enabled = true;

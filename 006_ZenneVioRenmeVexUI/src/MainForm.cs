@@ -16,6 +16,7 @@ using System.Xml;
 using ZenneVio.RenmeVex.ImageLib;
 using ZenneVio.RenmeVex.UI.Properties;
 using ZenneVio.RenmeVex.UI.Resources;
+using ZenneVio.RenmeVex.SoftwareUpdate;
 
 namespace ZenneVio.RenmeVex.UI
 {
@@ -605,7 +606,7 @@ namespace ZenneVio.RenmeVex.UI
                 if (sDeviceFWVersion != "")
                 {
                     //get vesion and url
-                    string sFirmWareVersion = sUpdate.GetLatestVersionInfo(sDeviceFWVersion, ZenneVio.RenmeVex.Utils.UpdateType.FirmWareUpdate, ref bIsNewVersionExist);
+                    string sFirmWareVersion = sUpdate.GetLatestVersionInfo(sDeviceFWVersion, ZenneVio.RenmeVex.Utils.UpdateType.FIRMWARE, out bIsNewVersionExist);
 
                     if (bIsNewVersionExist)
                     {
@@ -631,7 +632,7 @@ namespace ZenneVio.RenmeVex.UI
             string sCurrentSoftware = Assembly.GetExecutingAssembly().GetName().Version.ToString();
             bIsNewVersionExist = false;
             //get software server information
-            string sSoftWareVersion = sUpdate.GetLatestVersionInfo(sCurrentSoftware, ZenneVio.RenmeVex.Utils.UpdateType.SoftWareUpdate, ref bIsNewVersionExist);
+            string sSoftWareVersion = sUpdate.GetLatestVersionInfo(sCurrentSoftware, ZenneVio.RenmeVex.Utils.UpdateType.SOFTWARE, out bIsNewVersionExist);
             //bIsNewVersionExist是否有新版本
             if (bIsNewVersionExist)
             {
@@ -674,7 +675,7 @@ namespace ZenneVio.RenmeVex.UI
                     }
 
                     #region update FW后显示软件是否升级成功对话框
-                    if (updProc.UpdateCode == ZenneVio.RenmeVex.Utils.SoftHardwareUpdate.UpdateCode.Done)//只升级固件
+                    if (updProc.UpdateCode == ZenneVio.RenmeVex.Utils.SoftHardwareUpdate.UpdateCode.NewerFirmAvailable)//只升级固件
                     {
                         FrmDialog frmUpdateSuccessDlg = new FrmDialog(Strings.notifyIconMiddleTextFW, Strings.UpdateFirmwareSuccessfully, ZenneVio.RenmeVex.Utils.Common.MyDialogType.PromptDialog);
                         frmUpdateSuccessDlg.Change2FirmwareStyle();

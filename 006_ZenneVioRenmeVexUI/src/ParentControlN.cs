@@ -703,7 +703,7 @@ namespace ZenneVio.RenmeVex.UI
     /// </summary>
     private void btnImport_Click(object sender, EventArgs e)
     {
-      ImportVideo form = new ImportVideo();
+      ImportWizard form = new ImportWizard(true);
       form.ShowDialog(this);
     }
 

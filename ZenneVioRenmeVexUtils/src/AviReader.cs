@@ -16,6 +16,7 @@ namespace ZenneVio.RenmeVex.Utils
         private readonly List<long> _offsets = new List<long>();
         private readonly List<int> _sizes = new List<int>();
         private int _microSecPerFrame;
+        private int _totalFrames;
 
         public int Width { get; private set; }
         public int Height { get; private set; }
@@ -43,9 +44,12 @@ namespace ZenneVio.RenmeVex.Utils
             }
         }
 
+        /// <summary>
+        /// The number of frames the header names; frames cut off the end of the file can't be read.
+        /// </summary>
         public int FrameCount
         {
-            get { return _offsets.Count; }
+            get { return Math.Max(_totalFrames, _offsets.Count); }
         }
 
         public double FrameRate
@@ -81,7 +85,9 @@ namespace ZenneVio.RenmeVex.Utils
                 else if (id == "avih")
                 {
                     _microSecPerFrame = (int)ReadUInt();
-                    _file.Position += 28;
+                    _file.Position += 12;
+                    _totalFrames = (int)ReadUInt();
+                    _file.Position += 12;
                     Width = (int)ReadUInt();
                     Height = (int)ReadUInt();
                 }
@@ -109,6 +115,8 @@ namespace ZenneVio.RenmeVex.Utils
         {
             if (!IsMjpeg)
                 throw new NotSupportedException("Codec " + Codec + " is not supported.");
+            if (index >= _offsets.Count)
+                throw new InvalidDataException("Frame " + index + " is missing.");
             byte[] data = new byte[_sizes[index]];
             _file.Position = _offsets[index];
             if (_file.Read(data, 0, data.Length) != data.Length)

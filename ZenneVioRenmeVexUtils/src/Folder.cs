@@ -74,6 +74,19 @@ namespace ZenneVio.RenmeVex.Utils
             return desPath;
         }
 
+        /// <summary>
+        /// Puts a launcher for the video software on the desktop when there is none.
+        /// </summary>
+        public static void CreatShortCut()
+        {
+            string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+            string shortcut = Path.Combine(desktop, "ZenneVio Video Software.desktop");
+            if (desktop == "" || !Directory.Exists(desktop) || File.Exists(shortcut))
+                return;
+            string program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZenneVio Video Software.exe");
+            File.WriteAllText(shortcut, "[Desktop Entry]\nType=Application\nName=Video Software\nExec=env MONO_IOMAP=all mono \"" + program + "\"\n");
+        }
+
         private static string CreateFolder(string path)
         {
             Directory.CreateDirectory(path);

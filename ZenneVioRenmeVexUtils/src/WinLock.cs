@@ -1,5 +1,5 @@
 using System;
-using System.Diagnostics;
+
 using System.Runtime.InteropServices;
 
 namespace ZenneVio.RenmeVex.Utils
@@ -105,6 +105,30 @@ namespace ZenneVio.RenmeVex.Utils
             dm.dmPelsWidth = width;
             dm.dmPelsHeight = height;
             return ChangeDisplaySettings(ref dm, CDS_UPDATEREGISTRY) == DISP_CHANGE_SUCCESSFUL;
+        }
+    }
+}
+
+namespace ZenneVio.RenmeVex.Utils
+{
+    public static class VolumeControl
+    {
+        [DllImport("winmm.dll")]
+        private static extern int waveOutSetVolume(IntPtr hwo, uint dwVolume);
+
+        /// <summary>
+        /// Sets the wave output volume (0..65535) on both channels.
+        /// </summary>
+        public static void SetVolume(int volume)
+        {
+            try
+            {
+                waveOutSetVolume(IntPtr.Zero, (uint)(volume & 0xFFFF) | ((uint)(volume & 0xFFFF) << 16));
+            }
+            catch (DllNotFoundException ex)
+            {
+                Trace.Error("SetVolume", ex);
+            }
         }
     }
 }
