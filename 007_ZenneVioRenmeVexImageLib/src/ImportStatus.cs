@@ -49,8 +49,12 @@ namespace ZenneVio.RenmeVex.ImageLib
 
             BindData();
             base.ImportCompleted += OnFolderCompleted;
+            // Started from the owner's message loop, so the caller subscribes to the events first.
             ImportEventArgs first = _folders.Dequeue();
-            Import(owner, first.SourceDirPath, destDirPath, first.FileNames, first.ChecksumCodes, first.DeleteFlag);
+            owner.BeginInvoke((MethodInvoker)delegate
+            {
+                Import(owner, first.SourceDirPath, destDirPath, first.FileNames, first.ChecksumCodes, first.DeleteFlag);
+            });
         }
 
         private void OnFolderCompleted(object sender, ImportEventArgs e)

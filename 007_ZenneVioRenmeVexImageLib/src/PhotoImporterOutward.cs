@@ -156,6 +156,17 @@ namespace ZenneVio.RenmeVex.ImageLib
 			m_DataSource.LoadData();
 		}
 
+		protected override void OnHandleDestroyed(EventArgs e)
+		{
+			base.OnHandleDestroyed(e);
+			// Its window is gone: stop listening to the copies of later importers.
+			if (!RecreatingHandle)
+			{
+				Common.VideoHandle -= new EventHandler<PercentEventArgs>(VideoCopyPercentage);
+				Common.CopyVideoExceptionHandle -= new EventHandler(Common_CopyVideoExceptionHandle);
+			}
+		}
+
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);

@@ -90,9 +90,8 @@ namespace ZenneVio.RenmeVex.ImageLib
 		}
 
 		/// <summary>
-		/// Hides Component.Dispose() rather than overriding it: it detaches and disposes only the
-		/// bound row. A call through a Component or IDisposable reference runs the base disposal
-		/// instead.
+		/// Hides Component.Dispose() rather than overriding it: it detaches and disposes the bound
+		/// row, then the tile itself, so a removed tile gets no more paint messages.
 		/// </summary>
 		public void Dispose()
 		{
@@ -104,6 +103,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 				this.m_DataSource.Dispose();
 				this.m_DataSource = null;
 			}
+			base.Dispose();
 		}
 
 		#region Component Designer generated code
