@@ -357,7 +357,7 @@ namespace ZenneVio.RenmeVex.UI
             {
                 // Keeps the file name only; a path without a backslash is kept whole, because
                 // LastIndexOf gives -1.
-                list.Add(filePath.Substring(filePath.LastIndexOf('\\') + 1));
+                list.Add(filePath.Substring(filePath.LastIndexOf(Path.DirectorySeparatorChar) + 1));
             }
         }
 
@@ -730,7 +730,7 @@ namespace ZenneVio.RenmeVex.UI
                 {
                     // All files picked in one dialog share a folder, so the first file's directory
                     // serves for all of them.
-                    string sourDirPath = openFileDialog.FileName.Substring(0, openFileDialog.FileName.LastIndexOf('\\'));
+                    string sourDirPath = openFileDialog.FileName.Substring(0, openFileDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar));
                     string[] files = GetFileNames(openFileDialog.FileNames);
                     this.Update();
                     // "E:" alone means the current directory on that drive; the trailing backslash
@@ -783,7 +783,7 @@ namespace ZenneVio.RenmeVex.UI
             string[] files = new string[fileNames.Length];
             for (int i = 0; i < fileNames.Length; i++)
             {
-                int index = fileNames[i].LastIndexOf('\\');
+                int index = fileNames[i].LastIndexOf(Path.DirectorySeparatorChar);
                 files[i] = fileNames[i].Substring(index + 1);
             }
 

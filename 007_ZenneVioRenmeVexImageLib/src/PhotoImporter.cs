@@ -681,7 +681,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		{
 			// A path ending in a backslash has an empty short name and returns null without a
 			// lookup.
-			string dirShortName = dirPath.Substring(dirPath.LastIndexOf('\\') + 1);
+			string dirShortName = dirPath.Substring(dirPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			if(dirShortName == "")
 			{
 				return null;
@@ -790,10 +790,10 @@ namespace ZenneVio.RenmeVex.ImageLib
 		public static DataSet.Directory_TableRow ImportDirectoryData(string dirPath, bool extend)
 		{
 			string dirName = dirPath;
-			if(dirName.EndsWith("\\")) dirName = dirName.Substring(0, dirName.Length - 1);
+			if(dirName.EndsWith(Path.DirectorySeparatorChar.ToString())) dirName = dirName.Substring(0, dirName.Length - 1);
 			// "D:\DCIM\100CANON" gives the display name "100CANON", and a drive root such as "E:\"
 			// keeps "E:". The lookup below uses dirPath unchanged.
-			if(!dirName.EndsWith(":")) dirName = dirName.Substring(dirPath.LastIndexOf('\\') + 1);
+			if(!dirName.EndsWith(":")) dirName = dirName.Substring(dirPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
 			DataSet.Directory_TableRow dirData = Database.DataSource.FindDirectory(dirPath);
 			// The extend flag only applies when the row is created; an existing directory keeps
@@ -817,11 +817,11 @@ namespace ZenneVio.RenmeVex.ImageLib
 			string fullPath = filePath;
 			// filePath must contain a backslash. A path ending in one gives an empty name and
 			// returns false.
-			string dirPath = fullPath.Substring(0, fullPath.LastIndexOf('\\'));
+			string dirPath = fullPath.Substring(0, fullPath.LastIndexOf(Path.DirectorySeparatorChar));
 			DataSet.Directory_TableRow dirData = ImportDirectoryData(dirPath, false);
 			if(dirData != null)
 			{
-				string fileName = fullPath.Substring(fullPath.LastIndexOf('\\') + 1); 
+				string fileName = fullPath.Substring(fullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1); 
 				if(fileName != "") 
 				{
 					return ImportFileData(dirData, fileName, checksumCode, type, importFlage);

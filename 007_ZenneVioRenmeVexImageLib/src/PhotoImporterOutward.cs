@@ -542,7 +542,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 
 		public static Directory_TableRow FindDiretoryData(String dirPath)
 		{
-			String dirName = dirPath.Substring(dirPath.LastIndexOf('\\') + 1);
+			String dirName = dirPath.Substring(dirPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			if (dirName == "")
 			{
 				return null;
@@ -638,7 +638,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		public static Directory_TableRow ImportDirectoryData(String dirPath, bool extend)
 		{
 			String dirName = dirPath;
-			if (dirName.EndsWith("\\"))
+			if (dirName.EndsWith(Path.DirectorySeparatorChar.ToString()))
 			{
 				dirName = dirName.Substring(0, dirName.Length - 1);
 			}
@@ -647,7 +647,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 				// The directory name is the last path segment, and a drive root such as "E:" keeps
 				// its full text. The lookup still uses the full dirPath, so the trailing backslash
 				// affects whether an existing row is found.
-				dirName = dirName.Substring(dirPath.LastIndexOf('\\') + 1);
+				dirName = dirName.Substring(dirPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			}
 			Directory_TableRow data = Database.DataSource.FindDirectory(dirPath);
 			if (data == null)
@@ -661,11 +661,11 @@ namespace ZenneVio.RenmeVex.ImageLib
 
 		public static Boolean ImportFileData(String filePath, String checksumCode, Utils.Common.MediaType type, Boolean importFlage)
 		{
-			String dirPath = filePath.Substring(0, filePath.LastIndexOf('\\'));
+			String dirPath = filePath.Substring(0, filePath.LastIndexOf(Path.DirectorySeparatorChar));
 			Directory_TableRow dirData = ImportDirectoryData(dirPath,false);
 			if (dirData != null)
 			{
-				String fileName = filePath.Substring(filePath.LastIndexOf('\\') + 1);
+				String fileName = filePath.Substring(filePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 				if (fileName != "")
 				{
 					return ImportFileData(dirData, fileName, checksumCode, type, importFlage);

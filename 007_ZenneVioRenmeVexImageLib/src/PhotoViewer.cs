@@ -495,11 +495,11 @@ namespace ZenneVio.RenmeVex.ImageLib
             // "C:\Pics" and file "a.jpg". A path without a backslash makes Substring throw
             // ArgumentOutOfRangeException. The directory must match a box's Path exactly,
             // including case.
-            string dirPath = filePath.Substring(0, filePath.LastIndexOf('\\'));
+            string dirPath = filePath.Substring(0, filePath.LastIndexOf(Path.DirectorySeparatorChar));
             DirectoryBox box = FindDirectoryBox(dirPath);
             if (box != null)
             {
-                string fileName = filePath.Substring(filePath.LastIndexOf('\\') + 1);
+                string fileName = filePath.Substring(filePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 return box.GetThumbnail(fileName);
             }
             return null;

@@ -1,7 +1,9 @@
 // Test helper: runs a program's Main in this process after pointing the all-users folder and the
 // settings file at a test folder and adding camera drives, and answers its modal dialogs in turn
 // by clicking the named buttons. Each modal form is printed as "DIALOG <text> | <labels>".
-// Harness.exe [--appdata DIR] [--cfg FILE] [--drive DIR] [--answer BUTTON]... PROGRAM.exe [ARGS]
+// With --show TYPE it shows that control of the program in a 1024x768 form instead and clicks the
+// button named by --click once the form is shown.
+// Harness.exe [--appdata DIR] [--cfg FILE] [--drive DIR] [--answer BUTTON]... [--show TYPE --click BUTTON] PROGRAM.exe [ARGS]
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +19,7 @@ namespace Harness
         public static int Main(string[] args)
         {
             Queue<string> answers = new Queue<string>();
+            string show = null, click = null;
             int i = 0;
             for (; i < args.Length && args[i].StartsWith("--"); i += 2)
             {
@@ -26,6 +29,8 @@ namespace Harness
                     case "--cfg": ParentControlCfg.FilePath = args[i + 1]; break;
                     case "--drive": ZenneVio.RenmeVex.ImageLib.Common.GetImportDrives().Add(args[i + 1]); break;
                     case "--answer": answers.Enqueue(args[i + 1]); break;
+                    case "--show": show = args[i + 1]; break;
+                    case "--click": click = args[i + 1]; break;
                 }
             }
             HashSet<Form> seen = new HashSet<Form>();
@@ -50,6 +55,15 @@ namespace Harness
                 }
             };
             Assembly program = Assembly.LoadFrom(args[i]);
+            if (show != null)
+            {
+                Form form = new Form { ClientSize = new System.Drawing.Size(1024, 768) };
+                form.Controls.Add((Control)Activator.CreateInstance(program.GetType(show)));
+                form.Shown += delegate { ((Button)form.Controls.Find(click, true)[0]).PerformClick(); };
+                Application.Run(form);
+                Console.WriteLine("RETURNED");
+                return 0;
+            }
             MethodInfo main = program.EntryPoint;
             object result = main.Invoke(null, main.GetParameters().Length == 0 ? null : new object[] { args.Skip(i + 1).ToArray() });
             Console.WriteLine("RETURNED");
