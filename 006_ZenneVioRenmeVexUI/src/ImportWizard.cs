@@ -697,7 +697,7 @@ namespace ZenneVio.RenmeVex.UI
                     {
                         // Stops at the first root holding any .avi file. A root that throws, for
                         // example one removed meanwhile, is logged and the next is tried.
-                        isHaveFiles = Directory.GetFiles(item, "*.avi", SearchOption.AllDirectories).Length > 0;
+                        isHaveFiles = Directory.GetFiles(item, "*.avi", SearchOption.AllDirectories).Length + Directory.GetFiles(item, "*.AVI", SearchOption.AllDirectories).Length > 0;
                         if (isHaveFiles)
                         {
                             break;

@@ -579,6 +579,10 @@ namespace ZenneVio.RenmeVex.ImageLib
         public void BindData(ThumbDataSet.Directory_TableRow dataSource)
         {
             m_DataSource = dataSource;
+            // The row events come from the importers' threads. The handle is made here, on the UI
+            // thread, so that InvokeRequired marshals them while the box is still hidden.
+            if (!IsHandleCreated)
+                CreateHandle();
 
             m_DataSource.FileAdded   += new ThumbDataSet.Directory_TableRow.FileChangeEventHandler(OnFileAdded);
             m_DataSource.FileDeleting += new ThumbDataSet.Directory_TableRow.FileChangeEventHandler(OnFileDeleting);

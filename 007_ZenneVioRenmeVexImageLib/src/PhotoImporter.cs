@@ -317,7 +317,7 @@ namespace ZenneVio.RenmeVex.ImageLib
                 {
                     Trace.Information("user cancel import->" + e.FileNames[i]);
                     // This is a break, not a return, so a cancelled run still reaches
-                    // OnImportCompleted and reports Completed. The flag is read once per file, so
+                    // OnImportCompleted, which reports Stoped. The flag is read once per file, so
                     // a copy already under way finishes first.
                     break;
                 }
@@ -496,10 +496,10 @@ namespace ZenneVio.RenmeVex.ImageLib
 			// target, so each completion event can take only one handler. Handlers run on a
 			// thread-pool thread and must marshal any UI work themselves.
 			if(ImportCompleted != null) {
-				this.ImportCompleted.BeginInvoke(this, new ImportEventArgs(ImportStatus.Completed), null, null);
+				this.ImportCompleted.BeginInvoke(this, new ImportEventArgs(SysParas.CancelImportedManual ? ImportStatus.Stoped : ImportStatus.Completed), null, null);
 			}
 			if(ImportExtendCompleted != null) {
-				this.ImportExtendCompleted.BeginInvoke(this, new ImportEventArgs(ImportStatus.Completed), null, null);
+				this.ImportExtendCompleted.BeginInvoke(this, new ImportEventArgs(SysParas.CancelImportedManual ? ImportStatus.Stoped : ImportStatus.Completed), null, null);
 			}
 		}
 

@@ -376,9 +376,9 @@ namespace ZenneVio.RenmeVex.ImageLib
 		public void OnImportCompleted()
 		{
 			if (ImportCompleted != null)
-				ImportCompleted.BeginInvoke(this, new ImportEventArgs(ImportStatus.Completed), null, null);
+				ImportCompleted.BeginInvoke(this, new ImportEventArgs(SysParas.CancelImportedManual ? ImportStatus.Stoped : ImportStatus.Completed), null, null);
 			if (ImportExtendCompleted != null)
-				ImportExtendCompleted.BeginInvoke(this, new ImportEventArgs(ImportStatus.Completed), null, null);
+				ImportExtendCompleted.BeginInvoke(this, new ImportEventArgs(SysParas.CancelImportedManual ? ImportStatus.Stoped : ImportStatus.Completed), null, null);
 		}
 
 		public void CleanDiretory(String dirPath, String[] fileNames)

@@ -73,6 +73,12 @@ namespace ZenneVio.RenmeVex.ImageLib
         {
             // Removes and disposes every DirectoryBox, clearing the selection on the way.
             RemoveAllDirectoryBox();
+            // Stops the catalogue's directory events, which would otherwise reach a closed window.
+            if (m_DataSource != null)
+            {
+                m_DataSource.DirectoryAdded -= new RootData.DirectoryChangeEventHandler(OnDirectoryAdded);
+                m_DataSource.DirectoryDeleting -= new RootData.DirectoryChangeEventHandler(OnDirectoryDeleting);
+            }
         }
         #endregion
 
