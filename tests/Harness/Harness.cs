@@ -1,8 +1,9 @@
 // Test helper: runs a program's Main in this process after pointing the all-users folder and the
 // settings file at a test folder and adding camera drives, and answers its modal dialogs in turn
-// by clicking the named buttons. Each modal form is printed as "DIALOG <text> | <labels>".
-// With --show TYPE it shows that control of the program in a 1024x768 form instead and clicks the
-// button named by --click once the form is shown.
+// by clicking the named buttons (an answer NAME=TEXT types TEXT into the box NAME). Each modal
+// form is printed as "DIALOG <text> | <labels>".
+// With --show TYPE it loads the settings as MainForm does, shows that control of the program in a
+// 1024x768 form instead and clicks the button named by --click once the form is shown.
 // Harness.exe [--appdata DIR] [--cfg FILE] [--drive DIR] [--answer BUTTON]... [--show TYPE --click BUTTON] PROGRAM.exe [ARGS]
 using System;
 using System.Collections.Generic;
@@ -36,7 +37,7 @@ namespace Harness
             HashSet<Form> seen = new HashSet<Form>();
             Application.Idle += delegate
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).Reverse().ToList())
                 {
                     if (seen.Add(form))
                     {
@@ -45,11 +46,16 @@ namespace Harness
                     }
                     if (answers.Count > 0)
                     {
-                        Control[] button = form.Controls.Find(answers.Peek(), true);
-                        if (button.Length > 0)
+                        string[] answer = answers.Peek().Split('=');
+                        Control[] control = form.Controls.Find(answer[0], true);
+                        if (control.Length > 0)
                         {
                             answers.Dequeue();
-                            ((Button)button[0]).PerformClick();
+                            if (answer.Length > 1)
+                                control[0].Text = answer[1];
+                            else
+                                ((Button)control[0]).PerformClick();
+                            return;
                         }
                     }
                 }
@@ -57,6 +63,7 @@ namespace Harness
             Assembly program = Assembly.LoadFrom(args[i]);
             if (show != null)
             {
+                PCCfgObject.GetCfgValues();
                 Form form = new Form { ClientSize = new System.Drawing.Size(1024, 768) };
                 form.Controls.Add((Control)Activator.CreateInstance(program.GetType(show)));
                 form.Shown += delegate { ((Button)form.Controls.Find(click, true)[0]).PerformClick(); };
