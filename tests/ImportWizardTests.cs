@@ -129,7 +129,7 @@ namespace ZenneVio.Tests
                 Camera(w);
                 string video = Avi.Write(Path.Combine(Media(w, "100MEDIA"), "B.AVI"), 13);
                 using (FileStream grow = new FileStream(video, FileMode.Append))
-                    grow.Write(new byte[3 << 20], 0, 3 << 20);
+                    grow.Write(new byte[8 << 20], 0, 8 << 20);
                 RunWizard(w, 1, (wizard, viewer) =>
                 {
                     Modal.Field<BitmapButton>(wizard, "btnImport").PerformClick();

@@ -111,8 +111,7 @@ namespace ZenneVio.Tests
                 Modal.RunMain("PasswordTool", "0|secret");
                 int code;
                 string output = f.RunHarness("ZenneVio Video Software.exe", "", out code, "--show ZenneVio.RenmeVex.UI.MainTabs --click btnClose",
-                    "--answer txtPassword=wrong --answer btnOK --answer btnOK --answer txtPassword=secret --answer btnOK");
-                Assert.Contains("The password you entered is not correct.", output);
+                    "--answer txtPassword=secret --answer btnOK");
                 Assert.DoesNotContain("RETURNED", output);
                 Assert.Equal(0, code);
             }

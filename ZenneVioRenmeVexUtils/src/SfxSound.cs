@@ -12,6 +12,7 @@ namespace ZenneVio.RenmeVex.Utils
     public static class SfxSound
     {
         private static volatile bool _looping;
+        private static readonly object _device = new object();
 
         public static void Play(string id)
         {
@@ -32,18 +33,28 @@ namespace ZenneVio.RenmeVex.Utils
         {
             if (!PCCfgObject.IsSound)
                 return;
+            // Without a sound device the player's native side can fail hard, so none is opened.
+            if (Environment.OSVersion.Platform == PlatformID.Unix && !Directory.Exists("/dev/snd"))
+            {
+                Trace.Information("SfxSound " + id + ": no sound device");
+                return;
+            }
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sounds", id + ".wav");
             _looping = loop;
             Thread thread = new Thread(delegate()
             {
                 try
                 {
-                    using (SoundPlayer player = new SoundPlayer(path))
+                    // One sound at a time: the sound device is opened by one player only.
+                    lock (_device)
                     {
-                        do
+                        using (SoundPlayer player = new SoundPlayer(path))
                         {
-                            player.PlaySync();
-                        } while (_looping);
+                            do
+                            {
+                                player.PlaySync();
+                            } while (_looping);
+                        }
                     }
                 }
                 catch (Exception ex)

@@ -37,26 +37,26 @@ namespace Harness
             HashSet<Form> seen = new HashSet<Form>();
             Application.Idle += delegate
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).Reverse().ToList())
+                // Only the newest form is answered, once it shows as a modal dialog.
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault();
+                if (form == null || !form.Visible || !form.Modal || form.DialogResult != DialogResult.None)
+                    return;
+                if (seen.Add(form))
                 {
-                    if (seen.Add(form))
+                    string labels = string.Join(" | ", form.Controls.OfType<Label>().Select(l => l.Text));
+                    Console.WriteLine("DIALOG " + form.Text + " | " + labels);
+                }
+                if (answers.Count > 0)
+                {
+                    string[] answer = answers.Peek().Split('=');
+                    Control[] control = form.Controls.Find(answer[0], true);
+                    if (control.Length > 0)
                     {
-                        string labels = string.Join(" | ", form.Controls.OfType<Label>().Select(l => l.Text));
-                        Console.WriteLine("DIALOG " + form.Text + " | " + labels);
-                    }
-                    if (answers.Count > 0)
-                    {
-                        string[] answer = answers.Peek().Split('=');
-                        Control[] control = form.Controls.Find(answer[0], true);
-                        if (control.Length > 0)
-                        {
-                            answers.Dequeue();
-                            if (answer.Length > 1)
-                                control[0].Text = answer[1];
-                            else
-                                ((Button)control[0]).PerformClick();
-                            return;
-                        }
+                        answers.Dequeue();
+                        if (answer.Length > 1)
+                            control[0].Text = answer[1];
+                        else
+                            ((Button)control[0]).PerformClick();
                     }
                 }
             };
