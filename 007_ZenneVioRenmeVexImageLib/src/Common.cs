@@ -295,7 +295,7 @@ namespace ZenneVio.RenmeVex.ImageLib
         public static MediaType GetMediaType(string filePath)
         {
             // Takes the text after the last dot, lower-cased. With no dot, LastIndexOf gives -1
-            // and the whole path is used. Anything other than the video extensions counts as FILE.
+            // and the whole path is used. Anything other than the video extensions counts as Photo.
             string exten = filePath.Substring(filePath.LastIndexOf('.') + 1).ToLower();
             switch (exten)
             {
@@ -323,7 +323,7 @@ namespace ZenneVio.RenmeVex.ImageLib
         }
 
         /// <summary>
-        /// Returns null for any media type other than FILE and VIDEO.
+        /// Returns null for any media type other than Photo and Video.
         /// </summary>
         public static System.Drawing.Image GetThumbnail(string filePath, MediaType type)
         {
