@@ -1,5 +1,4 @@
 using System;
-
 using System.Runtime.InteropServices;
 
 namespace ZenneVio.RenmeVex.Utils
@@ -107,10 +106,7 @@ namespace ZenneVio.RenmeVex.Utils
             return ChangeDisplaySettings(ref dm, CDS_UPDATEREGISTRY) == DISP_CHANGE_SUCCESSFUL;
         }
     }
-}
 
-namespace ZenneVio.RenmeVex.Utils
-{
     public static class VolumeControl
     {
         [DllImport("winmm.dll")]
