@@ -48,20 +48,6 @@ namespace ZenneVio.Tests
         }
 
         [Fact]
-        public void BorderPanelPaintsUnderMono()
-        {
-            using (Form form = new Form())
-            {
-                BorderPanel panel = new BorderPanel { BorderColor = Color.Red, Size = new Size(50, 50) };
-                form.Controls.Add(panel);
-                form.Show();
-                panel.Refresh();
-                Application.DoEvents();
-                Assert.Equal(Color.Red, panel.BorderColor);
-            }
-        }
-
-        [Fact]
         public void DialogsReturnWhatTheirButtonsSay()
         {
             string title = null;

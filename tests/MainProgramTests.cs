@@ -169,6 +169,22 @@ namespace ZenneVio.Tests
         }
 
         [Fact]
+        public void CameraArrivalClosesTheLockPrompt()
+        {
+            MainForm form = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+            System.Windows.Forms.Timer fallback = new System.Windows.Forms.Timer { Interval = 5000 };
+            Modal.Answer<FrmDialog>(d =>
+            {
+                fallback.Tick += delegate { fallback.Stop(); Modal.Click(d, "btnYes"); };
+                fallback.Start();
+                new Thread(() => Modal.Call(form, "CloseMessageBox")).Start();
+            });
+            DialogResult result = MessageBoxEx.Show(MessageBoxEx.MessageIcon.Information, "Locked");
+            fallback.Dispose();
+            Assert.Equal(DialogResult.Cancel, result);
+        }
+
+        [Fact]
         public void SplashShowsItsFramesAndReturns()
         {
             using (LoadForm splash = new LoadForm())

@@ -1,50 +1,113 @@
 /*
  * Stand-in for Windows' user32.dll under Mono: built into libuser32.so beside the assemblies, where
- * Mono finds it for [DllImport("user32.dll")]. Only the functions the programs call, each doing the
- * plain thing: GetSystemMetrics answers the X display's size, window lookups and device contexts
- * answer 0, hooks and display settings do nothing and report success.
+ * Mono finds it for [DllImport("user32.dll")]. Only the functions the programs call. Where Xlib can do
+ * the work it is real: GetSystemMetrics answers the X display's size, FindWindow finds a window by its
+ * title (a form's title is its X window's name under Mono), PostMessage(WM_CLOSE) sends that window
+ * WM_DELETE_WINDOW. GetDCEx answers NULL (drawing from a second X connection races with Mono's own
+ * painting, so BorderPanel draws no frame under Mono); hooks, display settings and the taskbar do
+ * nothing and report success.
  */
 #include <dlfcn.h>
 #include <stddef.h>
+#include <string.h>
 
 typedef void *(*XOpenDisplayFn)(const char *);
 typedef int (*XDisplayDimFn)(void *, int);
 typedef int (*XDefaultScreenFn)(void *);
-typedef int (*XCloseDisplayFn)(void *);
+typedef unsigned long (*XDefaultRootWindowFn)(void *);
+typedef int (*XQueryTreeFn)(void *, unsigned long, unsigned long *, unsigned long *, unsigned long **, unsigned int *);
+typedef int (*XFetchNameFn)(void *, unsigned long, char **);
+typedef int (*XFreeFn)(void *);
+typedef unsigned long (*XInternAtomFn)(void *, const char *, int);
+typedef int (*XSendEventFn)(void *, unsigned long, int, long, void *);
+typedef int (*XFlushFn)(void *);
 
 #define SM_CXSCREEN 0
 #define SM_CYSCREEN 1
+#define WM_CLOSE 0x0010
+#define CLIENT_MESSAGE 33
+
+static void *x11;
+static void *display;
+
+/* The X display, opened once; NULL without one. */
+static void *Display(void)
+{
+    if (display == NULL) {
+        x11 = x11 ? x11 : dlopen("libX11.so.6", RTLD_LAZY);
+        XOpenDisplayFn open = x11 ? (XOpenDisplayFn)dlsym(x11, "XOpenDisplay") : NULL;
+        display = open ? open(NULL) : NULL;
+    }
+    return display;
+}
 
 int GetSystemMetrics(int which)
 {
-    static int width, height;
-    if (which != SM_CXSCREEN && which != SM_CYSCREEN)
+    if ((which != SM_CXSCREEN && which != SM_CYSCREEN) || Display() == NULL)
         return 0;
-    if (width == 0) {
-        void *x11 = dlopen("libX11.so.6", RTLD_LAZY);
-        if (x11 != NULL) {
-            XOpenDisplayFn open = (XOpenDisplayFn)dlsym(x11, "XOpenDisplay");
-            XDefaultScreenFn screen = (XDefaultScreenFn)dlsym(x11, "XDefaultScreen");
-            XDisplayDimFn w = (XDisplayDimFn)dlsym(x11, "XDisplayWidth");
-            XDisplayDimFn h = (XDisplayDimFn)dlsym(x11, "XDisplayHeight");
-            XCloseDisplayFn close = (XCloseDisplayFn)dlsym(x11, "XCloseDisplay");
-            void *display = open ? open(NULL) : NULL;
-            if (display != NULL) {
-                int s = screen(display);
-                width = w(display, s);
-                height = h(display, s);
-                close(display);
-            }
-        }
+    int screen = ((XDefaultScreenFn)dlsym(x11, "XDefaultScreen"))(display);
+    return ((XDisplayDimFn)dlsym(x11, which == SM_CXSCREEN ? "XDisplayWidth" : "XDisplayHeight"))(display, screen);
+}
+
+/* The first window under (and including) window whose name is name, or 0. */
+static unsigned long FindByName(unsigned long window, const char *name)
+{
+    char *title = NULL;
+    unsigned long root, parent, *children = NULL, found = 0;
+    unsigned int count = 0, i;
+    if (((XFetchNameFn)dlsym(x11, "XFetchName"))(display, window, &title) && title != NULL) {
+        found = strcmp(title, name) == 0 ? window : 0;
+        ((XFreeFn)dlsym(x11, "XFree"))(title);
     }
-    return which == SM_CXSCREEN ? width : height;
+    if (found == 0 && ((XQueryTreeFn)dlsym(x11, "XQueryTree"))(display, window, &root, &parent, &children, &count)) {
+        for (i = 0; i < count && found == 0; i++)
+            found = FindByName(children[i], name);
+        if (children != NULL)
+            ((XFreeFn)dlsym(x11, "XFree"))(children);
+    }
+    return found;
+}
+
+void *FindWindow(const char *className, const char *windowName)
+{
+    if (windowName == NULL || Display() == NULL)
+        return NULL;
+    return (void *)FindByName(((XDefaultRootWindowFn)dlsym(x11, "XDefaultRootWindow"))(display), windowName);
+}
+
+int PostMessage(void *hwnd, int msg, void *wParam, void *lParam)
+{
+    struct {
+        int type;
+        unsigned long serial;
+        int send_event;
+        void *display;
+        unsigned long window;
+        unsigned long message_type;
+        int format;
+        long data[5];
+    } message;
+    union { char message[sizeof message]; long pad[24]; } event;
+    XInternAtomFn atom;
+    if (msg != WM_CLOSE || hwnd == NULL || Display() == NULL)
+        return 0;
+    atom = (XInternAtomFn)dlsym(x11, "XInternAtom");
+    memset(&message, 0, sizeof message);
+    message.type = CLIENT_MESSAGE;
+    message.window = (unsigned long)hwnd;
+    message.message_type = atom(display, "WM_PROTOCOLS", 0);
+    message.format = 32;
+    message.data[0] = (long)atom(display, "WM_DELETE_WINDOW", 0);
+    memset(&event, 0, sizeof event);
+    memcpy(event.message, &message, sizeof message);
+    if (!((XSendEventFn)dlsym(x11, "XSendEvent"))(display, (unsigned long)hwnd, 0, 0, &event))
+        return 0;
+    ((XFlushFn)dlsym(x11, "XFlush"))(display);
+    return 1;
 }
 
 void *GetDCEx(void *hwnd, void *clip, unsigned int flags) { return NULL; }
 int ReleaseDC(void *hwnd, void *hdc) { return 1; }
-void *FindWindow(const char *className, const char *windowName) { return NULL; }
-int PostMessage(void *hwnd, int msg, void *wParam, void *lParam) { return 0; }
-int RegisterWindowMessage(const char *name) { return 0xC000; }
 int ShowWindow(void *hwnd, int cmd) { return 0; }
 int SystemParametersInfoW(int action, int param, void *pv, int winIni) { return 1; }
 void *SetWindowsHookEx(int id, void *proc, void *module, int thread) { return (void *)1; }
