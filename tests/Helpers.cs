@@ -34,7 +34,7 @@ namespace ZenneVio.Tests
             return path;
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             try { Directory.Delete(Root, true); } catch (IOException) { }
         }

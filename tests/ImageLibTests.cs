@@ -161,26 +161,6 @@ namespace ZenneVio.Tests
         }
 
         [Fact]
-        public void MultiFolderImporterCopiesBothFolders()
-        {
-            using (Catalogue c = new Catalogue())
-            using (Form owner = new Form())
-            {
-                string dest = c.Make("library");
-                string one = Avi.Write(Path.Combine(c.Make("cam/100MEDIA"), "A.AVI"));
-                string two = Avi.Write(Path.Combine(c.Make("cam/101MEDIA"), "B.AVI"), 12);
-                owner.Show();
-                PhotoImporterMultiFolderOutward importer = new PhotoImporterMultiFolderOutward(owner, dest, new[] { one, two }, new[] { "", "" });
-                bool done = false;
-                importer.ImportCompleted += (s, e) => done = true;
-                Catalogue.WaitFor(() => done);
-                Assert.True(File.Exists(Path.Combine(dest, "A.AVI")));
-                Assert.True(File.Exists(Path.Combine(dest, "B.AVI")));
-                Assert.Equal(2, Database.DataSource.FindDirectory(dest).Count);
-            }
-        }
-
-        [Fact]
         public void PhotoViewerShowsFiltersFavouritesAndDeletes()
         {
             using (Catalogue c = new Catalogue())

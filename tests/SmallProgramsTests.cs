@@ -32,9 +32,16 @@ namespace ZenneVio.Tests
             {
                 File.Delete(ParentControlCfg.FilePath);
                 string work = folders.Make("work");
-                Process p = Modal.Start("PasswordTool.exe", "\"0|secret\"", work);
-                p.StandardError.ReadToEnd();
-                p.WaitForExit();
+                string current = Directory.GetCurrentDirectory();
+                Directory.SetCurrentDirectory(work);
+                try
+                {
+                    Modal.RunMain("PasswordTool", "0|secret");
+                }
+                finally
+                {
+                    Directory.SetCurrentDirectory(current);
+                }
                 ParentControlCfg.FilePath = Path.Combine(work, "Setting.xml");
                 Assert.Equal(ParentControlCfg.MD5Encrypt("secret"), ParentControlCfg.GetCfgValue("PasswordSave"));
             }

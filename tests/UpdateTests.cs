@@ -75,7 +75,7 @@ namespace ZenneVio.Tests
             return output;
         }
 
-        public new void Dispose()
+        public override void Dispose()
         {
             Server.Stop();
             base.Dispose();

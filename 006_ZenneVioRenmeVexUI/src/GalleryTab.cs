@@ -303,7 +303,7 @@ namespace ZenneVio.RenmeVex.UI
                         _frmPalyer.PlayStatusChanged += new EventHandler<Playparas>(PlayEvents);
                         _frmPalyer.Show(this);
                         // Play stays disabled while the player runs; PlayEvents enables it again
-                        // when the state leaves Play.
+                        // when the state leaves Playing.
                         btnPlayVideo.Enabled = false;
                     }
                     break;

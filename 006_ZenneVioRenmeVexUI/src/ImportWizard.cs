@@ -355,7 +355,7 @@ namespace ZenneVio.RenmeVex.UI
 
             foreach (string filePath in files)
             {
-                // Keeps the file name only; a path without a backslash is kept whole, because
+                // Keeps the file name only; a path without a separator is kept whole, because
                 // LastIndexOf gives -1.
                 list.Add(filePath.Substring(filePath.LastIndexOf(Path.DirectorySeparatorChar) + 1));
             }

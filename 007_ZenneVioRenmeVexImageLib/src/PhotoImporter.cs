@@ -679,7 +679,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		/// <returns>dataRow of datadirectory</returns>
 		public static DataSet.Directory_TableRow FindDiretoryData(string dirPath)
 		{
-			// A path ending in a backslash has an empty short name and returns null without a
+			// A path ending in a separator has an empty short name and returns null without a
 			// lookup.
 			string dirShortName = dirPath.Substring(dirPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			if(dirShortName == "")
@@ -815,7 +815,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		public static bool ImportFileData(string filePath, string checksumCode, Utils.Common.MediaType type, bool importFlage)
 		{
 			string fullPath = filePath;
-			// filePath must contain a backslash. A path ending in one gives an empty name and
+			// filePath must contain a separator. A path ending in one gives an empty name and
 			// returns false.
 			string dirPath = fullPath.Substring(0, fullPath.LastIndexOf(Path.DirectorySeparatorChar));
 			DataSet.Directory_TableRow dirData = ImportDirectoryData(dirPath, false);

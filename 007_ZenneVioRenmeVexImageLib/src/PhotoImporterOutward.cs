@@ -645,7 +645,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			if (!dirName.EndsWith(":"))
 			{
 				// The directory name is the last path segment, and a drive root such as "E:" keeps
-				// its full text. The lookup still uses the full dirPath, so the trailing backslash
+				// its full text. The lookup still uses the full dirPath, so the trailing separator
 				// affects whether an existing row is found.
 				dirName = dirName.Substring(dirPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			}

@@ -497,8 +497,8 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// <returns></returns>
         public Image GetThumbnail(string filePath)
         {
-            // The path is split at the last backslash, so "C:\Pics\a.jpg" gives directory
-            // "C:\Pics" and file "a.jpg". A path without a backslash makes Substring throw
+            // The path is split at the last separator, so "C:\Pics\a.jpg" gives directory
+            // "C:\Pics" and file "a.jpg". A path without a separator makes Substring throw
             // ArgumentOutOfRangeException. The directory must match a box's Path exactly,
             // including case.
             string dirPath = filePath.Substring(0, filePath.LastIndexOf(Path.DirectorySeparatorChar));
