@@ -77,29 +77,29 @@ void *FindWindow(const char *className, const char *windowName)
 
 int PostMessage(void *hwnd, int msg, void *wParam, void *lParam)
 {
-    struct {
-        int type;
-        unsigned long serial;
-        int send_event;
-        void *display;
-        unsigned long window;
-        unsigned long message_type;
-        int format;
-        long data[5];
-    } message;
-    union { char message[sizeof message]; long pad[24]; } event;
+    union {
+        struct {
+            int type;
+            unsigned long serial;
+            int send_event;
+            void *display;
+            unsigned long window;
+            unsigned long message_type;
+            int format;
+            long data[5];
+        } message;
+        long pad[24];
+    } event;
     XInternAtomFn atom;
     if (msg != WM_CLOSE || hwnd == NULL || Display() == NULL)
         return 0;
     atom = (XInternAtomFn)dlsym(x11, "XInternAtom");
-    memset(&message, 0, sizeof message);
-    message.type = CLIENT_MESSAGE;
-    message.window = (unsigned long)hwnd;
-    message.message_type = atom(display, "WM_PROTOCOLS", 0);
-    message.format = 32;
-    message.data[0] = (long)atom(display, "WM_DELETE_WINDOW", 0);
     memset(&event, 0, sizeof event);
-    memcpy(event.message, &message, sizeof message);
+    event.message.type = CLIENT_MESSAGE;
+    event.message.window = (unsigned long)hwnd;
+    event.message.message_type = atom(display, "WM_PROTOCOLS", 0);
+    event.message.format = 32;
+    event.message.data[0] = (long)atom(display, "WM_DELETE_WINDOW", 0);
     if (!((XSendEventFn)dlsym(x11, "XSendEvent"))(display, (unsigned long)hwnd, 0, 0, &event))
         return 0;
     ((XFlushFn)dlsym(x11, "XFlush"))(display);
