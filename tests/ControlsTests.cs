@@ -65,6 +65,23 @@ namespace ZenneVio.Tests
         }
 
         [Fact]
+        public void BorderPanelDrawsItsFrame()
+        {
+            using (Form form = new Form())
+            using (Bitmap shot = new Bitmap(3, 3))
+            using (Graphics screen = Graphics.FromImage(shot))
+            {
+                BorderPanel panel = new BorderPanel { BorderColor = Color.Red, Location = new Point(20, 20), Size = new Size(60, 40) };
+                form.Controls.Add(panel);
+                form.Show();
+                panel.Refresh();
+                screen.CopyFromScreen(panel.PointToScreen(Point.Empty), Point.Empty, shot.Size);
+                Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(0, 0).ToArgb());
+                Assert.NotEqual(Color.Red.ToArgb(), shot.GetPixel(2, 2).ToArgb());
+            }
+        }
+
+        [Fact]
         public void ColorSliderMovesOnClickAndDragAndRaisesScroll()
         {
             TestSlider slider = new TestSlider { Size = new Size(110, 20), Maximum = 100 };

@@ -3,8 +3,9 @@
  * Mono finds it for [DllImport("user32.dll")]. Only the functions the programs call. Where Xlib can do
  * the work it is real: GetSystemMetrics answers the X display's size, FindWindow finds a window by its
  * title (a form's title is its X window's name under Mono), PostMessage(WM_CLOSE) sends that window
- * WM_DELETE_WINDOW. GetDCEx answers NULL (drawing from a second X connection races with Mono's own
- * painting, so BorderPanel draws no frame under Mono); hooks, display settings and the taskbar do
+ * WM_DELETE_WINDOW, GetDCEx gives a libgdiplus graphics on the window made on Mono's own X display
+ * (System.Drawing's GDIPlus.Display, read through the Mono runtime), so BorderPanel draws its frame in
+ * order with Mono's painting, and ReleaseDC deletes it; hooks, display settings and the taskbar do
  * nothing and report success.
  */
 #include <dlfcn.h>
@@ -21,6 +22,12 @@ typedef int (*XFreeFn)(void *);
 typedef unsigned long (*XInternAtomFn)(void *, const char *, int);
 typedef int (*XSendEventFn)(void *, unsigned long, int, long, void *);
 typedef int (*XFlushFn)(void *);
+typedef void *(*MonoLookupFn)(void *, const char *);
+typedef void *(*MonoClassFromNameFn)(void *, const char *, const char *);
+typedef void *(*MonoVTableFn)(void *, void *);
+typedef void (*MonoStaticGetFn)(void *, void *, void *);
+typedef int (*GdipFromDrawableFn)(unsigned long, void *, void **);
+typedef int (*GdipDeleteFn)(void *);
 
 #define SM_CXSCREEN 0
 #define SM_CYSCREEN 1
@@ -29,6 +36,7 @@ typedef int (*XFlushFn)(void *);
 
 static void *x11;
 static void *display;
+static void *gdiplus;
 
 /* The X display, opened once; NULL without one. */
 static void *Display(void)
@@ -106,8 +114,34 @@ int PostMessage(void *hwnd, int msg, void *wParam, void *lParam)
     return 1;
 }
 
-void *GetDCEx(void *hwnd, void *clip, unsigned int flags) { return NULL; }
-int ReleaseDC(void *hwnd, void *hdc) { return 1; }
+/* A graphics on hwnd made on the X display Mono's forms paint with (GDIPlus.Display), or NULL. */
+void *GetDCEx(void *hwnd, void *clip, unsigned int flags)
+{
+    void *mono = dlopen(NULL, RTLD_LAZY);
+    void *(*imageLoaded)(const char *) = mono ? (void *(*)(const char *))dlsym(mono, "mono_image_loaded") : NULL;
+    void *(*domain)(void) = mono ? (void *(*)(void))dlsym(mono, "mono_domain_get") : NULL;
+    void *image, *class, *field, *vtable, *monoDisplay = NULL, *graphics = NULL;
+    GdipFromDrawableFn create;
+    gdiplus = gdiplus ? gdiplus : dlopen("libgdiplus.so.0", RTLD_LAZY);
+    create = gdiplus ? (GdipFromDrawableFn)dlsym(gdiplus, "GdipCreateFromXDrawable_linux") : NULL;
+    if (hwnd == NULL || create == NULL || imageLoaded == NULL || domain == NULL
+        || (image = imageLoaded("System.Drawing")) == NULL
+        || (class = ((MonoClassFromNameFn)dlsym(mono, "mono_class_from_name"))(image, "System.Drawing", "GDIPlus")) == NULL
+        || (field = ((MonoLookupFn)dlsym(mono, "mono_class_get_field_from_name"))(class, "Display")) == NULL
+        || (vtable = ((MonoVTableFn)dlsym(mono, "mono_class_vtable"))(domain(), class)) == NULL)
+        return NULL;
+    ((MonoStaticGetFn)dlsym(mono, "mono_field_static_get_value"))(vtable, field, &monoDisplay);
+    if (monoDisplay == NULL || create((unsigned long)hwnd, monoDisplay, &graphics) != 0)
+        return NULL;
+    return graphics;
+}
+
+int ReleaseDC(void *hwnd, void *hdc)
+{
+    GdipDeleteFn release = gdiplus ? (GdipDeleteFn)dlsym(gdiplus, "GdipDeleteGraphics") : NULL;
+    return hdc != NULL && release != NULL && release(hdc) == 0;
+}
+
 int ShowWindow(void *hwnd, int cmd) { return 0; }
 int SystemParametersInfoW(int action, int param, void *pv, int winIni) { return 1; }
 void *SetWindowsHookEx(int id, void *proc, void *module, int thread) { return (void *)1; }
