@@ -164,6 +164,63 @@ namespace ZenneVio.Tests
         }
 
         [Fact]
+        public void DownloadsWhoseChecksumDiffersAreNeitherStartedNorWrittenToTheCamera()
+        {
+            using (UpdateFolders f = new UpdateFolders())
+            {
+                f.AddInstaller("1.0.0.1");
+                Modal.Answer<FrmDialog>(d => Modal.Click(d, "btnOK"));
+                UpdateProcess software = new UpdateProcess("", "http://127.0.0.1:" + f.Port + "/files/software/1.0.0.1.exe", "", "0123");
+                software.ShowDialog();
+                Assert.False(software.SetUpNow);
+                System.Threading.Thread.Sleep(1000);
+                Assert.False(File.Exists(Path.Combine(Folder.GetUpdateFolder(), "installed")));
+
+                string drive = f.AddCameraAndFirmware("1.01", "1.02");
+                RenmeVex.ImageLib.Common.GetImportDrives().Add(drive);
+                try
+                {
+                    RenmeVex.ImageLib.Common.GetFWVersionInfo();
+                    RenmeVex.ImageLib.Common.NewFWVer = "1.02";
+                    UpdateProcess firmware = new UpdateProcess("http://127.0.0.1:" + f.Port + "/files/firmware/1.02.zip", "", "0123", "");
+                    firmware.ShowDialog();
+                    Assert.Equal(SoftHardwareUpdate.UpdateCode.UpdateFirmFail, firmware.UpdateCode);
+                    Assert.Equal("SQFWVER.1.01", File.ReadAllText(drive + "SQFWVER.txt"));
+                    Assert.False(File.Exists(drive + "FW.bin"));
+                }
+                finally
+                {
+                    RenmeVex.ImageLib.Common.GetImportDrives().Clear();
+                }
+            }
+        }
+
+        [Fact]
+        public void AfterANetworkErrorTheNextCheckRunsAgain()
+        {
+            using (UpdateFolders f = new UpdateFolders())
+            {
+                string drive = f.AddCameraAndFirmware("1.01", "1.02");
+                RenmeVex.ImageLib.Common.GetImportDrives().Add(drive);
+                f.Server.Stop();
+                try
+                {
+                    ZenneVio.RenmeVex.SoftwareUpdate.MainForm form = new ZenneVio.RenmeVex.SoftwareUpdate.MainForm();
+                    int shown = 0;
+                    Modal.Answer<FrmDialog>(d => { shown++; Modal.Click(d, "btnOK"); });
+                    form.HardAndSoftwareUpdate(true);
+                    Modal.Answer<FrmDialog>(d => { shown++; Modal.Click(d, "btnOK"); });
+                    form.HardAndSoftwareUpdate(true);
+                    Assert.Equal(2, shown);
+                }
+                finally
+                {
+                    RenmeVex.ImageLib.Common.GetImportDrives().Clear();
+                }
+            }
+        }
+
+        [Fact]
         public void SecondUpdaterOnlyLogsAndExits()
         {
             Process first = Modal.Start(Updater, "");

@@ -64,6 +64,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
                             XmlNode xnode = xdoc.SelectSingleNode("//Update");
                             ImageLib.Common.NewFWVer = xnode.Attributes["NewVersion"].Value;
                             urlf = xnode.Attributes["URL"].Value;
+                            checkf = xnode.Attributes["Checksum"].Value;
                         }
                         catch
                         {
@@ -76,6 +77,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
                         {
                             FrmDialog dialog = new FrmDialog(Resources.Strings.notifyIconMiddleText, Resources.Strings.MaybeNoInternetAccess, Utils.Common.MyDialogType.OK);
                             dialog.ShowDialog(this);
+                            updating = false;
                             return;
                         }
                     }
@@ -97,6 +99,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
                     xdoc.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + rstS);
                     XmlNode xnode = xdoc.SelectSingleNode("//Update");
                     urls = xnode.Attributes["URL"].Value;
+                    checks = xnode.Attributes["Checksum"].Value;
                 }
                 catch
                 {
@@ -142,7 +145,9 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
                         dlg.Change2FirmwareStyle();
                         dlg.ShowDialog(this);
                     }
+                    downloadFile.Dispose();
                 }
+                frmDialogTip.Dispose();
             }
             else if (bGet)
             {

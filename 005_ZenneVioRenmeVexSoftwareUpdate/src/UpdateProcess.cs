@@ -117,6 +117,11 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
             try
             {
                 //fw_file_path: zip file path
+                // A fresh download is checked before its images reach the device.
+                if (fireware_checksum != Checksum.GetChecksum(fw_file_path))
+                {
+                    throw new InvalidDataException("Checksum mismatch: " + fw_file_path);
+                }
                 string unZipFilePath = Path.Combine(Folder.GetUpdateFolder(), "FwData\\");
 
                 if (Directory.Exists(unZipFilePath))
@@ -157,7 +162,9 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
                 string strNewPath = Path.Combine(Folder.GetUpdateFolder(), "SQFWVER." + ImageLib.Common.NewFWVer + ".zip");
                 if (File.Exists(strNewPath))
                 { 
-                    File.Delete(fw_file_path);
+                    // A download that already carries the versioned name is the kept copy.
+                    if (strNewPath != fw_file_path)
+                        File.Delete(fw_file_path);
                 }
                 else
                 {
@@ -242,13 +249,17 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
             try
             {
                 FileInfo fileInfo = new FileInfo(sw_file_path);
+                    if (software_checksum != Checksum.GetChecksum(sw_file_path))
+                    {
+                        throw new InvalidDataException("Checksum mismatch: " + sw_file_path);
+                    }
                     try
                     {
                         Process.Start(this.sw_file_path);
+                        m_setupNow = true;
                     }
                     catch 
                     {}
-                    m_setupNow = true;
                     if (this.InvokeRequired)
                     {
                         this.Invoke(new CloseWindowHandle(CloseWindow));
