@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -122,6 +123,12 @@ namespace ZenneVio.Tests
             }
         }
 
+        /// <summary>
+        /// Sets the user this thread's file accesses are checked as (Linux).
+        /// </summary>
+        [DllImport("libc")]
+        private static extern int setfsuid(int uid);
+
         [Fact]
         public void CameraPlugInStartsTheVideoSoftware()
         {
@@ -132,9 +139,20 @@ namespace ZenneVio.Tests
                 string marker = Path.Combine(f.Root, "started");
                 File.WriteAllText(Path.Combine(f.Root, "p.cs"), "class P { static void Main() { System.IO.File.WriteAllText(@\"" + marker + "\", \"\"); } }");
                 Process.Start("mcs", "-out:\"" + program + "\" \"" + Path.Combine(f.Root, "p.cs") + "\"").WaitForExit();
+                string camera = f.Make("camera");
+                // A protected system folder on the drive that the reading user may not open.
+                Process.Start("chmod", "000 \"" + f.Make("camera/System Volume Information") + "\"").WaitForExit();
                 try
                 {
-                    Modal.Call(form, "_driverDetector_DevicePlugin", null, new DriveDetectorEventArgs(f.Make("camera")));
+                    setfsuid(65534);
+                    try
+                    {
+                        Modal.Call(form, "_driverDetector_DevicePlugin", null, new DriveDetectorEventArgs(camera));
+                    }
+                    finally
+                    {
+                        setfsuid(0);
+                    }
                     for (int i = 0; i < 100 && !File.Exists(marker); i++)
                         Thread.Sleep(100);
                     Assert.True(File.Exists(marker));

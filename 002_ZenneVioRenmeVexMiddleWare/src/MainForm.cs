@@ -130,6 +130,10 @@ namespace ZenneVio.RenmeVex.MiddleWare
                 TraceMiddleware.Error("Read remove device IO ERROR!", ex);
                 return;
             }
+            catch (UnauthorizedAccessException ex)
+            {
+                TraceMiddleware.Error("Read remove device access denied!", ex);
+            }
             catch (ArgumentException ex)
             {
                 TraceMiddleware.Error("Read remove device ArgumentException!", ex);
@@ -409,11 +413,11 @@ namespace ZenneVio.RenmeVex.MiddleWare
             FrmDialog frmd = null;
             if (!string.IsNullOrEmpty(swLink))
             {
-                frmd = new FrmDialog(Resources.Strings.notifyIconMiddleText, e.ToString(), Utils.Common.MyDialogType.Error);
+                frmd = new FrmDialog(Resources.Strings.notifyIconMiddleText, e.Data, Utils.Common.MyDialogType.Error);
             }
             else
             {
-                frmd = new FrmDialog(Resources.Strings.notifyIconMiddleTextFW, e.ToString(), Utils.Common.MyDialogType.Error);
+                frmd = new FrmDialog(Resources.Strings.notifyIconMiddleTextFW, e.Data, Utils.Common.MyDialogType.Error);
             }           
             frmd.ShowDialog(this);
         }
