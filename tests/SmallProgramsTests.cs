@@ -34,16 +34,24 @@ namespace ZenneVio.Tests
                 string work = folders.Make("work");
                 string current = Directory.GetCurrentDirectory();
                 Directory.SetCurrentDirectory(work);
+                string settings = ParentControlCfg.FilePath;
                 try
                 {
                     Modal.RunMain("PasswordTool", "0|secret");
+                    ParentControlCfg.FilePath = Path.Combine(work, "Setting.xml");
+                    Assert.Equal(ParentControlCfg.MD5Encrypt("secret"), ParentControlCfg.GetCfgValue("PasswordSave"));
+
+                    // The reset clears the password in the same fallback file.
+                    Modal.Answer<Form>(f => f.DialogResult = DialogResult.OK);
+                    Modal.RunMain("PasswordTool");
+                    ParentControlCfg.FilePath = Path.Combine(work, "Setting.xml");
+                    Assert.Equal("", ParentControlCfg.GetCfgValue("PasswordSave"));
+                    Assert.False(File.Exists(settings));
                 }
                 finally
                 {
                     Directory.SetCurrentDirectory(current);
                 }
-                ParentControlCfg.FilePath = Path.Combine(work, "Setting.xml");
-                Assert.Equal(ParentControlCfg.MD5Encrypt("secret"), ParentControlCfg.GetCfgValue("PasswordSave"));
             }
         }
 

@@ -40,7 +40,7 @@ namespace PasswordTool
                 Utils.ResourceCulture rc = new Utils.ResourceCulture();
                 PasswordTool.Resources.Strings.Culture = rc.CI;
 
-                Utils.ParentControlCfg.FilePath = Path.Combine(Utils.Folder.GetAllUserSoftwareExtendFolder(), @"UserData\Setting.xml");
+                if (file.Exists) Utils.ParentControlCfg.FilePath = Path.Combine(Utils.Folder.GetAllUserSoftwareExtendFolder(), @"UserData\Setting.xml");
                 if (MessageBox.Show(PasswordTool.Resources.Strings.PasswordReset, "", System.Windows.Forms.MessageBoxButtons.OKCancel) == DialogResult.OK)
                 {
                     Utils.ParentControlCfg.SetCfgValue("PasswordSave", "");
