@@ -35,6 +35,7 @@ namespace ZenneVio.RenmeVex.Controls
 					Rectangle rect = new Rectangle(0, 0, width, height);
 					ControlPaint.DrawBorder(g, rect, this.borderColor, ButtonBorderStyle.Solid);
 					message.Result = (IntPtr)1;
+					g.Dispose();
 					ReleaseDC(message.HWnd, hDC);
 				}
 			}
