@@ -370,7 +370,10 @@ namespace ZenneVio.RenmeVex.DrawEngine
         {
             // The whole client area is filled with BackColor first, since AllPaintingInWmPaint
             // skips the separate background erase.
-            g.FillRectangle(new SolidBrush(BackColor),ClientRectangle);
+            using (SolidBrush backBrush = new SolidBrush(BackColor))
+            {
+                g.FillRectangle(backBrush, ClientRectangle);
+            }
             g.FillRectangle(Brushes.White, _whiteRectangle);
         }
 
@@ -454,6 +457,10 @@ namespace ZenneVio.RenmeVex.DrawEngine
                         {
                             _frameImage = null;
                         }
+                        if (_overlayImage != null)
+                        {
+                            _overlayImage.Dispose();
+                        }
                         if (((AllDrawSurface)ub._surface)._overLayImage != null)
                         {
                             _overlayImage = (Image)((AllDrawSurface)ub._surface)._overLayImage.Clone();
@@ -491,9 +498,17 @@ namespace ZenneVio.RenmeVex.DrawEngine
                         {
                             _frameImage = (Image)((WholeSurface)ub._surface)._frame._image.Clone();
                         }
+                        else
+                        {
+                            _frameImage = null;
+                        }
                         if (((WholeSurface)ub._surface)._overlay._image != null)
                         {
                             _overlayImage = (Image)((WholeSurface)ub._surface)._overlay._image.Clone();
+                        }
+                        else
+                        {
+                            _overlayImage = null;
                         }
                         // A whole-picture step may undo a rotation that swapped width and height,
                         // so the work area and zoom are recomputed.
@@ -601,9 +616,9 @@ namespace ZenneVio.RenmeVex.DrawEngine
             }
             if (bDraw)
             {
+                _drawChange = true;
                 if (DrawChanged != null)
                 {
-                    _drawChange = true;
                     DrawChanged.Invoke(this, new EventArgs());
                 }
                 if (_bufferUndoObject != null)
@@ -646,6 +661,9 @@ namespace ZenneVio.RenmeVex.DrawEngine
                             break;
                         case Layer.Frame:
                             _frameImage = ((FrameSurface)_bufferUndoObject._surface)._image;
+                            break;
+                        case Layer.OverLay:
+                            _overlayImage = ((OverFrameSurface)_bufferUndoObject._surface)._image;
                             break;
                         case Layer.AllDraw:
                             _drawImage = ((AllDrawSurface)_bufferUndoObject._surface)._drawImage;
@@ -780,23 +798,33 @@ namespace ZenneVio.RenmeVex.DrawEngine
             BeginCustomDraw();
             if (_backImage != null)
             {
-                // Each layer is rotated on a clone, so the snapshot still holds the unrotated
-                // images for Undo.
+                // Each layer is rotated on a clone that replaces the live image; the snapshot
+                // keeps its own unrotated copies for Undo.
                 Image rotateBack = (Image)_backImage.Clone();
                 rotateBack.RotateFlip(rotateFlipType);
+                _backImage.Dispose();
                 _backImage = rotateBack;
             }
             if (_drawImage != null)
             {
                 Image drawImage = (Image)_drawImage.Clone();
                 drawImage.RotateFlip(rotateFlipType);
+                _drawImage.Dispose();
                 _drawImage = drawImage;
             }
             if (_frameImage != null)
             {
                 Image frameImage = (Image)_frameImage.Clone();
                 frameImage.RotateFlip(rotateFlipType);
+                _frameImage.Dispose();
                 _frameImage = frameImage;
+            }
+            if (_overlayImage != null)
+            {
+                Image overlayImage = (Image)_overlayImage.Clone();
+                overlayImage.RotateFlip(rotateFlipType);
+                _overlayImage.Dispose();
+                _overlayImage = overlayImage;
             }
             // A 90 or 270 degree turn swaps width and height, so the work area and zoom are
             // refitted before committing.
@@ -971,6 +999,10 @@ namespace ZenneVio.RenmeVex.DrawEngine
                 // MergeImage reloads it from _framePath for full resolution. Copying into a new
                 // Bitmap lets the file bitmap be disposed at once, which releases the lock
                 // Image.FromFile holds on the file.
+                if (_frameImage != null)
+                {
+                    _frameImage.Dispose();
+                }
                 _frameImage = new Bitmap(tempFrame, WorkArea.Width, WorkArea.Height);
                 tempFrame.Dispose();
             }
@@ -989,6 +1021,10 @@ namespace ZenneVio.RenmeVex.DrawEngine
                 Rectangle rect = WorkAreaRect2SelfRect(WorkArea);
                 // Sized to the work area like the frame. MergeImage reloads it from _overLayPath
                 // at image size.
+                if (_overlayImage != null)
+                {
+                    _overlayImage.Dispose();
+                }
                 _overlayImage = new Bitmap(tempFrame, WorkArea.Width, WorkArea.Height);
                 tempFrame.Dispose();
             }
@@ -1077,7 +1113,10 @@ namespace ZenneVio.RenmeVex.DrawEngine
             // The last frame is painted into the draw layer through the scaled Graphics property.
             // _animateRect, given in work-area coordinates, therefore maps to image pixels, and
             // the frame stays in the picture after the animation ends.
-            Graphics.DrawImage(_animateImage.ActiveImage,_animateRect);
+            using (Graphics g = Graphics)
+            {
+                g.DrawImage(_animateImage.ActiveImage, _animateRect);
+            }
             this.Invalidate();
         }
         void _animateImage_OnFrameChanged(object sender, EventArgs e)
@@ -1169,7 +1208,7 @@ namespace ZenneVio.RenmeVex.DrawEngine
                 }
                 else
                 {
-                    width = Width;
+                    width = destw;
                     height = (int)(destw * ((float)imageh / (float)imagew));
                 }
             }
@@ -1451,6 +1490,7 @@ namespace ZenneVio.RenmeVex.DrawEngine
                     {
                         g.DrawImage(FontPage, 0, 0);
                     }
+                    g.Dispose();
 
                     return bit;
                 }
