@@ -618,6 +618,8 @@ namespace ZenneVio.RenmeVex.UI
                             XmlNode node = xmldoc.SelectSingleNode("//Update");
                             ZenneVio.RenmeVex.ImageLib.Common.NewFWVer = node.Attributes["NewVersion"].Value;
                             sFirmWareFileName = node.Attributes["URL"].Value;
+                            // UpdateProcess takes this as the firmware checksum.
+                            sOldSoftWareVersion = node.Attributes["Checksum"].Value;
                         }
                         catch
                         {
@@ -643,6 +645,8 @@ namespace ZenneVio.RenmeVex.UI
                     xmldoc.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + sSoftWareVersion);
                     XmlNode node = xmldoc.SelectSingleNode("//Update");
                     sToolUrlAddress = node.Attributes["URL"].Value;
+                    // UpdateProcess takes this as the software checksum.
+                    sNewSoftWareVersion = node.Attributes["Checksum"].Value;
                 }
                 catch
                 {
