@@ -123,6 +123,51 @@ namespace ZenneVio.Tests
                 Modal.Answer<FrmDialog>(d => Modal.Click(d, "btnYes"));
                 Modal.Call(w.Gallery, "m_PhotoViewer_KeyDown", w.Viewer, new KeyEventArgs(Keys.Delete));
                 Assert.Equal(1, w.Viewer.GetAllFiles().Count);
+
+                // A photo in the catalogue is named as a photo when it is removed.
+                string library = Path.Combine(w.Catalogue.Root, "library");
+                using (Bitmap photo = new Bitmap(32, 24))
+                    photo.Save(Path.Combine(library, "p.png"));
+                PhotoImporter.ImportFileData(PhotoImporter.ImportDirectoryData(library, false), "p.png", Checksum.GetChecksum(Path.Combine(library, "p.png")), RenmeVex.Utils.Common.MediaType.Photo, true);
+                Modal.Call(w.Gallery, "btnFilterByNone_Click", null, EventArgs.Empty);
+                DirectoryBox box = w.Viewer.Controls.OfType<DirectoryBox>().Single();
+                box.SelectAllFiles(false);
+                box.SelectSpecialFile(box.Controls.OfType<PhotoUnitBox>().Single(t => t.FileName == "p.png"));
+                string message = null;
+                Modal.Answer<FrmDialog>(d => { message = d.Controls[2].Text; Modal.Click(d, "btnYes"); });
+                Modal.Call(w.Gallery, "m_PhotoViewer_KeyDown", w.Viewer, new KeyEventArgs(Keys.Delete));
+                Assert.Equal("Do you want to remove the selected photo?", message);
+                Assert.Equal(1, w.Viewer.GetAllFiles().Count);
+            }
+        }
+
+        [Fact]
+        public void PlugInsQueuedTogetherOpenOneImportWizard()
+        {
+            using (MainWindow w = new MainWindow())
+            {
+                int most = 0;
+                // A timer, not Idle: its ticks reach the wizard's modal loop run from DoEvents.
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    ImportWizard[] open = Application.OpenForms.OfType<ImportWizard>().Where(f => f.Visible).ToArray();
+                    most = Math.Max(most, open.Length);
+                    if (open.Length > 0)
+                        open[open.Length - 1].Close();
+                };
+                timer.Start();
+                try
+                {
+                    Modal.Call(w.Gallery, "_driverDetector_DevicePlugin", null, new DriveDetectorEventArgs("camera"));
+                    Modal.Call(w.Gallery, "_driverDetector_DevicePlugin", null, new DriveDetectorEventArgs("camera"));
+                    Catalogue.WaitFor(() => most > 0 && Modal.Field<ImportWizard>(w.Gallery, "importWizard") == null);
+                }
+                finally
+                {
+                    timer.Dispose();
+                }
+                Assert.Equal(1, most);
             }
         }
 
@@ -193,6 +238,14 @@ namespace ZenneVio.Tests
                 Modal.Call(splash, "RunAnimate");
                 Assert.Equal(new Size(400, 300), splash.BackgroundImage.Size);
             }
+
+            // The splash runs on its own thread, which closes it once the program is idle.
+            MainForm form = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+            Thread thread = new Thread(() => Modal.Call(form, "SplashWindow")) { IsBackground = true };
+            thread.Start();
+            Catalogue.WaitFor(() => Modal.Field<LoadForm>(form, "LF") != null && Modal.Field<LoadForm>(form, "LF").IsHandleCreated);
+            Modal.Call(form, "OnApplicationIdle", null, EventArgs.Empty);
+            Assert.True(thread.Join(10000));
         }
     }
 }

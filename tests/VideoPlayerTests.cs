@@ -100,6 +100,17 @@ namespace ZenneVio.Tests
                 Modal.Field<BitmapButton>(player, "btnSmall").PerformClick();
                 Assert.Equal(new Size(64, 48), video.Size);
                 player.Close();
+
+                // A clip whose header gives no frame size plays without the size buttons.
+                using (FileStream file = new FileStream(Path.Combine(w.Catalogue.Root, "library", "a.avi"), FileMode.Open))
+                {
+                    file.Position = 64;
+                    file.Write(new byte[8], 0, 8);
+                }
+                player = OpenPlayer(w, "a.avi");
+                Assert.True(player.Visible);
+                Assert.False(Modal.Field<BitmapButton>(player, "btnFull").Visible);
+                player.Close();
             }
         }
 

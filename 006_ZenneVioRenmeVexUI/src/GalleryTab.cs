@@ -115,6 +115,9 @@ namespace ZenneVio.RenmeVex.UI
         #region button event
         private void btnImport_Click(object sender, EventArgs e)
         {
+            // A queued plug-in that runs while the wizard is open does not open a second one.
+            if (importWizard != null)
+                return;
             PlayState ps = new PlayState();
             // Any playing clip is paused for the dialog and resumed after it. With no player, ps
             // is never read, because PlayClip needs a player.
@@ -125,6 +128,7 @@ namespace ZenneVio.RenmeVex.UI
             PlayClip(ps);
             // The reference is cleared only after the modal wizard closes, so plug-ins during the
             // dialog are ignored.
+            importWizard.Dispose();
             importWizard = null;
         }
 
@@ -269,6 +273,7 @@ namespace ZenneVio.RenmeVex.UI
                         if (!_frmPalyer.IsVideoInit)
                         {
                             MessageBoxEx.Show(MessageBoxEx.MessageIcon.Information, UI.Resources.Strings.CodecIncorrect);
+                            _frmPalyer.Dispose();
                             _frmPalyer = null;
                             return;
                         }
@@ -278,6 +283,7 @@ namespace ZenneVio.RenmeVex.UI
                         {
                             MemoryStream stream = new MemoryStream();
                             thumb.Save(stream, ImageFormat.Png);
+                            thumb.Dispose();
                             // This check runs only when the database already has a thumbnail. Yes
                             // rebuilds the thumbnail and goes on; any other answer cancels
                             // playback.
@@ -292,6 +298,7 @@ namespace ZenneVio.RenmeVex.UI
                                 }
                                 else
                                 {
+                                    _frmPalyer.Dispose();
                                     _frmPalyer = null;
                                     return;
                                 }
@@ -396,6 +403,10 @@ namespace ZenneVio.RenmeVex.UI
                     {
                         str = UI.Resources.Strings.DelVideos;
                     }
+                    else
+                    {
+                        str = UI.Resources.Strings.DelPhotos;
+                    }
                 }
                 else
                 {
@@ -408,6 +419,10 @@ namespace ZenneVio.RenmeVex.UI
                 if (type == MediaType.Video)
                 {
                     str = UI.Resources.Strings.DelVideo;
+                }
+                else
+                {
+                    str = UI.Resources.Strings.DelPhoto;
                 }
             }
             // Only an explicit Yes deletes; any other answer keeps the files.
@@ -453,8 +468,9 @@ namespace ZenneVio.RenmeVex.UI
             
             switch (whichType)
             {
-                // Photos leave the button states as they are.
+                // A photo can't be played.
                 case MediaType.Photo:
+                    btnPlayVideo.Enabled = false;
                     break;
                 case MediaType.Video:
                     btnDelete.Enabled = true;

@@ -286,8 +286,10 @@ namespace ZenneVio.RenmeVex.UI
 
         private void LoadExtendDirctories(List<string> sourDirList, bool recursive)
         {
-            // Resets the cursor before filling, so LoadNextDirectory starts from the first entry.
+            // Resets the cursor and the list before filling, so LoadNextDirectory starts from the
+            // first entry and folders loaded before are not walked again.
             m_Index = 0;
+            m_DirList = new List<string>();
             AddDirectories(sourDirList, recursive);
             LoadNextDirectory();
         }
@@ -745,6 +747,7 @@ namespace ZenneVio.RenmeVex.UI
                         LoadExtendFiles(sourDirPath, m_DestDirPath, files, true);
                     }
                 }
+                openFileDialog.Dispose();
             }
 
             // The mode is recorded after loading has been started; AddDrive, RemoveDrive and the

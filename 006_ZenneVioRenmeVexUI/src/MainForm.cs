@@ -348,7 +348,7 @@ namespace ZenneVio.RenmeVex.UI
                 if (LF.InvokeRequired)
                 {
                     // We're not in the UI thread, so we need to call Invoke
-                    Invoke(new CloseSplashHandler(CloseSplash));
+                    LF.Invoke(new CloseSplashHandler(CloseSplash));
                 }
                 else
                 {

@@ -57,6 +57,7 @@ namespace ZenneVio.RenmeVex.UI
                 if (null != parentPassword && !parentPassword.IsDisposed)
                 {
                     parentPassword.ShowDialog(this);
+                    parentPassword.Dispose();
                 }
                 // When a password is set, nothing is restored here; exiting is left to the
                 // password dialog.

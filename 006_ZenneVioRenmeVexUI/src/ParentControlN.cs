@@ -705,6 +705,7 @@ namespace ZenneVio.RenmeVex.UI
     {
       ImportWizard form = new ImportWizard(true);
       form.ShowDialog(this);
+      form.Dispose();
     }
 
     private void crbPasswordOff_CheckedChanged(object sender, EventArgs e)
@@ -795,6 +796,7 @@ namespace ZenneVio.RenmeVex.UI
       else
       {
         PCCfgObject.Password = "";
+        PCCfgObject.PasswordLength = 0;
       }
 
       if (crbPasswordOn.Checked)

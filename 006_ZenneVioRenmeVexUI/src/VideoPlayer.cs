@@ -240,6 +240,12 @@ namespace ZenneVio.RenmeVex.UI
         /// </summary>
         private bool CanStretch()
         {
+            // A zero width or height would leave a zero divisor below, so such a clip is not
+            // stretched.
+            if (videoPlayerControl.GetVideoSourceWidth == 0 || videoPlayerControl.GetVideoSourceHeight == 0)
+            {
+                return false;
+            }
             int sourceHeight = videoPlayerControl.GetVideoSourceHeight;
             int sourceWidth = videoPlayerControl.GetVideoSourceWidth;
 
@@ -433,9 +439,10 @@ namespace ZenneVio.RenmeVex.UI
         /// <param name="e"></param>
         private void btnPausePlay_Click(object sender, EventArgs e)
         {
-            // When the position equals the duration in whole units, the clip is rewound and the
-            // state is forced to Pause, so the switch below starts playback from the beginning.
-            if ((int)videoPlayerControl.GetDurationCurrent == (int)videoPlayerControl.GetDuration)
+            // When a clip that is not playing stands at its duration in whole units, it is rewound
+            // and the state is forced to Pause, so the switch below starts playback from the
+            // beginning. A playing clip is paused wherever it is.
+            if (currentPlayState != PlayState.Playing && (int)videoPlayerControl.GetDurationCurrent == (int)videoPlayerControl.GetDuration)
             {
                 videoPlayerControl.GetPlayState = PlayState.Pause;
                 currentPlayState = PlayState.Pause;

@@ -132,6 +132,24 @@ namespace ZenneVio.RenmeVex.UI.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Do you want to remove the selected photo?.
+        /// </summary>
+        internal static string DelPhoto {
+            get {
+                return ResourceManager.GetString("DelPhoto", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Do you want to remove the selected photos?.
+        /// </summary>
+        internal static string DelPhotos {
+            get {
+                return ResourceManager.GetString("DelPhotos", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Do you want to remove the selected video?.
         /// </summary>
         internal static string DelVideo {
