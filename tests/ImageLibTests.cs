@@ -157,6 +157,46 @@ namespace ZenneVio.Tests
                 Assert.NotEqual("A.AVI", lib.Files(1).FileName);
                 Assert.True(Database.DataSource.FindDirectory(camera).Files(0).ImportFlag);
                 Assert.False(File.Exists(Path.Combine(camera, "A.AVI")));
+
+                // Importers that are done and disposed no longer follow the copies.
+                scan.Dispose();
+                importer.Dispose();
+                Assert.DoesNotContain(Common.VideoHandle == null ? new Delegate[0] : Common.VideoHandle.GetInvocationList(), d => d.Target == scan || d.Target == importer);
+
+                // An error that ends the import thread is reported as an interrupted transfer.
+                Avi.Write(Path.Combine(camera, "B.AVI"), 12);
+                Avi.Write(Path.Combine(camera, "C.AVI"), 13);
+                PhotoImporterOutward broken = new PhotoImporterOutward();
+                broken.BindData();
+                bool interrupted = false;
+                broken.TransferVideoExceptionHandle += (s, e) => interrupted = true;
+                broken.Import(owner, camera, library, new[] { "B.AVI", "C.AVI" }, new[] { "" }, false);
+                Catalogue.WaitFor(() => interrupted);
+            }
+        }
+
+        [Fact]
+        public void CopyTargetsFolderNamesAndFreeNames()
+        {
+            using (Catalogue c = new Catalogue())
+            {
+                string library = c.Library("library", "a.avi");
+                string source = Avi.Write(Path.Combine(c.Make("camera"), "b.avi"), 12);
+                string target = Path.Combine(library, "a.avi");
+                byte[] kept = File.ReadAllBytes(target);
+                Assert.False(Common.CopyVideo(source, target, 1, 1, false));
+                Assert.Equal(kept, File.ReadAllBytes(target));
+                Assert.True(Common.CopyVideo(source, target, 1, 1, true));
+                Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(target));
+
+                // A folder path ending in a separator is catalogued under its last name.
+                string sub = c.Make("videos/day") + Path.DirectorySeparatorChar;
+                Assert.Equal("day", PhotoImporter.ImportDirectoryData(sub, false).DirectoryName);
+                Assert.Equal("night", PhotoImporterOutward.ImportDirectoryData(c.Make("videos/night") + Path.DirectorySeparatorChar, false).DirectoryName);
+
+                // A name the catalogue holds gets a free one, whatever the checksum.
+                ThumbDataSet.Directory_TableRow dir = Database.DataSource.FindDirectory(library);
+                Assert.Equal("a_1.avi", PhotoImporterOutward.GetNotExistFileName(dir, "a.avi", dir.Files(0).Thumb0UID));
             }
         }
 
@@ -198,6 +238,44 @@ namespace ZenneVio.Tests
                 Assert.Equal(2, viewer.GetAllFiles().Count);
                 Assert.DoesNotContain(selected, viewer.GetAllFiles().GetFileNames());
                 Assert.Equal(2, Saved().Count());
+            }
+        }
+
+        [Fact]
+        public void ViewerDropsRowsOfMissingFilesAndLetsGoWhenDisposed()
+        {
+            using (Catalogue c = new Catalogue())
+            {
+                string library = c.Library("library", "a.avi", "b.avi", "c.avi");
+                File.Delete(Path.Combine(library, "a.avi"));
+                ThumbDataSet.Directory_TableRow dir = Database.DataSource.FindDirectory(library);
+                Form form = new Form { Size = new Size(800, 600) };
+                PhotoViewer viewer = new PhotoViewer { Dock = DockStyle.Fill, ShowExtendDir = false };
+                form.Controls.Add(viewer);
+                form.Show();
+                viewer.BindData();
+                viewer.ShowAll();
+                Application.DoEvents();
+                Assert.Equal(new[] { "b.avi", "c.avi" }, viewer.GetAllFiles().GetFileNames().OrderBy(n => n));
+                Assert.Equal(2, dir.Count);
+
+                // A tile disposed through its own type lets go of its drag cursor.
+                PhotoUnitBox tile = viewer.Controls.OfType<DirectoryBox>().Single().Controls.OfType<PhotoUnitBox>().First();
+                Assert.NotNull(tile.ThumbCursor);
+                tile.Dispose();
+                Assert.Null(Modal.Field<Cursor>(tile, "m_ThumbCursor"));
+                Assert.True(tile.IsDisposed);
+
+                // Closing the window disposes the boxes, which stop listening to the catalogue.
+                form.Dispose();
+                Delegate added = Modal.Field<Delegate>(dir, "FileAdded");
+                Assert.DoesNotContain(added == null ? new Delegate[0] : added.GetInvocationList(), d => d.Target is DirectoryBox);
+
+                // A viewer disposed through its own type is disposed.
+                PhotoViewer other = new PhotoViewer();
+                other.BindData();
+                other.Dispose();
+                Assert.True(other.IsDisposed);
             }
         }
     }

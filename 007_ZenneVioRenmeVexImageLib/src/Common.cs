@@ -561,15 +561,16 @@ namespace ZenneVio.RenmeVex.ImageLib
         }
 
         /// <summary>
-        /// Deletes an existing target first, because the copy opens it with FileMode.CreateNew and
-        /// would throw otherwise. If the delete fails, it returns false without copying.
+        /// With overwrite set, deletes an existing target first, because the copy opens it with
+        /// FileMode.CreateNew and would throw otherwise. If the delete fails, it returns false
+        /// without copying. Without overwrite, an existing target is kept and the copy fails.
         /// </summary>
         public static bool CopyVideo(string srcPath, string dstPath, int currentFileIndex, int totalFiles, bool overwrite)
         {
             try
             {
 
-                if (File.Exists(dstPath))
+                if (overwrite && File.Exists(dstPath))
                 {
                     File.Delete(dstPath);
                 }
@@ -827,8 +828,8 @@ namespace ZenneVio.RenmeVex.ImageLib
                     string[] array = System.IO.Directory.GetFiles(m_Device[i], "SQFWVER.txt", SearchOption.TopDirectoryOnly);
 
                     foreach (string file in array)
+                    using (StreamReader sr = new StreamReader(file))
                     {
-                        StreamReader sr = new StreamReader(file);
                         string str = sr.ReadToEnd();
                         // Accepts only content that is exactly 12 characters and starts with
                         // "SQFWVER.", which leaves a 4-character version. A trailing newline makes

@@ -17,6 +17,11 @@ namespace ZenneVio.RenmeVex.ImageLib
             {
                 components.Dispose();
             }
+            // The boxes, the star images and the catalogue handlers go too (DirectoryBox.cs).
+            if (disposing)
+            {
+                Dispose();
+            }
             base.Dispose(disposing);
         }
 

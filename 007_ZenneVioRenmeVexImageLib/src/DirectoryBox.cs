@@ -664,6 +664,8 @@ namespace ZenneVio.RenmeVex.ImageLib
                 {
                     RemoveFileBox(dataRow.FileName);
                     dataRow.Delete();
+                    // The next row has moved into this index.
+                    i--;
                 }
                 else
                     AddFileBox(dataRow);

@@ -287,7 +287,23 @@ namespace ZenneVio.RenmeVex.ImageLib
 			// BeginInvoke runs ImportThread on a thread-pool thread. DoWork and everything it
 			// calls therefore run off the UI thread, and only OnProgressChanged marshals back to
 			// the control.
-			this.ImportStart.BeginInvoke(this, this.m_ImportEventArgs, null, null);
+			this.ImportStart.BeginInvoke(this, this.m_ImportEventArgs, new AsyncCallback(OnImportThreadEnded), null);
+		}
+
+		/// <summary>
+		/// Ends the import thread; an error it ended with is reported as an interrupted transfer.
+		/// </summary>
+		private void OnImportThreadEnded(IAsyncResult result)
+		{
+			try
+			{
+				this.ImportStart.EndInvoke(result);
+			}
+			catch (Exception ex)
+			{
+				Trace.Error("Import", ex);
+				Common_CopyVideoExceptionHandle(this, EventArgs.Empty);
+			}
 		}
 
 		/// <summary>
@@ -596,6 +612,8 @@ namespace ZenneVio.RenmeVex.ImageLib
 			string destFilePath = Path.Combine(dirPath, fileName);
 			if(File.Exists(destFilePath)) {
 				int dotIndex = fileName.IndexOf('.');
+				// A name without a dot has no extension.
+				if (dotIndex < 0) dotIndex = fileName.Length;
 				string filebody = fileName.Substring(0, dotIndex);
 				string fileExtension = fileName.Substring(dotIndex);
                 int number = 0;
@@ -793,7 +811,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			if(dirName.EndsWith(Path.DirectorySeparatorChar.ToString())) dirName = dirName.Substring(0, dirName.Length - 1);
 			// "D:\DCIM\100CANON" gives the display name "100CANON", and a drive root such as "E:\"
 			// keeps "E:". The lookup below uses dirPath unchanged.
-			if(!dirName.EndsWith(":")) dirName = dirName.Substring(dirPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
+			if(!dirName.EndsWith(":")) dirName = dirName.Substring(dirName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
 			DataSet.Directory_TableRow dirData = Database.DataSource.FindDirectory(dirPath);
 			// The extend flag only applies when the row is created; an existing directory keeps

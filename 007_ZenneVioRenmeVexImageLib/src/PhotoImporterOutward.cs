@@ -178,7 +178,23 @@ namespace ZenneVio.RenmeVex.ImageLib
 			// m_ImportEventArgs must be set by Import or ImportExtend before the control is added
 			// to a parent and loaded. If it is still null, DoWork fails on that thread instead of
 			// on the UI thread.
-			ImportStart.BeginInvoke(this, m_ImportEventArgs, null, null);
+			ImportStart.BeginInvoke(this, m_ImportEventArgs, new AsyncCallback(OnImportThreadEnded), null);
+		}
+
+		/// <summary>
+		/// Ends the import thread; an error it ended with is reported as an interrupted transfer.
+		/// </summary>
+		private void OnImportThreadEnded(IAsyncResult result)
+		{
+			try
+			{
+				ImportStart.EndInvoke(result);
+			}
+			catch (Exception ex)
+			{
+				Trace.Error("Import", ex);
+				Common_CopyVideoExceptionHandle(this, EventArgs.Empty);
+			}
 		}
 
 		private ImportEventArgs m_ImportEventArgs;
@@ -456,7 +472,9 @@ namespace ZenneVio.RenmeVex.ImageLib
             if (File.Exists(filePath))
 			{
 				// The split is at the first dot, so "a.b.jpg" has base "a" and extension ".b.jpg".
+				// A name without a dot has no extension.
 				int index = fileName.IndexOf('.');
+				if (index < 0) index = fileName.Length;
 				string name = fileName.Substring(0, index);
 				String extendName = fileName.Substring(index);
 				int prefixIndex = 0;
@@ -505,10 +523,9 @@ namespace ZenneVio.RenmeVex.ImageLib
                 fileName = fileName.Substring(0, 100) + extensionName;
             }
             
-			// This overload tests the checksum instead of the file name. Because the checksum
-			// never changes between recursions, a match that is found keeps being found on every
-			// call.
-			File_TableRow data = dirData.FindFile(checksumCode);
+			// This overload tests the names in the catalogue rather than on disk, so each new
+			// candidate is checked again.
+			File_TableRow data = dirData.FindFileByName(fileName);
 			if (data != null)
 			{
 				int index = fileName.IndexOf('.');
@@ -647,7 +664,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 				// The directory name is the last path segment, and a drive root such as "E:" keeps
 				// its full text. The lookup still uses the full dirPath, so the trailing separator
 				// affects whether an existing row is found.
-				dirName = dirName.Substring(dirPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
+				dirName = dirName.Substring(dirName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			}
 			Directory_TableRow data = Database.DataSource.FindDirectory(dirPath);
 			if (data == null)

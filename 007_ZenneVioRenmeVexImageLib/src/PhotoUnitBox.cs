@@ -91,7 +91,8 @@ namespace ZenneVio.RenmeVex.ImageLib
 
 		/// <summary>
 		/// Hides Component.Dispose() rather than overriding it: it detaches and disposes the bound
-		/// row, then the tile itself, so a removed tile gets no more paint messages.
+		/// row and the drag cursor, then the tile itself, so a removed tile gets no more paint
+		/// messages.
 		/// </summary>
 		public void Dispose()
 		{
@@ -103,6 +104,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 				this.m_DataSource.Dispose();
 				this.m_DataSource = null;
 			}
+			this.ThumbCursor = null;
 			base.Dispose();
 		}
 
@@ -179,10 +181,11 @@ namespace ZenneVio.RenmeVex.ImageLib
 			set
 			{
 				// The previous cursor is disposed before being replaced, including when clearing
-				// with null.
+				// with null; the shared default cursor is only let go.
 				if (this.m_ThumbCursor != null)
 				{
-					this.m_ThumbCursor.Dispose();
+					if (this.m_ThumbCursor != Cursors.Default)
+						this.m_ThumbCursor.Dispose();
 					this.m_ThumbCursor = null;
 				}
 				this.m_ThumbCursor = value;

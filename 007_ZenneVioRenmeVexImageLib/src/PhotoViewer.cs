@@ -73,12 +73,7 @@ namespace ZenneVio.RenmeVex.ImageLib
         {
             // Removes and disposes every DirectoryBox, clearing the selection on the way.
             RemoveAllDirectoryBox();
-            // Stops the catalogue's directory events, which would otherwise reach a closed window.
-            if (m_DataSource != null)
-            {
-                m_DataSource.DirectoryAdded -= new RootData.DirectoryChangeEventHandler(OnDirectoryAdded);
-                m_DataSource.DirectoryDeleting -= new RootData.DirectoryChangeEventHandler(OnDirectoryDeleting);
-            }
+            base.Dispose();
         }
         #endregion
 
@@ -87,6 +82,12 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// <summary>Clean up any resources being used.</summary>
         protected override void Dispose(bool disposing)
         {
+            // Stops the catalogue's directory events, which would otherwise reach a closed window.
+            if (disposing && m_DataSource != null)
+            {
+                m_DataSource.DirectoryAdded -= new RootData.DirectoryChangeEventHandler(OnDirectoryAdded);
+                m_DataSource.DirectoryDeleting -= new RootData.DirectoryChangeEventHandler(OnDirectoryDeleting);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -824,10 +824,10 @@ namespace ZenneVio.RenmeVex.ImageLib
             this.m_currentPhotoIndex = 0;
             this.SearchBox.RemoveAllBox();          
 
-            // If the filtered count shrank below the first index of the current page, the view
-            // falls back to page 1. With 5x5 on page 3 (start 50) and 40 items, it resets.
+            // If the filtered count shrank to or below the first index of the current page, the
+            // view falls back to page 1. With 5x5 on page 3 (start 50) and 50 items, it resets.
             if (this.m_ColumnCount * this.m_RowCount * (this.m_PageIndex - 1)
-                    > this.m_PhotoCount)
+                    >= this.m_PhotoCount)
             {
                this.m_PageIndex = 1;
             }

@@ -62,11 +62,16 @@ namespace ZenneVio.RenmeVex.ImageLib
             //now add folder file into file box
             for (int fileCnt = 0; fileCnt < dirData.Count; fileCnt++)
             {
-                // Entries before startIndex advance the index whatever their thumbnail or file
-                // state.
+                // Entries before startIndex advance the index only when they would be shown, as
+                // the entries in range do.
                 if (currentIndex < startIndex)
                 {
-                    currentIndex++;
+                    ThumbDataSet.File_TableRow skippedData = (ThumbDataSet.File_TableRow)dirData.Files(fileCnt);
+                    if (skippedData.Thumb0UID != string.Empty
+                        && Common.FileExists(System.IO.Path.Combine(dirData.Path, skippedData.FileName)))
+                    {
+                        currentIndex++;
+                    }
                     continue;
                 }
                 else if (currentIndex >= startIndex && currentIndex <= endIndex)
