@@ -69,6 +69,7 @@ namespace ZenneVio.RenmeVex.ImageLib
             // Header mouse events are forwarded in panel coordinates so dragging over the header
             // behaves like dragging over the panel.
             m_Header.Click        += new EventHandler(OnHeaderClick);
+            m_Header.MouseDown    += new MouseEventHandler(OnHeaderMouseDown);
             m_Header.MouseMove    += new MouseEventHandler(OnHeaderMouseMove);
             m_Header.MouseUp      += new MouseEventHandler(OnHeaderMouseUp);
         }
@@ -363,7 +364,7 @@ namespace ZenneVio.RenmeVex.ImageLib
             set { m_HighlightColor = value; }
             get
             {
-                if ( object.Equals(null, m_HighlightColor) )
+                if ( m_HighlightColor.IsEmpty )
                     m_HighlightColor = this.BackColor;
                 return m_HighlightColor;
             }
@@ -377,7 +378,7 @@ namespace ZenneVio.RenmeVex.ImageLib
             set { m_NormalColor = value; }
             get
             {
-                if ( object.Equals(null, m_NormalColor) )
+                if ( m_NormalColor.IsEmpty )
                     m_NormalColor = this.BackColor;
                 return m_NormalColor;
             }
@@ -993,21 +994,26 @@ namespace ZenneVio.RenmeVex.ImageLib
             // hold these same Image instances, so they pick up the new look. InitializeComponent
             // sets BackColor, which runs this method, so both images exist before any box is
             // created.
+            // Each read of a resource gives a new bitmap, so each star is read once and disposed.
+            Image starY = ZenneVio.RenmeVex.ImageLib.Properties.Resources.Star_Y;
             if ( FavoriteNormalImage == null )
-                FavoriteNormalImage = new Bitmap(ZenneVio.RenmeVex.ImageLib.Properties.Resources.Star_Y.Width, ZenneVio.RenmeVex.ImageLib.Properties.Resources.Star_Y.Height);            
+                FavoriteNormalImage = new Bitmap(starY.Width, starY.Height);            
             Graphics gNor = Graphics.FromImage(FavoriteNormalImage);
             // The star is drawn over the current back color, so the icon's background matches the
             // panel.
             gNor.Clear(this.BackColor);
-            gNor.DrawImage(ZenneVio.RenmeVex.ImageLib.Properties.Resources.Star_Y, 0, 0, FavoriteNormalImage.Width, FavoriteNormalImage.Height);
+            gNor.DrawImage(starY, 0, 0, FavoriteNormalImage.Width, FavoriteNormalImage.Height);
             gNor.Dispose();
+            starY.Dispose();
 
+            Image starG = ZenneVio.RenmeVex.ImageLib.Properties.Resources.Star_G;
             if (FavoriteSelectedImage == null)
-                FavoriteSelectedImage = new Bitmap(ZenneVio.RenmeVex.ImageLib.Properties.Resources.Star_G.Width, ZenneVio.RenmeVex.ImageLib.Properties.Resources.Star_G.Height);            
+                FavoriteSelectedImage = new Bitmap(starG.Width, starG.Height);            
             Graphics gSel = Graphics.FromImage(FavoriteSelectedImage);
             gSel.Clear(this.BackColor);
-            gSel.DrawImage(ZenneVio.RenmeVex.ImageLib.Properties.Resources.Star_G, 0, 0, FavoriteSelectedImage.Width, FavoriteSelectedImage.Height);
+            gSel.DrawImage(starG, 0, 0, FavoriteSelectedImage.Width, FavoriteSelectedImage.Height);
             gSel.Dispose();
+            starG.Dispose();
 
             foreach (Control ctrl in this.Controls)
             {

@@ -131,6 +131,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			// The rule runs from just right of the icon to 10px short of the right edge, 2px below
 			// the label.
 			e.Graphics.DrawLine(p, new Point(dirIcon.Right + 2, lblDirectoryName.Bottom + 2), new Point(Width - 10, lblDirectoryName.Bottom + 2));
+			p.Dispose();
 		}
 	}
 }

@@ -434,8 +434,10 @@ namespace ZenneVio.RenmeVex.ImageLib
 			#region Fill thumb bg color
 			if (this.ThumbBackColor != Color.Empty)
 			{
-				// The brush is created on every paint and not disposed.
-				g.FillRectangle(new SolidBrush(this.ThumbBackColor), m_FrameRect);
+				using (SolidBrush brush = new SolidBrush(this.ThumbBackColor))
+				{
+					g.FillRectangle(brush, m_FrameRect);
+				}
 			}
 			#endregion
 			

@@ -53,11 +53,12 @@ namespace ZenneVio.RenmeVex.ImageLib
         }
 
         /// <summary>
-        /// Removes and disposes every folder box.
+        /// Removes and disposes every folder box, then the viewer itself.
         /// </summary>
         public void Dispose()
         {
             this.RemoveAllDirectoryBox();
+            base.Dispose();
         }
 
         protected override void OnLoad(EventArgs e)
@@ -668,6 +669,8 @@ namespace ZenneVio.RenmeVex.ImageLib
                 return;
             }
             m_DataSource = Database.DataSource;
+            // A repeated bind keeps one subscription.
+            m_DataSource.DirectoryAdded -= OnDirectoryAdded;
             m_DataSource.DirectoryAdded += OnDirectoryAdded;
         }
 
@@ -1389,6 +1392,11 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// </summary> 
         protected override void Dispose(bool disposing)
         {
+            // The shared catalogue no longer reaches a disposed viewer.
+            if (disposing && m_DataSource != null)
+            {
+                m_DataSource.DirectoryAdded -= OnDirectoryAdded;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
