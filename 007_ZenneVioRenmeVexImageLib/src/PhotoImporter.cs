@@ -291,7 +291,8 @@ namespace ZenneVio.RenmeVex.ImageLib
 		}
 
 		/// <summary>
-		/// Ends the import thread; an error it ended with is reported as an interrupted transfer.
+		/// Ends the import thread; an error it ended with is reported as an interrupted transfer,
+		/// unless the user cancelled the import.
 		/// </summary>
 		private void OnImportThreadEnded(IAsyncResult result)
 		{
@@ -302,7 +303,8 @@ namespace ZenneVio.RenmeVex.ImageLib
 			catch (Exception ex)
 			{
 				Trace.Error("Import", ex);
-				Common_CopyVideoExceptionHandle(this, EventArgs.Empty);
+				if (!SysParas.CancelImportedManual)
+					Common_CopyVideoExceptionHandle(this, EventArgs.Empty);
 			}
 		}
 
