@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -158,10 +159,13 @@ namespace ZenneVio.Tests
                 Assert.True(Database.DataSource.FindDirectory(camera).Files(0).ImportFlag);
                 Assert.False(File.Exists(Path.Combine(camera, "A.AVI")));
 
-                // Importers that are done and disposed no longer follow the copies.
-                scan.Dispose();
-                importer.Dispose();
-                Assert.DoesNotContain(Common.VideoHandle == null ? new Delegate[0] : Common.VideoHandle.GetInvocationList(), d => d.Target == scan || d.Target == importer);
+                // Importers that are done and taken off their window, as the wizard does, no
+                // longer follow the copies.
+                owner.Controls.Remove(scan);
+                owner.Controls.Remove(importer);
+                Delegate failed = (Delegate)typeof(Common).GetField("CopyVideoException", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                foreach (Delegate handler in new Delegate[] { Common.VideoHandle, failed })
+                    Assert.DoesNotContain(handler == null ? new Delegate[0] : handler.GetInvocationList(), d => d.Target == scan || d.Target == importer);
 
                 // An error that ends the import thread is reported as an interrupted transfer.
                 Avi.Write(Path.Combine(camera, "B.AVI"), 12);

@@ -264,6 +264,18 @@ namespace ZenneVio.RenmeVex.ImageLib
             parent.Controls.Add(this);
         }   // Import()
 
+		protected override void OnParentChanged(EventArgs e)
+		{
+			base.OnParentChanged(e);
+			// Taken off its window once its import is done: stop listening to the copies of later
+			// importers.
+			if (Parent == null)
+			{
+				Common.VideoHandle -= new EventHandler<PercentEventArgs>(VideoCopyPercentage);
+				Common.CopyVideoExceptionHandle -= new EventHandler(Common_CopyVideoExceptionHandle);
+			}
+		}
+
 		protected override void OnHandleDestroyed(EventArgs e)
 		{
 			base.OnHandleDestroyed(e);
