@@ -173,7 +173,7 @@ namespace ZenneVio.Tests
                 UpdateProcess software = new UpdateProcess("", "http://127.0.0.1:" + f.Port + "/files/software/1.0.0.1.exe", "", "0123");
                 software.ShowDialog();
                 Assert.False(software.SetUpNow);
-                System.Threading.Thread.Sleep(1000);
+                Thread.Sleep(1000);
                 Assert.False(File.Exists(Path.Combine(Folder.GetUpdateFolder(), "installed")));
 
                 string drive = f.AddCameraAndFirmware("1.01", "1.02");
@@ -205,7 +205,7 @@ namespace ZenneVio.Tests
                 f.Server.Stop();
                 try
                 {
-                    ZenneVio.RenmeVex.SoftwareUpdate.MainForm form = new ZenneVio.RenmeVex.SoftwareUpdate.MainForm();
+                    MainForm form = new MainForm();
                     int shown = 0;
                     Modal.Answer<FrmDialog>(d => { shown++; Modal.Click(d, "btnOK"); });
                     form.HardAndSoftwareUpdate(true);
