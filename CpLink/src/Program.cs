@@ -21,15 +21,15 @@ namespace CpLink
                     if (DialogResult.Yes == new FrmDialog(Resources.Strings.Caption, Resources.Strings.Title,
                         ZenneVio.RenmeVex.Utils.Common.MyDialogType.Yes).ShowDialog())
                     {
-                        string tempSolutionName = "ZenneVio";
-                        string pluginSolutionName = "Video Software";
+                        string companyName = "ZenneVio";
+                        string productName = "Video Software";
                         ZenneVio.RenmeVex.Utils.Folder.GetMyDocumentUrl();
                         string appDataFolder = ZenneVio.RenmeVex.Utils.Folder.AllUserAppdata;
 
                         // Yields AllUserAppdata\ZenneVio\Video Software\UserData\Uninstall Video
                         // Software.lnk.
-                        string uninstallServicelnk = appDataFolder + @"\" + tempSolutionName + @"\" + pluginSolutionName + @"\UserData\Uninstall Video Software.lnk";
-                        System.Diagnostics.Process.Start(uninstallServicelnk);
+                        string uninstallShortcut = appDataFolder + @"\" + companyName + @"\" + productName + @"\UserData\Uninstall Video Software.lnk";
+                        System.Diagnostics.Process.Start(uninstallShortcut);
                     }
 
                     // Runs whether or not the user confirmed, so a declined dialog still frees the
