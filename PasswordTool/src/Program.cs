@@ -15,22 +15,21 @@ namespace PasswordTool
             if (args.Length > 0)
             {
                 string strParam = args[0];
-                int nSum = int.Parse(strParam.Substring(0, strParam.IndexOf('|')));
-                string strPassword = strParam.Substring(strParam.IndexOf('|') + 1 + nSum);
+                int indexListLength = int.Parse(strParam.Substring(0, strParam.IndexOf('|')));
+                string strPassword = strParam.Substring(strParam.IndexOf('|') + 1 + indexListLength);
 
-                if (nSum > 0)
+                if (indexListLength > 0)
                 {
-                    string strZeroIndex = strParam.Substring(strParam.IndexOf('|') + 1, nSum - 1);
+                    string strSpaceIndexes = strParam.Substring(strParam.IndexOf('|') + 1, indexListLength - 1);
                     int intIndex;
-                    foreach (string strDel in strZeroIndex.Split(';'))
+                    foreach (string strIndex in strSpaceIndexes.Split(';'))
                     {
-                        intIndex = int.Parse(strDel);
+                        intIndex = int.Parse(strIndex);
                         strPassword = strPassword.Substring(0, intIndex) + " "+strPassword.Substring(intIndex);
                     }
                 }
                 
-                string strMD5 = "";
-                strMD5 = Utils.ParentControlCfg.MD5Encrypt(strPassword);
+                string strMD5 = Utils.ParentControlCfg.MD5Encrypt(strPassword);
                 Utils.ParentControlCfg.SetCfgValue("PasswordSave", strMD5);
                 Utils.ParentControlCfg.SetCfgValue("PasswordLength", strPassword.Length.ToString());
                 Utils.ParentControlCfg.SetCfgValue("PasswordChecked", "True");
