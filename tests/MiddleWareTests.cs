@@ -29,7 +29,7 @@ namespace ZenneVio.Tests
                 Assert.True(icon.Visible);
                 Assert.NotNull(icon.Icon);
                 Assert.Equal("Check For Updates", Modal.Field<ToolStripMenuItem>(form, "checkForUpdatesToolStripMenuItem").Text);
-                Assert.Equal("System Restore.", Modal.Field<ToolStripMenuItem>(form, "aboutToolStripMenuItem").Text);
+                Assert.Equal("System Restore.", Modal.Field<ToolStripMenuItem>(form, "systemRestoreToolStripMenuItem").Text);
                 Assert.Equal("Exit", Modal.Field<ToolStripMenuItem>(form, "exitToolStripMenuItem").Text);
                 icon.Visible = false;
             }
@@ -96,14 +96,14 @@ namespace ZenneVio.Tests
             using (UpdateFolders f = new UpdateFolders())
             using (MiddleWareForm form = new MiddleWareForm(false))
             {
-                Click(form, "aboutToolStripMenuItem");
+                Click(form, "systemRestoreToolStripMenuItem");
                 Assert.Equal("Fail to connect to the internet.", Modal.Balloon());
 
                 string drive = f.AddCameraAndFirmware("1.05", "1.02");
                 Common.GetImportDrives().Add(drive);
                 try
                 {
-                    Click(form, "aboutToolStripMenuItem");
+                    Click(form, "systemRestoreToolStripMenuItem");
                     Assert.Equal("System Restore Successfully.", Modal.Balloon());
                     Assert.Equal("SQFWVER.1.02", File.ReadAllText(drive + "SQFWVER.txt"));
                     Assert.Equal("firmware 1.02", File.ReadAllText(drive + "FW.bin"));
@@ -111,7 +111,7 @@ namespace ZenneVio.Tests
                     f.Server.Stop();
                     File.Delete(drive + "FW.bin");
                     File.WriteAllText(drive + "SQFWVER.txt", "SQFWVER.1.05");
-                    Click(form, "aboutToolStripMenuItem");
+                    Click(form, "systemRestoreToolStripMenuItem");
                     Assert.Equal("SQFWVER.1.02", File.ReadAllText(drive + "SQFWVER.txt"));
                     Assert.True(File.Exists(drive + "FW.bin"));
                 }

@@ -22,7 +22,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
                 Application.SetCompatibleTextRenderingDefault(false);
                 TraceMiddleware.Information("Middleware CreateMutex");
                 // Only an exact first argument "-i" passes true to MainForm.
-                if (args.Length != 0 && args[0].Equals("-i") == true)
+                if (args.Length != 0 && args[0].Equals("-i"))
                 {
                     Application.Run(new MainForm(true));
                 }

@@ -32,7 +32,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
             this.notifyIconMiddle = new System.Windows.Forms.NotifyIcon(this.components);
             this.contextMenuStripMiddle = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.checkForUpdatesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.systemRestoreToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.contextMenuStripMiddle.SuspendLayout();
             this.SuspendLayout();
@@ -47,7 +47,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
             // 
             this.contextMenuStripMiddle.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.checkForUpdatesToolStripMenuItem,
-            this.aboutToolStripMenuItem,
+            this.systemRestoreToolStripMenuItem,
             this.exitToolStripMenuItem});
             this.contextMenuStripMiddle.Name = "contextMenuStripMiddle";
             this.contextMenuStripMiddle.Size = new System.Drawing.Size(163, 70);
@@ -59,12 +59,12 @@ namespace ZenneVio.RenmeVex.MiddleWare
             this.checkForUpdatesToolStripMenuItem.Text = "Check for updates";
             this.checkForUpdatesToolStripMenuItem.Click += new System.EventHandler(this.checkForUpdatesToolStripMenuItem_Click);
             // 
-            // aboutToolStripMenuItem
+            // systemRestoreToolStripMenuItem
             // 
-            this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
-            this.aboutToolStripMenuItem.Size = new System.Drawing.Size(162, 22);
-            this.aboutToolStripMenuItem.Text = "System Restore";
-            this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
+            this.systemRestoreToolStripMenuItem.Name = "systemRestoreToolStripMenuItem";
+            this.systemRestoreToolStripMenuItem.Size = new System.Drawing.Size(162, 22);
+            this.systemRestoreToolStripMenuItem.Text = "System Restore";
+            this.systemRestoreToolStripMenuItem.Click += new System.EventHandler(this.systemRestoreToolStripMenuItem_Click);
             // 
             // exitToolStripMenuItem
             // 
@@ -93,7 +93,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
         private System.Windows.Forms.NotifyIcon notifyIconMiddle;
         private System.Windows.Forms.ContextMenuStrip contextMenuStripMiddle;
         private System.Windows.Forms.ToolStripMenuItem checkForUpdatesToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem systemRestoreToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
     }
 }

@@ -5,7 +5,6 @@ using System.IO;
 using ZenneVio.RenmeVex.Utils.HttpDownload;
 using ZenneVio.RenmeVex.Utils;
 using ZenneVio.RenmeVex.ImageLib;
-using System.Text;
 using static ZenneVio.RenmeVex.Utils.SoftHardwareUpdate;
 
 namespace ZenneVio.RenmeVex.MiddleWare
@@ -39,7 +38,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
         string url_fw;
 
 
-        private string fireware_checksum;
+        private string firmware_checksum;
         private string software_checksum;
 
         private System.ComponentModel.IContainer components = null;
@@ -50,7 +49,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
         {
             url_fw = firmwareurl;
             url_sw = softwareurl;
-            fireware_checksum = firmwareChecksum;
+            firmware_checksum = firmwareChecksum;
             software_checksum = softwareChecksum;
             InitializeComponent();
             GetResources();
@@ -121,7 +120,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
             this.Text = Resources.Strings.notifyIconMiddleTextFW;
             labInfo.Text = Resources.Strings.DownloadingNewFirmwareVersion;
 
-            if (File.Exists(fw_file_path) && (fireware_checksum == Checksum.GetChecksum(fw_file_path)))
+            if (File.Exists(fw_file_path) && (firmware_checksum == Checksum.GetChecksum(fw_file_path)))
             {
                 FwFinished(null, null);
                 return;
@@ -149,7 +148,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
             {
                 // The download path does not check the checksum itself, so a fresh download is
                 // verified here.
-                if (fireware_checksum != Checksum.GetChecksum(fw_file_path))
+                if (firmware_checksum != Checksum.GetChecksum(fw_file_path))
                 {
                     throw new InvalidDataException("Checksum mismatch: " + fw_file_path);
                 }
@@ -213,8 +212,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
             catch
             {
                 labInfo.Text = Resources.Strings.UpdateFirmwareFail;
-                StringBuilder sb = new StringBuilder(256);
-                TraceMiddleware.Error("Fail to update firmware"+sb.ToString());
+                TraceMiddleware.Error("Fail to update firmware");
                 this.code = UpdateCode.UpdateFirmFail;
             }
             finally
@@ -281,7 +279,6 @@ namespace ZenneVio.RenmeVex.MiddleWare
             try
             {
                 
-		FileInfo fi = new FileInfo(sw_file_path);
                 if (software_checksum != Checksum.GetChecksum(sw_file_path))
                 {
                     throw new InvalidDataException("Checksum mismatch: " + sw_file_path);

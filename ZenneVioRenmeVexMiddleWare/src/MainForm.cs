@@ -169,7 +169,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
         {
             //Local resources
             this.checkForUpdatesToolStripMenuItem.Text = Resources.Strings.CheckForUpdates;
-            this.aboutToolStripMenuItem.Text           = Resources.Strings.SystemRestore;
+            this.systemRestoreToolStripMenuItem.Text = Resources.Strings.SystemRestore;
             this.exitToolStripMenuItem.Text            = Resources.Strings.Exit;
 
             //NotifyIcon tip
@@ -183,8 +183,8 @@ namespace ZenneVio.RenmeVex.MiddleWare
         {
             TraceMiddleware.Information("Checking Version");
             
-            string strLatestSoftWareVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            string strLatestFirmWareVersion = "";
+            string strCurrentSoftWareVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            string strCurrentFirmWareVersion = "";
             bool   SoftWareNetOk   = false;
             bool   FirmWareNetOk = false;
             bool   SoftWareHaveNewUpdate = false;
@@ -193,12 +193,12 @@ namespace ZenneVio.RenmeVex.MiddleWare
             string firmWareVersioninfo = string.Empty;
             if (ImageLib.Common.GetImportDrives().Count > 0)
             {
-                strLatestFirmWareVersion = "1.01";
+                strCurrentFirmWareVersion = "1.01";
             }
 
-            string firmWareVerslone = m_update.GetLatestVersionInfo(strLatestFirmWareVersion, UpdateType.FIRMWARE, out FirmWareNetOk);
-            string sofWareVerslone = m_update.GetLatestVersionInfo(strLatestSoftWareVersion, UpdateType.SOFTWARE, out SoftWareNetOk);       
-            if (firmWareVerslone.IndexOf("W3C") != -1)
+            string firmWareReply = m_update.GetLatestVersionInfo(strCurrentFirmWareVersion, UpdateType.FIRMWARE, out FirmWareNetOk);
+            string softWareReply = m_update.GetLatestVersionInfo(strCurrentSoftWareVersion, UpdateType.SOFTWARE, out SoftWareNetOk);       
+            if (firmWareReply.IndexOf("W3C") != -1)
             {
                 FirmWareNetOk = false;
             }
@@ -210,11 +210,11 @@ namespace ZenneVio.RenmeVex.MiddleWare
             }
             if (FirmWareNetOk)
             {
-               if (firmWareVerslone.Trim() != "Not Available")
+               if (firmWareReply.Trim() != "Not Available")
                {
                    FirmWareHaveNewUpdate = true;
-                   int firstPos = firmWareVerslone.IndexOf('&');                  
-                   firmWareVersioninfo = firmWareVerslone.Substring(0, firstPos).Replace("UpdateVersion=", string.Empty);
+                   int firstPos = firmWareReply.IndexOf('&');                  
+                   firmWareVersioninfo = firmWareReply.Substring(0, firstPos).Replace("UpdateVersion=", string.Empty);
                 
                }
             }
@@ -222,11 +222,11 @@ namespace ZenneVio.RenmeVex.MiddleWare
             if (SoftWareNetOk)
             {
 
-                if (sofWareVerslone.Trim() != "Not Available")
+                if (softWareReply.Trim() != "Not Available")
                 {
                     SoftWareHaveNewUpdate = true;
-                    int firstPos = sofWareVerslone.IndexOf('&');                    
-                    softWareVersioninfo = sofWareVerslone.Substring(0, firstPos).Replace("UpdateVersion=", string.Empty);
+                    int firstPos = softWareReply.IndexOf('&');                    
+                    softWareVersioninfo = softWareReply.Substring(0, firstPos).Replace("UpdateVersion=", string.Empty);
                     
                 }
             }
@@ -282,8 +282,8 @@ namespace ZenneVio.RenmeVex.MiddleWare
                 try
                 {
                     DirectoryInfo di = new DirectoryInfo(Application.StartupPath);
-                    string strInfo = Path.Combine(di.Parent.FullName, updateName);
-                    System.Diagnostics.Process.Start(strInfo, "-n");
+                    string updatePath = Path.Combine(di.Parent.FullName, updateName);
+                    System.Diagnostics.Process.Start(updatePath, "-n");
                 }
                 catch (Exception ex)
                 {
@@ -302,8 +302,8 @@ namespace ZenneVio.RenmeVex.MiddleWare
             updating = true;
             fwLink = string.Empty;
             swLink = string.Empty;   
-            string firmWareVersioninfo = string.Empty;
-            string softWareVersioninfo = string.Empty;
+            string firmWareChecksum = string.Empty;
+            string softWareChecksum = string.Empty;
               
             TraceMiddleware.Information("Common.GetImportDrives().Count:" +  ImageLib.Common.GetImportDrives().Count.ToString( ));
             if (ImageLib.Common.GetImportDrives().Count >= 1)
@@ -312,18 +312,18 @@ namespace ZenneVio.RenmeVex.MiddleWare
                
                if (firmWareVersion != "")
                 {
-                    string verslone = m_update.GetLatestVersionInfo(firmWareVersion, UpdateType.FIRMWARE, out NetOk);
+                    string firmWareReply = m_update.GetLatestVersionInfo(firmWareVersion, UpdateType.FIRMWARE, out NetOk);
                     if (NetOk)
                     {
                         try
                         {
                             XmlDocument doc = new XmlDocument();
                             doc.XmlResolver = null;
-                            doc.LoadXml(@"<?xml version=""1.0"" encoding=""utf-8""?>" + verslone);
+                            doc.LoadXml(@"<?xml version=""1.0"" encoding=""utf-8""?>" + firmWareReply);
                             XmlNode node = doc.SelectSingleNode("//Update");
                             ImageLib.Common.NewFWVer = node.Attributes["NewVersion"].Value;
                             fwLink = node.Attributes["URL"].Value;
-                            firmWareVersioninfo = node.Attributes["Checksum"].Value;
+                            firmWareChecksum = node.Attributes["Checksum"].Value;
                         }
                         catch
                         {
@@ -344,17 +344,17 @@ namespace ZenneVio.RenmeVex.MiddleWare
                
             NetOk = false;
               
-            string softwareversion = m_update.GetLatestVersionInfo(softWareVersion, UpdateType.SOFTWARE, out NetOk);                        
+            string softWareReply = m_update.GetLatestVersionInfo(softWareVersion, UpdateType.SOFTWARE, out NetOk);                        
             if (NetOk)
                 {
                     try
                     {
                         XmlDocument doc = new XmlDocument();
                         doc.XmlResolver = null;
-                        doc.LoadXml(@"<?xml version=""1.0"" encoding=""utf-8""?>" + softwareversion);
+                        doc.LoadXml(@"<?xml version=""1.0"" encoding=""utf-8""?>" + softWareReply);
                         XmlNode node = doc.SelectSingleNode("//Update");                       
                         swLink = node.Attributes["URL"].Value;
-                        softWareVersioninfo = node.Attributes["Checksum"].Value;
+                        softWareChecksum = node.Attributes["Checksum"].Value;
                     }
                     catch
                     {
@@ -385,7 +385,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
 
                 if (frmd.ShowDialog(this) == DialogResult.Yes)
                 {
-                    UpdateProcess updateUI = new UpdateProcess(fwLink, swLink, firmWareVersioninfo, softWareVersioninfo);
+                    UpdateProcess updateUI = new UpdateProcess(fwLink, swLink, firmWareChecksum, softWareChecksum);
                     updateUI.ShowDialog();
                     if (updateUI.SetUpNow)
                     {
@@ -408,7 +408,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
             updating = false;
         }
 
-        private void pp_ErrorDataReceived(object sender, DataReceivedEventArgs e)
+        private void process_ErrorDataReceived(object sender, DataReceivedEventArgs e)
         {
             FrmDialog frmd = null;
             if (!string.IsNullOrEmpty(swLink))
@@ -428,7 +428,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
             this.HardAndSoftwareUpdate();
         }
 
-        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
+        private void systemRestoreToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (updating)
             {
@@ -443,14 +443,14 @@ namespace ZenneVio.RenmeVex.MiddleWare
                 firmWareVersion = "1.01";
                 if (ImageLib.Common.DevicePath != "")
                 {
-                    string verslone = m_update.GetLatestVersionInfo(firmWareVersion, UpdateType.FIRMWARE, out NetOk);
+                    string firmWareReply = m_update.GetLatestVersionInfo(firmWareVersion, UpdateType.FIRMWARE, out NetOk);
                     try
                     {
                         if (NetOk)
                         {
                             XmlDocument doc = new XmlDocument();
                             doc.XmlResolver = null;
-                            doc.LoadXml(@"<?xml version=""1.0"" encoding=""utf-8""?>" + verslone);
+                            doc.LoadXml(@"<?xml version=""1.0"" encoding=""utf-8""?>" + firmWareReply);
                             XmlNode node = doc.SelectSingleNode("//Update");
                             ImageLib.Common.NewFWVer = node.Attributes["NewVersion"].Value;
                             url = node.Attributes["URL"].Value;
