@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Threading;
 using System.IO;
-using System.Text;
 
 using ZenneVio.RenmeVex.Utils.HttpDownload;
 using ZenneVio.RenmeVex.Utils;
@@ -27,7 +26,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
         private SoftHardwareUpdate.UpdateCode code;
         string url_sw = string.Empty;
         string url_fw = string.Empty;
-        string fireware_checksum = string.Empty;
+        string firmware_checksum = string.Empty;
         string software_checksum = string.Empty;
         bool m_setupNow;
         private System.ComponentModel.IContainer components = null;
@@ -41,7 +40,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
         {
             url_fw = firmwareurl;
             url_sw = softwareurl;
-            fireware_checksum =  firmwareChecksum;
+            firmware_checksum =  firmwareChecksum;
             software_checksum = softwareChecksum;
 
             InitializeComponent();
@@ -94,11 +93,11 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
 
         private void StartFirmwareUpdate()
         {
-            string strNewFWVerTemp = url_fw.Substring(url_fw.LastIndexOf('/') + 1);
-            fw_file_path = Path.Combine(Folder.GetUpdateFolder(), strNewFWVerTemp );
+            string fileName = url_fw.Substring(url_fw.LastIndexOf('/') + 1);
+            fw_file_path = Path.Combine(Folder.GetUpdateFolder(), fileName );
             this.Text = Resources.Strings.notifyIconMiddleTextFW;
             labInfo.Text = Resources.Strings.DownloadingNewFirmwareVersion;
-            if (File.Exists(fw_file_path) && fireware_checksum == Checksum.GetChecksum(fw_file_path))
+            if (File.Exists(fw_file_path) && firmware_checksum == Checksum.GetChecksum(fw_file_path))
             {
                 FwFinished(null, null);
                 return;
@@ -118,7 +117,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
             {
                 //fw_file_path: zip file path
                 // A fresh download is checked before its images reach the device.
-                if (fireware_checksum != Checksum.GetChecksum(fw_file_path))
+                if (firmware_checksum != Checksum.GetChecksum(fw_file_path))
                 {
                     throw new InvalidDataException("Checksum mismatch: " + fw_file_path);
                 }
@@ -180,8 +179,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
             catch
             {
                 labInfo.Text = Resources.Strings.UpdateFirmwareFail;
-                StringBuilder buffer = new StringBuilder(256);
-                TraceMiddleware.Error("Fail to update firmware"+buffer.ToString());
+                TraceMiddleware.Error("Fail to update firmware");
 
                 code = Utils.SoftHardwareUpdate.UpdateCode.UpdateFirmFail;
             }
@@ -248,7 +246,6 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
             }
             try
             {
-                FileInfo fileInfo = new FileInfo(sw_file_path);
                     if (software_checksum != Checksum.GetChecksum(sw_file_path))
                     {
                         throw new InvalidDataException("Checksum mismatch: " + sw_file_path);

@@ -41,12 +41,12 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
         public void HardAndSoftwareUpdate(bool bShowMessage)
         {
             if (updating) return;
-            bool bGet = false;
+            bool netOk = false;
             updating = true;
-            string urlf = string.Empty;
-            string urls = string.Empty;
-            string checkf = string.Empty;
-            string checks = string.Empty;
+            string firmwareUrl = string.Empty;
+            string softwareUrl = string.Empty;
+            string firmwareChecksum = string.Empty;
+            string softwareChecksum = string.Empty;
 
             Utils.TraceMiddleware.Information("Common.GetImportDrives().Count:"+ImageLib.Common.GetImportDrives().Count.ToString());
             if (ImageLib.Common.GetImportDrives().Count >= 1)
@@ -54,24 +54,24 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
                 string fwVersionInfo = ImageLib.Common.GetFWVersionInfo();
                 if (fwVersionInfo != "")
                 {
-                    string rstF = m_update.GetLatestVersionInfo(fwVersionInfo, Utils.UpdateType.FIRMWARE, out bGet);
-                    if (bGet)
+                    string firmwareReply = m_update.GetLatestVersionInfo(fwVersionInfo, Utils.UpdateType.FIRMWARE, out netOk);
+                    if (netOk)
                     {
                         try
                         {
                             XmlDocument xdoc = new XmlDocument();
-                            xdoc.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + rstF);
+                            xdoc.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + firmwareReply);
                             XmlNode xnode = xdoc.SelectSingleNode("//Update");
                             ImageLib.Common.NewFWVer = xnode.Attributes["NewVersion"].Value;
-                            urlf = xnode.Attributes["URL"].Value;
-                            checkf = xnode.Attributes["Checksum"].Value;
+                            firmwareUrl = xnode.Attributes["URL"].Value;
+                            firmwareChecksum = xnode.Attributes["Checksum"].Value;
                         }
                         catch
                         {
-                            urlf = "";
+                            firmwareUrl = "";
                         }
                     }
-                    else if (!bGet)//Network Error
+                    else if (!netOk)//Network Error
                     {
                         if (bShowMessage)
                         {
@@ -83,30 +83,30 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
                     }
                     else
                     {
-                        urlf = string.Empty;
+                        firmwareUrl = string.Empty;
                     }
                 }
             }            
 
             string softwareVersionInfo = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            bGet = false;
-            string rstS = m_update.GetLatestVersionInfo(softwareVersionInfo, Utils.UpdateType.SOFTWARE, out bGet);
-            if (bGet)
+            netOk = false;
+            string softwareReply = m_update.GetLatestVersionInfo(softwareVersionInfo, Utils.UpdateType.SOFTWARE, out netOk);
+            if (netOk)
             {
                 try
                 {
                     XmlDocument xdoc = new XmlDocument();
-                    xdoc.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + rstS);
+                    xdoc.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + softwareReply);
                     XmlNode xnode = xdoc.SelectSingleNode("//Update");
-                    urls = xnode.Attributes["URL"].Value;
-                    checks = xnode.Attributes["Checksum"].Value;
+                    softwareUrl = xnode.Attributes["URL"].Value;
+                    softwareChecksum = xnode.Attributes["Checksum"].Value;
                 }
                 catch
                 {
-                    urls = "";
+                    softwareUrl = "";
                 }
             }
-            else if (!bGet)//Network Error
+            else if (!netOk)//Network Error
             {
                 if (bShowMessage)
                 {
@@ -116,12 +116,12 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
             }
             else
             {
-                urls = string.Empty;
+                softwareUrl = string.Empty;
             }
-            if (!string.IsNullOrEmpty(urls) || !string.IsNullOrEmpty(urlf))
+            if (!string.IsNullOrEmpty(softwareUrl) || !string.IsNullOrEmpty(firmwareUrl))
             {                
                 FrmDialog frmDialogTip = null;
-                if (!string.IsNullOrEmpty(urls))//show software update dlg
+                if (!string.IsNullOrEmpty(softwareUrl))//show software update dlg
                 {
                     frmDialogTip = new FrmDialog(Resources.Strings.notifyIconMiddleText, Resources.Strings.HasNewVersionUpdateNow, Utils.Common.MyDialogType.YesNo);
                 }
@@ -132,24 +132,24 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
                 }
                 if (frmDialogTip.ShowDialog(this) == DialogResult.Yes)
                 {
-                    UpdateProcess downloadFile = new UpdateProcess(urlf, urls, checkf, checks);
-                    downloadFile.ShowDialog();
-                    if (downloadFile.SetUpNow)
+                    UpdateProcess updateProcess = new UpdateProcess(firmwareUrl, softwareUrl, firmwareChecksum, softwareChecksum);
+                    updateProcess.ShowDialog();
+                    if (updateProcess.SetUpNow)
                     {
                         this.Hide();
                         System.Environment.Exit(-1);
                     }
-                    if (downloadFile.UpdateCode == Utils.SoftHardwareUpdate.UpdateCode.NewerFirmAvailable)// update firmware successfully
+                    if (updateProcess.UpdateCode == Utils.SoftHardwareUpdate.UpdateCode.NewerFirmAvailable)// update firmware successfully
                     {
                         FrmDialog dlg = new FrmDialog(Resources.Strings.notifyIconMiddleTextFW, Resources.Strings.UpdateFirmwareSuccessfully, Utils.Common.MyDialogType.OK);
                         dlg.Change2FirmwareStyle();
                         dlg.ShowDialog(this);
                     }
-                    downloadFile.Dispose();
+                    updateProcess.Dispose();
                 }
                 frmDialogTip.Dispose();
             }
-            else if (bGet)
+            else if (netOk)
             {
                 if (bShowMessage)
                 {
