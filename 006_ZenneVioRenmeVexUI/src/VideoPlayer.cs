@@ -446,7 +446,7 @@ namespace ZenneVio.RenmeVex.UI
             {
                 videoPlayerControl.GetPlayState = PlayState.Pause;
                 currentPlayState = PlayState.Pause;
-                videoPlayerControl.SeekPostion(0);
+                videoPlayerControl.SeekPosition(0);
             }
             switch (currentPlayState)
             {
@@ -574,7 +574,7 @@ namespace ZenneVio.RenmeVex.UI
             int index = colorSliderProce.Value /
                 (int)(SPEED_RATE);
 
-            videoPlayerControl.SeekPostion(index);
+            videoPlayerControl.SeekPosition(index);
             // Seeking while paused leaves the timer stopped.
             if (currentPlayState != PlayState.Playing)
             {

@@ -34,7 +34,7 @@ namespace ZenneVio.RenmeVex.Controls
 				return;
 			foreach (BitmapButton b in _buttonList)
 			{
-				b.Active = b.Equals(btn) ? true : false;
+				b.Active = b.Equals(btn);
 			}
 
 			_lastSet = btn;

@@ -27,9 +27,8 @@ namespace ZenneVio.RenmeVex.Controls
 		public void DrawBorder(ref Message message, int width, int height)
 		{
 			if (message.Msg == WM_NCPAINT || message.Msg == WM_ERASEBKGND || message.Msg == WM_PAINT) {
-				// Same as DCX_WINDOW | DCX_CACHE | DCX_CLIPSIBLINGS. With DCX_WINDOW, point 0,0 is
-				// the window's outer corner.
-				IntPtr hDC = GetDCEx(message.HWnd, (IntPtr)0, 0x00000001 | 0x00000002 | 0x00000010);
+				// With DCX_WINDOW, point 0,0 is the window's outer corner.
+				IntPtr hDC = GetDCEx(message.HWnd, IntPtr.Zero, DCX_WINDOW | DCX_CACHE | DCX_CLIPSIBLINGS);
 				if (hDC != IntPtr.Zero) {
 					Graphics g = Graphics.FromHdc(hDC);
 					Rectangle rect = new Rectangle(0, 0, width, height);
