@@ -683,7 +683,7 @@ namespace ZenneVio.RenmeVex.DrawEngine
                 _bufferUndoObject = null;
             }
             // Every finished edit resets the clip rectangle.
-            ClipRectanlge = Rectangle.Empty;
+            ClipRectangle = Rectangle.Empty;
             Refresh();
         }
         /// <summary>
@@ -1140,7 +1140,7 @@ namespace ZenneVio.RenmeVex.DrawEngine
             // Fits the longer side into the smaller control dimension less 20 and centres the
             // result. A 1600x1200 photo in an 800x600 control gets a 580x435 area at (110, 82),
             // with a zoom of about 2.76 on both axes.
-            float rate = (float)_backImage.Width / (float)_backImage.Height;
+            float rate = (float)_backImage.Width / _backImage.Height;
             int size = Math.Min(Width - 20, Height - 20);
             int height = 0;
             int width = 0;
@@ -1167,8 +1167,8 @@ namespace ZenneVio.RenmeVex.DrawEngine
                 _workRectangle.Height + 10);
             // Zoom is image pixels per work-area pixel. The layer transform and the rectangle
             // conversions rely on it.
-            _zoomX = (float)_backImage.Width / (float)WorkArea.Width;
-            _zoomY = (float)_backImage.Height / (float)WorkArea.Height;
+            _zoomX = (float)_backImage.Width / WorkArea.Width;
+            _zoomY = (float)_backImage.Height / WorkArea.Height;
             _orgRect = new Rectangle(0, 0, _backImage.Width, _backImage.Height);
         }
 
@@ -1195,21 +1195,21 @@ namespace ZenneVio.RenmeVex.DrawEngine
             {
                 if (Width > Height)
                 {
-                    if (Height > Width * ((float)imageh / (float)imagew))
+                    if (Height > Width * ((float)imageh / imagew))
                     {
                         width = destw;
-                        height = (int)(destw * ((float)imageh / (float)imagew));
+                        height = (int)(destw * ((float)imageh / imagew));
                     }
                     else
                     {
                         height = desth;
-                        width = (int)(height * ((float)imagew / (float)imageh));
+                        width = (int)(height * ((float)imagew / imageh));
                     }
                 }
                 else
                 {
                     width = destw;
-                    height = (int)(destw * ((float)imageh / (float)imagew));
+                    height = (int)(destw * ((float)imageh / imagew));
                 }
             }
             else
@@ -1217,19 +1217,19 @@ namespace ZenneVio.RenmeVex.DrawEngine
                 if (Width > Height)
                 {
                     height = desth;
-                    width = (int)(height * ((float)imagew / (float)imageh));
+                    width = (int)(height * ((float)imagew / imageh));
                 }
                 else
                 {
-                    if (Height > Width * ((float)imageh / (float)imagew))
+                    if (Height > Width * ((float)imageh / imagew))
                     {
                         width = destw;
-                        height = (int)(width * ((float)imageh / (float)imagew));
+                        height = (int)(width * ((float)imageh / imagew));
                     }
                     else
                     {
                         height = desth;
-                        width = (int)(height * ((float)imagew / (float)imageh));
+                        width = (int)(height * ((float)imagew / imageh));
                     }
                 }
             }
@@ -1242,8 +1242,8 @@ namespace ZenneVio.RenmeVex.DrawEngine
                 _workRectangle.Location.Y - 5,
                 _workRectangle.Width + 10,
                 _workRectangle.Height + 10);
-            _zoomX = (float)_backImage.Width / (float)WorkArea.Width;
-            _zoomY = (float)_backImage.Height / (float)WorkArea.Height;
+            _zoomX = (float)_backImage.Width / WorkArea.Width;
+            _zoomY = (float)_backImage.Height / WorkArea.Height;
             _orgRect = new Rectangle(0, 0, _backImage.Width, _backImage.Height);
         }
 
@@ -1538,7 +1538,7 @@ namespace ZenneVio.RenmeVex.DrawEngine
         {
             get { return (_undo.Count > 0); }
         }
-        public Rectangle SelectRetangle
+        public Rectangle SelectRectangle
         {
             get
             {
@@ -1553,7 +1553,7 @@ namespace ZenneVio.RenmeVex.DrawEngine
         }
 
 
-        public Rectangle ClipRectanlge
+        public Rectangle ClipRectangle
         {
             get { return _clipRect; }
             set { _clipRect = value; }
