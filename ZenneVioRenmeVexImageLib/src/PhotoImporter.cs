@@ -844,7 +844,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		/// <summary>
 		/// This method will import video and image data to database by file path.
 		/// </summary>
-		public static bool ImportFileData(string filePath, string checksumCode, Utils.Common.MediaType type, bool importFlage)
+		public static bool ImportFileData(string filePath, string checksumCode, Utils.Common.MediaType type, bool importFlag)
 		{
 			string fullPath = filePath;
 			// filePath must contain a separator. A path ending in one gives an empty name and
@@ -856,7 +856,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 				string fileName = fullPath.Substring(fullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1); 
 				if(fileName != "") 
 				{
-					return ImportFileData(dirData, fileName, checksumCode, type, importFlage);
+					return ImportFileData(dirData, fileName, checksumCode, type, importFlag);
 				}
 			}
 			return false;
@@ -865,7 +865,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		/// <summary>
 		/// This method will import the file data to database.
 		/// </summary>
-		public static bool ImportFileData(DataSet.Directory_TableRow dirData, string fileName, string checksumCode, Utils.Common.MediaType type, bool importFlage)
+		public static bool ImportFileData(DataSet.Directory_TableRow dirData, string fileName, string checksumCode, Utils.Common.MediaType type, bool importFlag)
 		{
 			if(dirData == null) 
             { 
@@ -879,7 +879,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			try
 			{
 				Common.MediaInfo info = Common.GetMediaInfo(filePath);
-				return ImportFileData(dirData, fileName, checksumCode, type, importFlage, Common.GetThumbnail(filePath), info);
+				return ImportFileData(dirData, fileName, checksumCode, type, importFlag, Common.GetThumbnail(filePath), info);
 			}
 			catch(Exception ex)
 			{
@@ -895,11 +895,11 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// <param name="fileName">File Name </param>
         /// <param name="checksumCode">The importing file thumbnail checksumCode</param>
         /// <param name="type">Media Type </param>
-        /// <param name="importFlage">Whether Contained the Import Flag </param>
+        /// <param name="importFlag">Whether Contained the Import Flag </param>
         /// <param name="thumbnail">The file thumbnail</param> 
         /// <param name="info">The file information</param>
 		/// <returns>if true == successful, if false == fail</returns>
-		public static bool ImportFileData(DataSet.Directory_TableRow dirData, string fileName, string checksumCode, Utils.Common.MediaType type, bool importFlage, Image thumbnail, Common.MediaInfo info)
+		public static bool ImportFileData(DataSet.Directory_TableRow dirData, string fileName, string checksumCode, Utils.Common.MediaType type, bool importFlag, Image thumbnail, Common.MediaInfo info)
 		{
 			// Nothing is recorded without a thumbnail or when the file is not on disk.
 			if(dirData == null || thumbnail == null) return false;
@@ -907,7 +907,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			if(!Common.FileExists(filePath)) { return false; }
 
             //A row with the same file name but another checksum is deleted
-			if(!importFlage) {
+			if(!importFlag) {
 				DataSet.File_TableRow fileData = dirData.FindFileByName(fileName);
 				if(fileData != null && fileData.Thumb0UID != checksumCode) {
 					fileData.Delete();
@@ -920,7 +920,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			if(fileTable == null) 
 			{
 				// Both the created and modified times take the file's modified time.
-				fileTable = dirData.NewFile(checksumCode, fileName, false, importFlage, 
+				fileTable = dirData.NewFile(checksumCode, fileName, false, importFlag, 
 							(byte)type, info.ModifiedDateTime, info.ModifiedDateTime, 
 							(int) info.FileSize, thumbnail);
 			}
@@ -931,7 +931,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 				if(fileTable.SetThumbnail(thumbnail))
 				{
 					fileTable.FavoriteFlag = false;
-					fileTable.ImportFlag = importFlage;
+					fileTable.ImportFlag = importFlag;
 					fileTable.MediaType = (byte)type;
 					fileTable.CreatedDateTime = info.ModifiedDateTime;
 					fileTable.ModifiedDateTime = info.ModifiedDateTime;

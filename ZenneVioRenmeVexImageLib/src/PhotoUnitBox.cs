@@ -52,7 +52,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 
 		private Cursor m_ThumbCursor;
 
-		private string m_Direcotry;
+		private string m_Directory;
 		private string m_FileName;
 		private MediaType m_MediaType;
 		private string m_checksumCode;
@@ -315,11 +315,11 @@ namespace ZenneVio.RenmeVex.ImageLib
 		{
 			get
 			{
-				return this.m_Direcotry;
+				return this.m_Directory;
 			}
 			set
 			{
-				this.m_Direcotry = value;
+				this.m_Directory = value;
 			}
 		}
 		public string Path
@@ -465,34 +465,34 @@ namespace ZenneVio.RenmeVex.ImageLib
 		{
 			if (selected)
 			{
-				Rectangle outterRect = new Rectangle(frameRect.Location, frameRect.Size);
+				Rectangle outerRect = new Rectangle(frameRect.Location, frameRect.Size);
 				Rectangle innerRect = new Rectangle(frameRect.Location, frameRect.Size);
-				Pen outterPen = new Pen(Color.FromArgb(255, 224, 1), m_HighlightPixel);
-				outterPen.Alignment = PenAlignment.Inset;
+				Pen outerPen = new Pen(Color.FromArgb(255, 224, 1), m_HighlightPixel);
+				outerPen.Alignment = PenAlignment.Inset;
 				Pen innerPen = new Pen(Color.White, m_HighlightPixel + 1);
 				innerPen.Alignment = PenAlignment.Inset;
 
 				// In the selected state the wider white pen goes first, then the yellow pen,
 				// leaving a 1px white edge inside it.
 				g.DrawRectangle(innerPen, innerRect);
-				g.DrawRectangle(outterPen, outterRect);
+				g.DrawRectangle(outerPen, outerRect);
 
-				outterPen.Dispose();
+				outerPen.Dispose();
 				innerPen.Dispose();
 			}
 			else
 			{
-				Rectangle outterRect = new Rectangle(frameRect.Location, frameRect.Size);
+				Rectangle outerRect = new Rectangle(frameRect.Location, frameRect.Size);
 				Rectangle innerRect = new Rectangle(frameRect.Left + 1, frameRect.Top + 1, frameRect.Width - 2, frameRect.Height - 2);
-				Pen outterPen = new Pen(this.m_ThumbFrameColor, 2);
-				outterPen.Alignment = PenAlignment.Inset;
+				Pen outerPen = new Pen(this.m_ThumbFrameColor, 2);
+				outerPen.Alignment = PenAlignment.Inset;
 				Pen innerPen = new Pen(Color.White, 2);
 				innerPen.Alignment = PenAlignment.Inset;
 
-				g.DrawRectangle(outterPen, outterRect);
+				g.DrawRectangle(outerPen, outerRect);
 				g.DrawRectangle(innerPen, innerRect);
 
-				outterPen.Dispose();
+				outerPen.Dispose();
 				innerPen.Dispose();
 			}
 		}

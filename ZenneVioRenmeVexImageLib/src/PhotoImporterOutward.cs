@@ -612,9 +612,9 @@ namespace ZenneVio.RenmeVex.ImageLib
                 // search. Example: file index 2 of 4 with 10 directories, after directory 5:
                 // 0.5*0.25*0.7 + 0.5 = 0.5875, so the bar shows 58.
                 float progressInFile = 1.0f / totalFiles;
-                float acumulateProgress = (1.0f * currentIndex) / totalFiles;
+                float accumulatedProgress = (1.0f * currentIndex) / totalFiles;
 
-                float progress = progressLevelInFile*progressInFile*SEARCH_FILE_DATA_SPEEDTIME_PERCENT + acumulateProgress;
+                float progress = progressLevelInFile*progressInFile*SEARCH_FILE_DATA_SPEEDTIME_PERCENT + accumulatedProgress;
 
                 SetProgressBar(System.Convert.ToInt16(progress * 100));
 
@@ -690,7 +690,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			return data;
 		}
 
-		public static Boolean ImportFileData(String filePath, String checksumCode, Utils.Common.MediaType type, Boolean importFlage)
+		public static Boolean ImportFileData(String filePath, String checksumCode, Utils.Common.MediaType type, Boolean importFlag)
 		{
 			String dirPath = filePath.Substring(0, filePath.LastIndexOf(Path.DirectorySeparatorChar));
 			Directory_TableRow dirData = ImportDirectoryData(dirPath,false);
@@ -699,13 +699,13 @@ namespace ZenneVio.RenmeVex.ImageLib
 				String fileName = filePath.Substring(filePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 				if (fileName != "")
 				{
-					return ImportFileData(dirData, fileName, checksumCode, type, importFlage);
+					return ImportFileData(dirData, fileName, checksumCode, type, importFlag);
 				}
 			}
 			return false;
 		}
 
-		public static Boolean ImportFileData(Directory_TableRow dirData, String fileName, String checksumCode, Utils.Common.MediaType type, Boolean importFlage)
+		public static Boolean ImportFileData(Directory_TableRow dirData, String fileName, String checksumCode, Utils.Common.MediaType type, Boolean importFlag)
 		{
 			if (dirData == null)
 			{
@@ -715,7 +715,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			try
 			{
 				Common.MediaInfo info = Common.GetMediaInfo(filePath);
-				return ImportFileData(dirData, fileName, checksumCode, type, importFlage, Common.GetThumbnail(filePath), info );
+				return ImportFileData(dirData, fileName, checksumCode, type, importFlag, Common.GetThumbnail(filePath), info );
 			}
 			catch (Exception e)
 			{
@@ -724,7 +724,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			}
 		}
 
-		public static Boolean ImportFileData(Directory_TableRow dirData, String fileName, String checksumCode, Utils.Common.MediaType type, Boolean importFlage, Image thumbnail, Common.MediaInfo info)
+		public static Boolean ImportFileData(Directory_TableRow dirData, String fileName, String checksumCode, Utils.Common.MediaType type, Boolean importFlag, Image thumbnail, Common.MediaInfo info)
 		{
 			if (dirData == null || thumbnail == null)
 			{
@@ -736,7 +736,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			{
 				return false;
 			}
-			if (!importFlage)
+			if (!importFlag)
 			{
 				// For a row that has not been imported, a row with the same name but a different
 				// checksum describes a replaced file. That row is deleted before the new one is
@@ -752,7 +752,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			{
 				// The file size is stored as Int32, so the cast loses data for files of 2 GB or
 				// more. The modified time is used as both the created and the modified date.
-				fileData = dirData.NewFile(checksumCode, fileName, false, importFlage, (Byte)type, info.ModifiedDateTime, info.ModifiedDateTime, (Int32)info.FileSize, thumbnail);
+				fileData = dirData.NewFile(checksumCode, fileName, false, importFlag, (Byte)type, info.ModifiedDateTime, info.ModifiedDateTime, (Int32)info.FileSize, thumbnail);
 			}
 			else
 			{
@@ -761,7 +761,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 				if (fileData.SetThumbnail(thumbnail))
 				{
 					fileData.FavoriteFlag = false;
-					fileData.ImportFlag = importFlage;
+					fileData.ImportFlag = importFlag;
 					fileData.MediaType = (Byte)type;
 					fileData.CreatedDateTime = info.ModifiedDateTime;
 					fileData.ModifiedDateTime = info.ModifiedDateTime;

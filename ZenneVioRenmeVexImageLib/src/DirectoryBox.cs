@@ -39,7 +39,7 @@ namespace ZenneVio.RenmeVex.ImageLib
         private bool m_Selected = true;
         private bool m_EnableMultiSelect = false;
         private bool m_ShiftKeyDown = false;
-        private bool m_CrtlKeyDown = false;
+        private bool m_CtrlKeyDown = false;
         private bool m_FixedThumbnailSize = false;
         private int m_ColumnCount = 5;
         private int m_RowCount = 5;
@@ -1122,7 +1122,7 @@ namespace ZenneVio.RenmeVex.ImageLib
                 m_LastSelectedBox = fileBox;
             }
             // Select multiple items by Crtl-down +
-            else if (m_EnableMultiSelect && m_CrtlKeyDown)
+            else if (m_EnableMultiSelect && m_CtrlKeyDown)
             {
                 if (!fileBox.Selected)
                 {
@@ -1317,7 +1317,7 @@ namespace ZenneVio.RenmeVex.ImageLib
                 m_ShiftKeyDown = true;
 
             if (e.KeyCode.CompareTo(Keys.ControlKey) == 0)
-                m_CrtlKeyDown = true;
+                m_CtrlKeyDown = true;
         }
 
         /// <summary>
@@ -1331,7 +1331,7 @@ namespace ZenneVio.RenmeVex.ImageLib
                 m_ShiftKeyDown = false;
 
             if (e.KeyCode.CompareTo(Keys.ControlKey) == 0)
-                m_CrtlKeyDown = false;
+                m_CtrlKeyDown = false;
         }
 
         /// <summary>

@@ -623,13 +623,13 @@ namespace ZenneVio.RenmeVex.ImageLib
                     // For example, file 2 of 4, half copied, gives (1 + 0.5) / 4 = 37.5, reported
                     // as 37. currentFileIndex is 1-based. For a zero-length source the loop never
                     // runs, so no progress is reported.
-                    float pre = (1.0f / (float)totalFiles);
-                    float pre1 = (float)((float)(srcLength - copyLength) / (float)srcLength);
-                    float pre11 = (float)(pre1 * pre + 1.0f * (currentFileIndex - 1) / (float)totalFiles);
-                    pre11 = pre11 * 100;
+                    float fileShare = 1.0f / totalFiles;
+                    float fileDone = (float)(srcLength - copyLength) / srcLength;
+                    float percent = fileDone * fileShare + 1.0f * (currentFileIndex - 1) / totalFiles;
+                    percent = percent * 100;
                     if (VideoHandle != null)
                     {
-                        VideoHandle(null, new PercentEventArgs(dstPath, (int)pre11));
+                        VideoHandle(null, new PercentEventArgs(dstPath, (int)percent));
                     }
                 }
 
