@@ -121,7 +121,7 @@ namespace ZenneVio.Tests
                 bool notConnected = false;
                 RunWizard(w, 0, (wizard, viewer) =>
                 {
-                    notConnected = Modal.Field<DeviceNotConnected>(wizard, "deviceNotConnected1").Visible;
+                    notConnected = Modal.Field<DeviceNotConnected>(wizard, "deviceNotConnected").Visible;
                     Modal.Field<BitmapButton>(wizard, "btnClose").PerformClick();
                 });
                 Assert.True(notConnected);

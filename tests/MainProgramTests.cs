@@ -243,7 +243,7 @@ namespace ZenneVio.Tests
             MainForm form = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
             Thread thread = new Thread(() => Modal.Call(form, "SplashWindow")) { IsBackground = true };
             thread.Start();
-            Catalogue.WaitFor(() => Modal.Field<LoadForm>(form, "LF") != null && Modal.Field<LoadForm>(form, "LF").IsHandleCreated);
+            Catalogue.WaitFor(() => Modal.Field<LoadForm>(form, "splashForm") != null && Modal.Field<LoadForm>(form, "splashForm").IsHandleCreated);
             Modal.Call(form, "OnApplicationIdle", null, EventArgs.Empty);
             Assert.True(thread.Join(10000));
         }

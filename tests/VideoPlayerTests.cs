@@ -20,7 +20,7 @@ namespace ZenneVio.Tests
             while (w.Viewer.GetSelectedFiles()[0].FileName != video)
                 w.Viewer.SelectAllFiles(false);
             w.Click("btnPlayVideo");
-            return Modal.Field<VideoPlayer>(w.Gallery, "_frmPalyer");
+            return Modal.Field<VideoPlayer>(w.Gallery, "_frmPlayer");
         }
 
         private static void Wait(int milliseconds)
@@ -46,7 +46,7 @@ namespace ZenneVio.Tests
                 VideoPlayerC video = Modal.Field<VideoPlayerC>(player, "videoPlayerControl");
                 Wait(1000);
                 Assert.True(Modal.Field<int>(video, "_frameIndex") >= 2);
-                Assert.True(Modal.Field<ColorSlider>(player, "colorSliderProce").Value >= 50);
+                Assert.True(Modal.Field<ColorSlider>(player, "colorSliderProgress").Value >= 50);
                 player.Close();
             }
         }
@@ -59,7 +59,7 @@ namespace ZenneVio.Tests
                 VideoPlayer player = OpenPlayer(w, "a.avi");
                 VideoPlayerC video = Modal.Field<VideoPlayerC>(player, "videoPlayerControl");
                 BitmapButton pausePlay = Modal.Field<BitmapButton>(player, "btnPausePlay");
-                ColorSlider slider = Modal.Field<ColorSlider>(player, "colorSliderProce");
+                ColorSlider slider = Modal.Field<ColorSlider>(player, "colorSliderProgress");
 
                 pausePlay.PerformClick();
                 Assert.Equal(PlayState.Pause, player.CurrentPlayState);
@@ -69,12 +69,12 @@ namespace ZenneVio.Tests
                 Assert.Equal(paused, video.GetDurationCurrent);
 
                 slider.Value = 100;
-                Modal.Call(player, "colorSliderProce_Scroll", slider, new ScrollEventArgs(ScrollEventType.EndScroll, 100));
+                Modal.Call(player, "colorSliderProgress_Scroll", slider, new ScrollEventArgs(ScrollEventType.EndScroll, 100));
                 Assert.Equal(1.0, video.GetDurationCurrent, 1);
 
                 int second = (int)video.GetDuration - 1;
                 slider.Value = second * 100;
-                Modal.Call(player, "colorSliderProce_Scroll", slider, new ScrollEventArgs(ScrollEventType.EndScroll, slider.Value));
+                Modal.Call(player, "colorSliderProgress_Scroll", slider, new ScrollEventArgs(ScrollEventType.EndScroll, slider.Value));
                 pausePlay.PerformClick();
                 Assert.Equal(PlayState.Playing, player.CurrentPlayState);
                 Assert.False(Modal.Field<BitmapButton>(w.Gallery, "btnPlayVideo").Enabled);
@@ -123,7 +123,7 @@ namespace ZenneVio.Tests
                 Modal.Field<BitmapButton>(player, "btnClose").PerformClick();
                 Application.DoEvents();
                 Assert.True(player.IsDisposed);
-                Assert.Null(Modal.Field<VideoPlayer>(w.Gallery, "_frmPalyer"));
+                Assert.Null(Modal.Field<VideoPlayer>(w.Gallery, "_frmPlayer"));
                 VideoPlayer again = OpenPlayer(w, "a.avi");
                 Assert.NotSame(player, again);
                 Assert.True(again.Visible);

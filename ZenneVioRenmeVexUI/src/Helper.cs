@@ -52,7 +52,7 @@ namespace ZenneVio.RenmeVex.UI
             // culture.
             Strings.Culture = languageSettings.CI;
             labelInfo.Text = Strings.HelpInfo;
-            lableHelp.Text = Strings.HelpTitle;
+            labelHelp.Text = Strings.HelpTitle;
             labCusInfo.Text = Strings.CustomerServiceInfo;
             labCustomer.Text = Strings.CustomerService;
             labInstruction.Text = Strings.Instruction;

@@ -52,7 +52,7 @@ namespace ZenneVio.RenmeVex.UI
         /// <summary>
         /// One entry per queued folder with media; counts loads still outstanding.
         /// </summary>
-        private List<string> m_DirList2 = new List<string>();
+        private List<string> m_PendingDirList = new List<string>();
 
         public ImportWizard(bool isParentControl)
         {
@@ -60,16 +60,16 @@ namespace ZenneVio.RenmeVex.UI
 
             this.Controls.Add(noAviFiles);
             // Overlays are centred horizontally and share the vertical slot of
-            // deviceNotConnected1, so at most one of them should be visible at a time.
+            // deviceNotConnected, so at most one of them should be visible at a time.
             noAviFiles.Location = new Point((this.Width - noAviFiles.Width) / 2,
-                deviceNotConnected1.Location.Y);
+                deviceNotConnected.Location.Y);
 
             noAviFiles.Visible = false;
 
 
             this.Controls.Add(noNewVideos);
             noNewVideos.Location = new Point((this.Width - noNewVideos.Width) / 2,
-                deviceNotConnected1.Location.Y);
+                deviceNotConnected.Location.Y);
             noNewVideos.Visible = false;
 
             m_PhotoImportList = new List<PhotoImporter>();
@@ -220,7 +220,7 @@ namespace ZenneVio.RenmeVex.UI
                 if (m_Index < m_DirList.Count)
                     AddDirectory(drive, true);
                 else
-                    LoadExtendDirctory(drive, true);
+                    LoadExtendDirectory(drive, true);
             }
 
             bool flag = DirectoryExistAviFile(drive);
@@ -229,19 +229,19 @@ namespace ZenneVio.RenmeVex.UI
             // is hidden and the others keep their state.
             if (!flag && Win32Usb.FindUsbByVidPid("0813", "100F"))
             {
-                this.deviceNotConnected1.Visible = false;
+                this.deviceNotConnected.Visible = false;
                 noAviFiles.Visible = true;
                 noNewVideos.Visible = false;
             }
             else if (!flag && !Win32Usb.FindUsbByVidPid("0813", "100F"))
             {
-                deviceNotConnected1.Visible = true;
+                deviceNotConnected.Visible = true;
                 noAviFiles.Visible = false;
                 noNewVideos.Visible = false;
             }
             else
             {
-                deviceNotConnected1.Visible = false;
+                deviceNotConnected.Visible = false;
             }
         }
 
@@ -275,16 +275,16 @@ namespace ZenneVio.RenmeVex.UI
             if (m_PhotoViewer.GetAllFiles().Count == 0
                 && !Win32Usb.FindUsbByVidPid("0813", "100F"))
             {
-                this.deviceNotConnected1.BringToFront();
-                deviceNotConnected1.Visible = true;
+                this.deviceNotConnected.BringToFront();
+                deviceNotConnected.Visible = true;
             }
             else
             {
-                deviceNotConnected1.Visible = false;
+                deviceNotConnected.Visible = false;
             }
         }
 
-        private void LoadExtendDirctories(List<string> sourDirList, bool recursive)
+        private void LoadExtendDirectories(List<string> sourDirList, bool recursive)
         {
             // Resets the cursor and the list before filling, so LoadNextDirectory starts from the
             // first entry and folders loaded before are not walked again.
@@ -294,7 +294,7 @@ namespace ZenneVio.RenmeVex.UI
             LoadNextDirectory();
         }
 
-        private void LoadExtendDirctory(string sourDirPath, bool recursive)
+        private void LoadExtendDirectory(string sourDirPath, bool recursive)
         {
             m_Index = 0;
             // A new list means only this drive's tree is walked.
@@ -326,9 +326,9 @@ namespace ZenneVio.RenmeVex.UI
                 {
                     m_DirList.Add(dirPath);
                 }
-                lock (m_DirList2)
+                lock (m_PendingDirList)
                 {
-                    m_DirList2.Add(dirPath);
+                    m_PendingDirList.Add(dirPath);
                 }
             }
 
@@ -616,24 +616,24 @@ namespace ZenneVio.RenmeVex.UI
             if (m_PhotoViewer.GetAllFiles().Count == 0
                 && !Win32Usb.FindUsbByVidPid("0813", "100F"))
             {
-                deviceNotConnected1.Visible = true;
+                deviceNotConnected.Visible = true;
                 noAviFiles.Visible = false;
             }
             else
             {
-                deviceNotConnected1.Visible = false;
+                deviceNotConnected.Visible = false;
 
-                // m_DirList2 holds one entry per queued folder that has media, and each completed
+                // m_PendingDirList holds one entry per queued folder that has media, and each completed
                 // load drops one. The "no new videos" verdict is made only when the last one
                 // finishes. With three folders queued, the first two completions each remove an
                 // entry and the third clears the list and decides.
-                if (m_DirList2.Count > 1)
+                if (m_PendingDirList.Count > 1)
                 {
-                    m_DirList2.RemoveAt(0);
+                    m_PendingDirList.RemoveAt(0);
                 }
                 else
                 {
-                    m_DirList2.Clear();
+                    m_PendingDirList.Clear();
                     // isHaveFiles with an empty viewer means video files exist on the source but
                     // none are left to show after the not-imported filter.
                     if (isHaveFiles && m_PhotoViewer.GetAllFiles().Count == 0)
@@ -688,7 +688,7 @@ namespace ZenneVio.RenmeVex.UI
             // Clears the previous source's thumbnails and pending folder count before loading
             // another.
             m_PhotoViewer.RemoveAllNotImport();
-            m_DirList2.Clear();
+            m_PendingDirList.Clear();
             ShowPhotoes();
             if (selectedType == DeviceType.RemovableDriver)
             {
@@ -714,7 +714,7 @@ namespace ZenneVio.RenmeVex.UI
                 // The directory walk runs only when a video was found; otherwise the no-video
                 // overlay is raised.
                 if (isHaveFiles)
-                    LoadExtendDirctories(m_SourceDirList, true);
+                    LoadExtendDirectories(m_SourceDirList, true);
                 else
                 {
                     noAviFiles.Visible = true;
@@ -757,12 +757,12 @@ namespace ZenneVio.RenmeVex.UI
             if (m_PhotoViewer.GetAllFiles().Count == 0
                 && !Win32Usb.FindUsbByVidPid("0813", "100F"))
             {
-                deviceNotConnected1.Visible = true;
+                deviceNotConnected.Visible = true;
                 noAviFiles.Visible = false;
             }
             else
             {
-                deviceNotConnected1.Visible = false;
+                deviceNotConnected.Visible = false;
             }
         }
         private bool DirectoryExistAviFile(string dirPath)
@@ -798,7 +798,7 @@ namespace ZenneVio.RenmeVex.UI
             ResourceCulture culture = new ResourceCulture();
             Resources.Strings.Culture = culture.CI;
 
-            label2.Text = Resources.Strings.ImportWizard;
+            labelTitle.Text = Resources.Strings.ImportWizard;
             this.Text = Resources.Strings.ImportWizard;
             toolTip1.SetToolTip(btnClose, Resources.Strings.CloseandCancel);
             lblImport.Text = Resources.Strings.ImportVideoButton;           
@@ -885,7 +885,7 @@ namespace ZenneVio.RenmeVex.UI
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.label2 = new System.Windows.Forms.Label();
+            this.labelTitle = new System.Windows.Forms.Label();
             this.cmsSelectDevice = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tsmiRemovableDriver = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmiFolderOnDisk = new System.Windows.Forms.ToolStripMenuItem();
@@ -896,22 +896,22 @@ namespace ZenneVio.RenmeVex.UI
             this.m_PhotoViewer = new ZenneVio.RenmeVex.ImageLib.PhotoViewer();
             this.lblInfo = new System.Windows.Forms.Label();
             this.btnImport = new ZenneVio.RenmeVex.Controls.BitmapButton();
-            this.deviceNotConnected1 = new DeviceNotConnected();
+            this.deviceNotConnected = new DeviceNotConnected();
             this.lblImport = new System.Windows.Forms.Label();
             this.cmsSelectDevice.SuspendLayout();
             this.pnlForParentControl.SuspendLayout();
             this.SuspendLayout();
             // 
-            // label2
+            // labelTitle
             // 
-            this.label2.AutoSize = true;
-            this.label2.BackColor = System.Drawing.Color.Transparent;
-            this.label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label2.Location = new System.Drawing.Point(84, 20);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(213, 20);
-            this.label2.TabIndex = 7;
-            this.label2.Text = "Copy Videos to Computer";
+            this.labelTitle.AutoSize = true;
+            this.labelTitle.BackColor = System.Drawing.Color.Transparent;
+            this.labelTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelTitle.Location = new System.Drawing.Point(84, 20);
+            this.labelTitle.Name = "labelTitle";
+            this.labelTitle.Size = new System.Drawing.Size(213, 20);
+            this.labelTitle.TabIndex = 7;
+            this.labelTitle.Text = "Copy Videos to Computer";
             // 
             // cmsSelectDevice
             // 
@@ -1094,14 +1094,14 @@ namespace ZenneVio.RenmeVex.UI
             this.btnImport.UseVisualStyleBackColor = true;
             this.btnImport.Click += new System.EventHandler(this.btnImport_Click);
             // 
-            // deviceNotConnected1
+            // deviceNotConnected
             // 
-            this.deviceNotConnected1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(228)))), ((int)(((byte)(249)))), ((int)(((byte)(255)))));
-            this.deviceNotConnected1.Location = new System.Drawing.Point(66, 217);
-            this.deviceNotConnected1.Name = "deviceNotConnected1";
-            this.deviceNotConnected1.Size = new System.Drawing.Size(588, 54);
-            this.deviceNotConnected1.TabIndex = 12;
-            this.deviceNotConnected1.Visible = false;
+            this.deviceNotConnected.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(228)))), ((int)(((byte)(249)))), ((int)(((byte)(255)))));
+            this.deviceNotConnected.Location = new System.Drawing.Point(66, 217);
+            this.deviceNotConnected.Name = "deviceNotConnected";
+            this.deviceNotConnected.Size = new System.Drawing.Size(588, 54);
+            this.deviceNotConnected.TabIndex = 12;
+            this.deviceNotConnected.Visible = false;
             // 
             // lblImport
             // 
@@ -1122,11 +1122,11 @@ namespace ZenneVio.RenmeVex.UI
             this.CancelButton = this.btnClose;
             this.ClientSize = new System.Drawing.Size(709, 529);
             this.Controls.Add(this.lblImport);
-            this.Controls.Add(this.deviceNotConnected1);
+            this.Controls.Add(this.deviceNotConnected);
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.m_PhotoViewer);
             this.Controls.Add(this.btnImport);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.labelTitle);
             this.Controls.Add(this.pnlForParentControl);
             this.Controls.Add(this.lblInfo);
             this.DoubleBuffered = true;
@@ -1145,7 +1145,7 @@ namespace ZenneVio.RenmeVex.UI
 
         private ZenneVio.RenmeVex.Controls.BitmapButton btnImport;
         private ZenneVio.RenmeVex.Controls.BitmapButton btnClose;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label labelTitle;
         private ZenneVio.RenmeVex.ImageLib.PhotoViewer m_PhotoViewer;
         private System.Windows.Forms.ContextMenuStrip cmsSelectDevice;
         private System.Windows.Forms.ToolStripMenuItem tsmiRemovableDriver;
@@ -1154,7 +1154,7 @@ namespace ZenneVio.RenmeVex.UI
         private ZenneVio.RenmeVex.Controls.BitmapButton btnSelectDevice;
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.Label lblInfo;
-        private DeviceNotConnected deviceNotConnected1;
+        private DeviceNotConnected deviceNotConnected;
         private System.Windows.Forms.Label lblImport;
     }
 }

@@ -18,7 +18,7 @@ namespace ZenneVio.RenmeVex.UI
         private ImportWizard importWizard;
         private Point pt;
         private AutoImportEventsHander autoImportVideo;
-        private VideoPlayer _frmPalyer;
+        private VideoPlayer _frmPlayer;
 
         private delegate void AutoImportEventsHander(object sender, EventArgs e);
 
@@ -121,7 +121,7 @@ namespace ZenneVio.RenmeVex.UI
             PlayState ps = new PlayState();
             // Any playing clip is paused for the dialog and resumed after it. With no player, ps
             // is never read, because PlayClip needs a player.
-            PlauseClip(ref ps);
+            PauseClip(ref ps);
             importWizard = new ImportWizard(false);
             importWizard.TopMost = true;
             importWizard.ShowDialog(this);
@@ -135,15 +135,15 @@ namespace ZenneVio.RenmeVex.UI
         private void btnDelete_Click(object sender, EventArgs e)
         {
             PlayState ps = new PlayState();
-            PlauseClip(ref ps);
+            PauseClip(ref ps);
             if (DeleteSelectedFiles())
             {
                 // Any open player is closed after a confirmed delete, whether or not it shows a
                 // deleted file.
-                if (_frmPalyer != null)
+                if (_frmPlayer != null)
                 {
-                    _frmPalyer.Close();
-                    _frmPalyer = null;
+                    _frmPlayer.Close();
+                    _frmPlayer = null;
                 }
             }
             PlayClip(ps);
@@ -164,7 +164,7 @@ namespace ZenneVio.RenmeVex.UI
         private void btnFilterByVideo_Click(object sender, EventArgs e)
         {
             // Any open player is closed before the list is filtered.
-            if (UserConfirmColosed())
+            if (UserConfirmClosed())
             {
                 m_PhotoViewer.ShowOnlyVideo();
                 m_PhotoViewer.SelectFirstFile();
@@ -173,7 +173,7 @@ namespace ZenneVio.RenmeVex.UI
 
         private void btnFilterByFavorite_Click(object sender, EventArgs e)
         {
-            if (UserConfirmColosed())
+            if (UserConfirmClosed())
             {
                 m_PhotoViewer.ShowOnlyFavorite();
                 m_PhotoViewer.SelectFirstFile();
@@ -188,23 +188,23 @@ namespace ZenneVio.RenmeVex.UI
         /// <summary>
         /// status is set only when a player exists. The player is paused only if it was playing.
         /// </summary>
-        private void PlauseClip(ref PlayState status)
+        private void PauseClip(ref PlayState status)
         {
-            if (_frmPalyer != null)
+            if (_frmPlayer != null)
             {
-                status = _frmPalyer.CurrentPlayState;
+                status = _frmPlayer.CurrentPlayState;
                 if (status == PlayState.Playing)
-                    _frmPalyer.VideoPause();
+                    _frmPlayer.VideoPause();
             }
  
         }
         /// <summary>
-        /// Resumes only a player that was playing when PlauseClip ran.
+        /// Resumes only a player that was playing when PauseClip ran.
         /// </summary>
         private void PlayClip(PlayState status)
         {
-            if (_frmPalyer != null && status == PlayState.Playing)
-                _frmPalyer.VideoPlay();
+            if (_frmPlayer != null && status == PlayState.Playing)
+                _frmPlayer.VideoPlay();
         }
 
         /// <summary>
@@ -261,20 +261,20 @@ namespace ZenneVio.RenmeVex.UI
                 case MediaType.Video:
                     // While a player is open, a click is passed to it instead of opening a second
                     // window.
-                    if (_frmPalyer != null)
+                    if (_frmPlayer != null)
                     {
-                        _frmPalyer.PausePlay();
+                        _frmPlayer.PausePlay();
                     }
                     else
                     {
-                        _frmPalyer = new VideoPlayer(e.FilePath, ImagePoint, ActiveSize);
+                        _frmPlayer = new VideoPlayer(e.FilePath, ImagePoint, ActiveSize);
                         // A player whose video failed to initialise is dropped before it is shown
                         // or wired.
-                        if (!_frmPalyer.IsVideoInit)
+                        if (!_frmPlayer.IsVideoInit)
                         {
                             MessageBoxEx.Show(MessageBoxEx.MessageIcon.Information, UI.Resources.Strings.CodecIncorrect);
-                            _frmPalyer.Dispose();
-                            _frmPalyer = null;
+                            _frmPlayer.Dispose();
+                            _frmPlayer = null;
                             return;
                         }
                         string chksum = Checksum.GetChecksum(e.FilePath);
@@ -298,17 +298,17 @@ namespace ZenneVio.RenmeVex.UI
                                 }
                                 else
                                 {
-                                    _frmPalyer.Dispose();
-                                    _frmPalyer = null;
+                                    _frmPlayer.Dispose();
+                                    _frmPlayer = null;
                                     return;
                                 }
                             }
                         }
 
                         // Handlers are attached only once the player is certain to be shown.
-                        _frmPalyer.FormClosed +=new FormClosedEventHandler(_frmPalyer_FormClosed);
-                        _frmPalyer.PlayStatusChanged += new EventHandler<Playparas>(PlayEvents);
-                        _frmPalyer.Show(this);
+                        _frmPlayer.FormClosed +=new FormClosedEventHandler(_frmPlayer_FormClosed);
+                        _frmPlayer.PlayStatusChanged += new EventHandler<Playparas>(PlayEvents);
+                        _frmPlayer.Show(this);
                         // Play stays disabled while the player runs; PlayEvents enables it again
                         // when the state leaves Playing.
                         btnPlayVideo.Enabled = false;
@@ -319,7 +319,7 @@ namespace ZenneVio.RenmeVex.UI
 
         private void PlayEvents(object sender, Playparas pp)
         {
-            if (_frmPalyer != null)
+            if (_frmPlayer != null)
             {
                 if (pp.CurrentState == PlayState.Playing)
                     btnPlayVideo.Enabled = false;
@@ -332,9 +332,9 @@ namespace ZenneVio.RenmeVex.UI
         /// Clearing the reference lets the next click build a new player. PageChange relies on this
         /// too.
         /// </summary>
-        void _frmPalyer_FormClosed(object sender, FormClosedEventArgs e)
+        void _frmPlayer_FormClosed(object sender, FormClosedEventArgs e)
         {
-            _frmPalyer = null;
+            _frmPlayer = null;
             this.Focus();
         }
         #endregion
@@ -381,23 +381,23 @@ namespace ZenneVio.RenmeVex.UI
             string str = string.Empty;
             if (selectedFiles.Count > 1)
             {
-                // Image and Photo count as one kind. Photo, Image, Photo keeps isPt true; Photo,
+                // Image and Photo count as one kind. Photo, Image, Photo keeps isSameKind true; Photo,
                 // Video sets it false.
                 MediaType toCheckWith = selectedFiles[0].MediaType;
-                bool isPt = true;
+                bool isSameKind = true;
                 for (int i = 1; i < selectedFiles.Count; i++)
                 {
                     if (toCheckWith == MediaType.Image || toCheckWith == MediaType.Photo)
                     {
                         if (selectedFiles[i].MediaType != MediaType.Image && selectedFiles[i].MediaType != MediaType.Photo)
-                            isPt = false;
+                            isSameKind = false;
                     }
                     else if (toCheckWith != selectedFiles[i].MediaType)
                     {
-                        isPt = false;
+                        isSameKind = false;
                     }
                 }
-                if (isPt)
+                if (isSameKind)
                 {
                     if (toCheckWith == MediaType.Video)
                     {
@@ -437,13 +437,13 @@ namespace ZenneVio.RenmeVex.UI
         /// <summary>
         /// Closes any open player. Returns true on every path, so callers always go on to filter.
         /// </summary>
-        private bool UserConfirmColosed()
+        private bool UserConfirmClosed()
         {
-            if (_frmPalyer == null)
+            if (_frmPlayer == null)
                 return true;
 
-            _frmPalyer.Close();
-            _frmPalyer = null;
+            _frmPlayer.Close();
+            _frmPlayer = null;
             return true;
         }
 
@@ -494,9 +494,9 @@ namespace ZenneVio.RenmeVex.UI
         /// </summary>
         public void PageChange()
         {
-            if (_frmPalyer != null)
+            if (_frmPlayer != null)
             {
-                _frmPalyer.Close();
+                _frmPlayer.Close();
             }
         }
 
@@ -519,7 +519,7 @@ namespace ZenneVio.RenmeVex.UI
         private void btnParentControl_Click(object sender, EventArgs e)
         {
             PlayState ps = new PlayState();
-            PlauseClip(ref ps);
+            PauseClip(ref ps);
             ParentPassword parentControl = new ParentPassword(false);
             if (parentControl != null && !parentControl.IsDisposed)
                 parentControl.ShowDialog(this);
@@ -530,7 +530,7 @@ namespace ZenneVio.RenmeVex.UI
         private void btnHelp_Click(object sender, EventArgs e)
         {
             PlayState ps = new PlayState();
-            PlauseClip(ref ps);
+            PauseClip(ref ps);
             Helper helper = new Helper();
             helper.TopMost = true;
             helper.ShowDialog(this);

@@ -102,12 +102,12 @@ namespace ZenneVio.RenmeVex.UI
             this.toolTip1.ShowAlways = true;
             // Centres the logo horizontally using the width at construction time, e.g. (1024 -
             // 126) / 2 = 449; it is not recomputed if the panel is resized later.
-            this.pictureBox1.Location = new System.Drawing.Point((this.Width-this.pictureBox1.Width)/2, this.pictureBox1.Location.Y);
+            this.pictureBoxLogo.Location = new System.Drawing.Point((this.Width-this.pictureBoxLogo.Width)/2, this.pictureBoxLogo.Location.Y);
         }
         #endregion
 
         //Play Effect
-        private void btnGarrey_MouseEnter(object sender, System.EventArgs e)
+        private void btnGallery_MouseEnter(object sender, System.EventArgs e)
         {
             SfxSound.Play("SFX002");
         }
@@ -116,7 +116,7 @@ namespace ZenneVio.RenmeVex.UI
         {
             // Cursor.Clip uses screen coordinates, so this confines the mouse to the configured
             // area from the screen origin, and it is reapplied on every move.
-            Cursor.Clip = new System.Drawing.Rectangle(0, 0, PCCfgObject.Width, PCCfgObject.Height); ;
+            Cursor.Clip = new System.Drawing.Rectangle(0, 0, PCCfgObject.Width, PCCfgObject.Height);
         }
 	}
 }

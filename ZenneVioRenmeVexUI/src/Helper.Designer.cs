@@ -18,7 +18,7 @@ namespace ZenneVio.RenmeVex.UI
             this.components = new System.ComponentModel.Container();
             this.btnClose = new ZenneVio.RenmeVex.Controls.BitmapButton();
             this.labelInfo = new System.Windows.Forms.Label();
-            this.lableHelp = new System.Windows.Forms.Label();
+            this.labelHelp = new System.Windows.Forms.Label();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.labInstruction = new System.Windows.Forms.Label();
             this.labInstInfo = new System.Windows.Forms.Label();
@@ -71,16 +71,16 @@ namespace ZenneVio.RenmeVex.UI
             this.labelInfo.TabIndex = 1;
             this.labelInfo.Text = "Example Toys, Inc., a subsidiary of Sample Holdings, Inc. Springfield, ST 00000 U.S.A. c2008 Sample Holdings, Inc. All Rights Reserved R and TM designate U.S. trademarks of Sample Holdings, Inc.";
             // 
-            // lableHelp
+            // labelHelp
             // 
-            this.lableHelp.AutoSize = true;
-            this.lableHelp.BackColor = System.Drawing.Color.Transparent;
-            this.lableHelp.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lableHelp.Location = new System.Drawing.Point(53, 17);
-            this.lableHelp.Name = "lableHelp";
-            this.lableHelp.Size = new System.Drawing.Size(54, 24);
-            this.lableHelp.TabIndex = 2;
-            this.lableHelp.Text = "Help";
+            this.labelHelp.AutoSize = true;
+            this.labelHelp.BackColor = System.Drawing.Color.Transparent;
+            this.labelHelp.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelHelp.Location = new System.Drawing.Point(53, 17);
+            this.labelHelp.Name = "labelHelp";
+            this.labelHelp.Size = new System.Drawing.Size(54, 24);
+            this.labelHelp.TabIndex = 2;
+            this.labelHelp.Text = "Help";
             // 
             // toolTip1
             // 
@@ -218,7 +218,7 @@ namespace ZenneVio.RenmeVex.UI
             this.Controls.Add(this.labCustomer);
             this.Controls.Add(this.labInstInfo);
             this.Controls.Add(this.labInstruction);
-            this.Controls.Add(this.lableHelp);
+            this.Controls.Add(this.labelHelp);
             this.Controls.Add(this.labelInfo);
             this.Controls.Add(this.btnClose);
             this.DoubleBuffered = true;
@@ -234,7 +234,7 @@ namespace ZenneVio.RenmeVex.UI
 
         private ZenneVio.RenmeVex.Controls.BitmapButton btnClose;
         private System.Windows.Forms.Label labelInfo;
-        private System.Windows.Forms.Label lableHelp;
+        private System.Windows.Forms.Label labelHelp;
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.Label labInstruction;
         private System.Windows.Forms.Label labInstInfo;

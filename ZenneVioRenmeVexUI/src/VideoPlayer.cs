@@ -13,7 +13,7 @@ using ZenneVio.RenmeVex.DrawEngine;
 namespace ZenneVio.RenmeVex.UI
 {
     /// <summary>
-    /// Form that hosts a VideoPlayerC inside the framed panel22. Every change to the play state is
+    /// Form that hosts a VideoPlayerC inside the framed panelFrame. Every change to the play state is
     /// reported through PlayStatusChanged.
     /// </summary>
     public class VideoPlayer : System.Windows.Forms.Form
@@ -76,7 +76,7 @@ namespace ZenneVio.RenmeVex.UI
             : this()
         {
             videoPlayerControl = new VideoPlayerC();
-            this.panel22.Controls.Add(videoPlayerControl);
+            this.panelFrame.Controls.Add(videoPlayerControl);
 
             this.currentFormCoordinate = beginCoordinate;
             this.currentFormSize = formSize;
@@ -142,8 +142,8 @@ namespace ZenneVio.RenmeVex.UI
 
         #region member
         BitmapButton btnPausePlay;
-        Panel panel22;
-        ColorSlider colorSliderProce;
+        Panel panelFrame;
+        ColorSlider colorSliderProgress;
         BitmapButton btnClose;
         BitmapButton btnFull;
         VideoPlayerC videoPlayerControl;
@@ -160,7 +160,7 @@ namespace ZenneVio.RenmeVex.UI
         #endregion
 
         #region custom functions
-        private void SetVideoScreenSize(bool isFullScrren)
+        private void SetVideoScreenSize(bool fullScreen)
         {
             // A zero width would leave a zero divisor in the fit-to-window division below, so no
             // sizing is done.
@@ -198,7 +198,7 @@ namespace ZenneVio.RenmeVex.UI
             int canSetWidthRate = 1;
             int finalRate = 1;
 
-            if (isFullScrren)
+            if (fullScreen)
             {
                 // Fit-to-window uses the largest whole multiple of the reduced frame that fits on
                 // both axes. For 16x9: 640/16=40 and 480/9=53, so the multiple is 40 and the frame
@@ -214,18 +214,18 @@ namespace ZenneVio.RenmeVex.UI
             videoPlayerControl.WindowProportional = new VideoWindowProportional(destWidth, destHeight);
             videoPlayerControl.SetVideoWindow(destWidth, destHeight);
 
-            int destTop = panel22.Top;
-            int destLeft = panel22.Left;
-            // The frame is centred inside panel22, and the vertical centre leaves room for the
-            // button row. When the frame is larger than the panel on an axis, panel22's own Top or
+            int destTop = panelFrame.Top;
+            int destLeft = panelFrame.Left;
+            // The frame is centred inside panelFrame, and the vertical centre leaves room for the
+            // button row. When the frame is larger than the panel on an axis, panelFrame's own Top or
             // Left is used instead.
-            if (panel22.Height >= destHeight)
+            if (panelFrame.Height >= destHeight)
             {
-                destTop = (panel22.Height - destHeight - btnPausePlay.Height) / 2;
+                destTop = (panelFrame.Height - destHeight - btnPausePlay.Height) / 2;
             }
-            if (panel22.Width >= destWidth)
+            if (panelFrame.Width >= destWidth)
             {
-                destLeft = (panel22.Width - destWidth) / 2;
+                destLeft = (panelFrame.Width - destWidth) / 2;
             }
 
             videoPlayerControl.Location = new Point(destLeft, destTop);
@@ -301,11 +301,11 @@ namespace ZenneVio.RenmeVex.UI
             btnPausePlay.ImageMouseOver = global::ZenneVio.RenmeVex.UI.Properties.Resources.video_pause_s;
 
             this.BackColor = Color.FromArgb(228, 249, 255);
-            // This must run before Initalize, because it sets the form and panel22 sizes that
+            // This must run before Initialize, because it sets the form and panelFrame sizes that
             // SetVideoScreenSize centres against.
             LocalOfShowInfo();
 
-            Initalize();
+            Initialize();
 
             if (!KeyBordHook.IslockedSpaceKye) KeyBordHook.IslockedSpaceKye = true;
             base.OnLoad(e);
@@ -314,7 +314,7 @@ namespace ZenneVio.RenmeVex.UI
         /// <summary>
         /// Cuctom initialize method
         /// </summary>
-        private void Initalize()
+        private void Initialize()
         {
             //set video width and height
             SetVideoScreenSize(isFullScreen);
@@ -323,7 +323,7 @@ namespace ZenneVio.RenmeVex.UI
 
             // The slider counts hundredths of GetDuration's unit, truncated. UpdateUI and the seek
             // handler use the same scale.
-            colorSliderProce.Maximum = (int)(videoPlayerControl.GetDuration * 100);
+            colorSliderProgress.Maximum = (int)(videoPlayerControl.GetDuration * 100);
 
             updateTime = new System.Timers.Timer();
             updateTime.Elapsed += new ElapsedEventHandler(this.updateTime_Elapsed); // Uses an event handler
@@ -365,19 +365,19 @@ namespace ZenneVio.RenmeVex.UI
 
             // At the end of the clip while playing, the timer stops, the slider is pinned to its
             // maximum and playback pauses, which moves the state off Playing.
-            if (durationCurrent >= colorSliderProce.Maximum
+            if (durationCurrent >= colorSliderProgress.Maximum
                  && currentPlayState == PlayState.Playing)
             {
                 this.updateTime.Stop();
-                colorSliderProce.Value = colorSliderProce.Maximum;
+                colorSliderProgress.Value = colorSliderProgress.Maximum;
                 VideoPause();
                 return;
             }
 
-            if (durationCurrent < colorSliderProce.Maximum)
+            if (durationCurrent < colorSliderProgress.Maximum)
             {
-                colorSliderProce.Value = durationCurrent >= colorSliderProce.Maximum
-                    ? colorSliderProce.Maximum
+                colorSliderProgress.Value = durationCurrent >= colorSliderProgress.Maximum
+                    ? colorSliderProgress.Maximum
                     : durationCurrent;
             }
         }
@@ -414,13 +414,13 @@ namespace ZenneVio.RenmeVex.UI
             this.Size = currentFormSize;
 
             // The frame is a fixed 766x544 size, centred in the size passed to the constructor.
-            panel22.Size = new Size(766, 544);
-            panel22.Location = new Point((this.Width - panel22.Width) / 2, (this.Height - panel22.Height) / 2);
-            this.panel22.BackgroundImage = global::ZenneVio.RenmeVex.UI.Properties.Resources.film_bg;
+            panelFrame.Size = new Size(766, 544);
+            panelFrame.Location = new Point((this.Width - panelFrame.Width) / 2, (this.Height - panelFrame.Height) / 2);
+            this.panelFrame.BackgroundImage = global::ZenneVio.RenmeVex.UI.Properties.Resources.film_bg;
 
             // The back button sits 5 pixels left of the frame, and the size buttons line up with
             // its Y.
-            btnClose.Location = new System.Drawing.Point(panel22.Location.X - btnClose.Width - 5, btnClose.Location.Y);
+            btnClose.Location = new System.Drawing.Point(panelFrame.Location.X - btnClose.Width - 5, btnClose.Location.Y);
             btnSmall.Location = new System.Drawing.Point(btnSmall.Location.X, btnClose.Location.Y);
             btnFull.Location = new System.Drawing.Point(btnFull.Location.X, btnClose.Location.Y + 1);
 
@@ -567,11 +567,11 @@ namespace ZenneVio.RenmeVex.UI
         /// <summary>
         /// Adjust the progress of the video when value changed of the slider
         /// </summary>
-        private void colorSliderProce_Scroll(object sender, ScrollEventArgs e)
+        private void colorSliderProgress_Scroll(object sender, ScrollEventArgs e)
         {
             // Integer division turns hundredths back into whole units, truncating. For example,
             // 1234 seeks to 12.
-            int index = colorSliderProce.Value /
+            int index = colorSliderProgress.Value /
                 (int)(SPEED_RATE);
 
             videoPlayerControl.SeekPosition(index);
@@ -650,11 +650,11 @@ namespace ZenneVio.RenmeVex.UI
             this.btnClose = new ZenneVio.RenmeVex.Controls.BitmapButton();
             this.btnFull = new ZenneVio.RenmeVex.Controls.BitmapButton();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-            this.panel22 = new System.Windows.Forms.Panel();
+            this.panelFrame = new System.Windows.Forms.Panel();
             this.btnSmall = new ZenneVio.RenmeVex.Controls.BitmapButton();
             this.btnPausePlay = new ZenneVio.RenmeVex.Controls.BitmapButton();
-            this.colorSliderProce = new ZenneVio.RenmeVex.Controls.ColorSlider();
-            this.panel22.SuspendLayout();
+            this.colorSliderProgress = new ZenneVio.RenmeVex.Controls.ColorSlider();
+            this.panelFrame.SuspendLayout();
             this.SuspendLayout();
             // 
             // panelVideo
@@ -766,16 +766,16 @@ namespace ZenneVio.RenmeVex.UI
             this.btnSmall.UseVisualStyleBackColor = false;
             this.btnSmall.Click += new System.EventHandler(this.btnSmall_Click);
             // 
-            // panel22
+            // panelFrame
             // 
-            this.panel22.Controls.Add(this.btnPausePlay);
-            this.panel22.Controls.Add(this.panelVideo);
-            this.panel22.Controls.Add(this.colorSliderProce);
-            this.panel22.Location = new System.Drawing.Point(69, 4);
-            this.panel22.Margin = new System.Windows.Forms.Padding(0);
-            this.panel22.Name = "panel22";
-            this.panel22.Size = new System.Drawing.Size(479, 432);
-            this.panel22.TabIndex = 2;
+            this.panelFrame.Controls.Add(this.btnPausePlay);
+            this.panelFrame.Controls.Add(this.panelVideo);
+            this.panelFrame.Controls.Add(this.colorSliderProgress);
+            this.panelFrame.Location = new System.Drawing.Point(69, 4);
+            this.panelFrame.Margin = new System.Windows.Forms.Padding(0);
+            this.panelFrame.Name = "panelFrame";
+            this.panelFrame.Size = new System.Drawing.Size(479, 432);
+            this.panelFrame.TabIndex = 2;
             // 
             // btnPausePlay
             // 
@@ -808,27 +808,27 @@ namespace ZenneVio.RenmeVex.UI
             this.btnPausePlay.UseVisualStyleBackColor = false;
             this.btnPausePlay.Click += new System.EventHandler(this.btnPausePlay_Click);
             // 
-            // colorSliderProce
+            // colorSliderProgress
             // 
-            this.colorSliderProce.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
+            this.colorSliderProgress.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.colorSliderProce.BackColor = System.Drawing.Color.Transparent;
-            this.colorSliderProce.BackImage = global::ZenneVio.RenmeVex.UI.Properties.Resources.back;
-            this.colorSliderProce.BarOuterColor = System.Drawing.Color.FromArgb(((int)(((byte)(142)))), ((int)(((byte)(211)))), ((int)(((byte)(236)))));
-            this.colorSliderProce.BorderRoundRectSize = new System.Drawing.Size(8, 8);
-            this.colorSliderProce.CustomMouseDownSFX = null;
-            this.colorSliderProce.LargeChange = ((uint)(5u));
-            this.colorSliderProce.Location = new System.Drawing.Point(106, 393);
-            this.colorSliderProce.Name = "colorSliderProce";
-            this.colorSliderProce.Size = new System.Drawing.Size(312, 34);
-            this.colorSliderProce.SmallChange = ((uint)(1u));
-            this.colorSliderProce.TabIndex = 4;
-            this.colorSliderProce.Text = "colorSlider1";
-            this.colorSliderProce.Thumb = global::ZenneVio.RenmeVex.UI.Properties.Resources.thumb;
-            this.colorSliderProce.ThumbRoundRectSize = new System.Drawing.Size(8, 8);
-            this.colorSliderProce.UseImage = true;
-            this.colorSliderProce.ValidImage = global::ZenneVio.RenmeVex.UI.Properties.Resources.value;
-            this.colorSliderProce.Scroll += new System.Windows.Forms.ScrollEventHandler(this.colorSliderProce_Scroll);
+            this.colorSliderProgress.BackColor = System.Drawing.Color.Transparent;
+            this.colorSliderProgress.BackImage = global::ZenneVio.RenmeVex.UI.Properties.Resources.back;
+            this.colorSliderProgress.BarOuterColor = System.Drawing.Color.FromArgb(((int)(((byte)(142)))), ((int)(((byte)(211)))), ((int)(((byte)(236)))));
+            this.colorSliderProgress.BorderRoundRectSize = new System.Drawing.Size(8, 8);
+            this.colorSliderProgress.CustomMouseDownSFX = null;
+            this.colorSliderProgress.LargeChange = ((uint)(5u));
+            this.colorSliderProgress.Location = new System.Drawing.Point(106, 393);
+            this.colorSliderProgress.Name = "colorSliderProgress";
+            this.colorSliderProgress.Size = new System.Drawing.Size(312, 34);
+            this.colorSliderProgress.SmallChange = ((uint)(1u));
+            this.colorSliderProgress.TabIndex = 4;
+            this.colorSliderProgress.Text = "colorSlider1";
+            this.colorSliderProgress.Thumb = global::ZenneVio.RenmeVex.UI.Properties.Resources.thumb;
+            this.colorSliderProgress.ThumbRoundRectSize = new System.Drawing.Size(8, 8);
+            this.colorSliderProgress.UseImage = true;
+            this.colorSliderProgress.ValidImage = global::ZenneVio.RenmeVex.UI.Properties.Resources.value;
+            this.colorSliderProgress.Scroll += new System.Windows.Forms.ScrollEventHandler(this.colorSliderProgress_Scroll);
             // 
             // VideoPlayer
             // 
@@ -838,12 +838,12 @@ namespace ZenneVio.RenmeVex.UI
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.btnFull);
             this.Controls.Add(this.btnSmall);
-            this.Controls.Add(this.panel22);
+            this.Controls.Add(this.panelFrame);
             this.DoubleBuffered = true;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "VideoPlayer";
             this.Text = "VideoPlayer";
-            this.panel22.ResumeLayout(false);
+            this.panelFrame.ResumeLayout(false);
             this.ResumeLayout(false);
 
         }

@@ -67,7 +67,7 @@ namespace ZenneVio.RenmeVex.UI
             }
         }
 
-        public static string CaremaPath
+        public static string CameraPath
         {
             get { return MainForm._cameraPath; }
         }
@@ -233,7 +233,7 @@ namespace ZenneVio.RenmeVex.UI
             return cBackgroundColor;
         }
 
-        private void InitBackgroundSeletion()
+        private void InitBackgroundSelection()
         {
             this.Location = new Point(0, 0);
             this.Size = new Size(MainForm.ScreenX, MainForm.ScreenY);
@@ -329,12 +329,12 @@ namespace ZenneVio.RenmeVex.UI
 
         private void MainForm_Load(object sender, EventArgs e)
         {
-            InitBackgroundSeletion();
+            InitBackgroundSelection();
         }
 
 
         #region splash
-        LoadForm LF; // LoadForm is Splach Screen
+        LoadForm splashForm;
 
         /// <summary>
         /// NB: we use Idle to find the precie time to close the Splash. like Microsoft,Adobe
@@ -343,12 +343,12 @@ namespace ZenneVio.RenmeVex.UI
         /// <param name="e"></param>
         private void OnApplicationIdle(object sender, EventArgs e)
         {
-            if (LF != null)
+            if (splashForm != null)
             {
-                if (LF.InvokeRequired)
+                if (splashForm.InvokeRequired)
                 {
                     // We're not in the UI thread, so we need to call Invoke
-                    LF.Invoke(new CloseSplashHandler(CloseSplash));
+                    splashForm.Invoke(new CloseSplashHandler(CloseSplash));
                 }
                 else
                 {
@@ -361,9 +361,9 @@ namespace ZenneVio.RenmeVex.UI
 
         private void SplashWindow()
         {
-            LF = new LoadForm();
+            splashForm = new LoadForm();
 
-            LF.ShowDialog();
+            splashForm.ShowDialog();
 
         }
 
@@ -372,10 +372,10 @@ namespace ZenneVio.RenmeVex.UI
 
         private void CloseSplash()
         {
-            if (LF != null)
+            if (splashForm != null)
             {
-                LF.Close();
-                LF = null;
+                splashForm.Close();
+                splashForm = null;
             }
         }
 
@@ -467,10 +467,10 @@ namespace ZenneVio.RenmeVex.UI
             }
 
             StreamReader sr = new StreamReader(path);
-            string statu = sr.ReadToEnd().ToUpper();
+            string status = sr.ReadToEnd().ToUpper();
             sr.Close();
 
-            if (statu.ToUpper() == "UNLOCKED")
+            if (status.ToUpper() == "UNLOCKED")
             {
                 return;
             }
@@ -590,11 +590,11 @@ namespace ZenneVio.RenmeVex.UI
 			}
 
             ZenneVio.RenmeVex.Utils.SoftHardwareUpdate sUpdate = new ZenneVio.RenmeVex.Utils.SoftHardwareUpdate();
-            bool bIsNewVersionExist = false;
-            string sFirmWareFileName = string.Empty; //固件URL
+            bool bNetOk = false;
+            string sFirmWareUrl = string.Empty;
             string sToolUrlAddress = string.Empty; //最新工具下载Url
-            string sOldSoftWareVersion = string.Empty; //软件老版本
-            string sNewSoftWareVersion = string.Empty; //软件新版本
+            string sFirmWareChecksum = string.Empty;
+            string sSoftWareChecksum = string.Empty;
             driverDetector = new DigitalCameraDevice();
             //判断是否有机子插入
             Trace.Information("Common.GetImportDrives().Count:" + ZenneVio.RenmeVex.ImageLib.Common.GetImportDrives().Count.ToString());
@@ -606,24 +606,23 @@ namespace ZenneVio.RenmeVex.UI
                 if (sDeviceFWVersion != "")
                 {
                     //get vesion and url
-                    string sFirmWareVersion = sUpdate.GetLatestVersionInfo(sDeviceFWVersion, ZenneVio.RenmeVex.Utils.UpdateType.FIRMWARE, out bIsNewVersionExist);
+                    string sFirmWareReply = sUpdate.GetLatestVersionInfo(sDeviceFWVersion, ZenneVio.RenmeVex.Utils.UpdateType.FIRMWARE, out bNetOk);
 
-                    if (bIsNewVersionExist)
+                    if (bNetOk)
                     {
                         try
                         {
                             XmlDocument xmldoc = new XmlDocument();
                             xmldoc.XmlResolver = null;
-                            xmldoc.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + sFirmWareVersion);
+                            xmldoc.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + sFirmWareReply);
                             XmlNode node = xmldoc.SelectSingleNode("//Update");
                             ZenneVio.RenmeVex.ImageLib.Common.NewFWVer = node.Attributes["NewVersion"].Value;
-                            sFirmWareFileName = node.Attributes["URL"].Value;
-                            // UpdateProcess takes this as the firmware checksum.
-                            sOldSoftWareVersion = node.Attributes["Checksum"].Value;
+                            sFirmWareUrl = node.Attributes["URL"].Value;
+                            sFirmWareChecksum = node.Attributes["Checksum"].Value;
                         }
                         catch
                         {
-                            sFirmWareFileName = "";
+                            sFirmWareUrl = "";
                         }
 
                     }
@@ -632,21 +631,19 @@ namespace ZenneVio.RenmeVex.UI
 
             //当前软件版本获取
             string sCurrentSoftware = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            bIsNewVersionExist = false;
+            bNetOk = false;
             //get software server information
-            string sSoftWareVersion = sUpdate.GetLatestVersionInfo(sCurrentSoftware, ZenneVio.RenmeVex.Utils.UpdateType.SOFTWARE, out bIsNewVersionExist);
-            //bIsNewVersionExist是否有新版本
-            if (bIsNewVersionExist)
+            string sSoftWareReply = sUpdate.GetLatestVersionInfo(sCurrentSoftware, ZenneVio.RenmeVex.Utils.UpdateType.SOFTWARE, out bNetOk);
+            if (bNetOk)
             {
                 try
                 {
                     XmlDocument xmldoc = new XmlDocument();
                     xmldoc.XmlResolver = null;
-                    xmldoc.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + sSoftWareVersion);
+                    xmldoc.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + sSoftWareReply);
                     XmlNode node = xmldoc.SelectSingleNode("//Update");
                     sToolUrlAddress = node.Attributes["URL"].Value;
-                    // UpdateProcess takes this as the software checksum.
-                    sNewSoftWareVersion = node.Attributes["Checksum"].Value;
+                    sSoftWareChecksum = node.Attributes["Checksum"].Value;
                 }
                 catch
                 {
@@ -654,7 +651,7 @@ namespace ZenneVio.RenmeVex.UI
                 }
             }
 
-            if (!string.IsNullOrEmpty(sToolUrlAddress) || !string.IsNullOrEmpty(sFirmWareFileName))
+            if (!string.IsNullOrEmpty(sToolUrlAddress) || !string.IsNullOrEmpty(sFirmWareUrl))
             {
                 //判断是否要询问是否升级的对话框
                 FrmDialog frmAskDialog = null;
@@ -671,7 +668,7 @@ namespace ZenneVio.RenmeVex.UI
 
                 if (frmAskDialog.ShowDialog(this) == DialogResult.Yes)
                 {
-                    UpdateProcess updProc = new UpdateProcess(sFirmWareFileName, sToolUrlAddress, sOldSoftWareVersion, sNewSoftWareVersion);
+                    UpdateProcess updProc = new UpdateProcess(sFirmWareUrl, sToolUrlAddress, sFirmWareChecksum, sSoftWareChecksum);
                     updProc.ShowDialog();
                     if (updProc.SetUpNow && !string.IsNullOrEmpty(sToolUrlAddress))
                     {

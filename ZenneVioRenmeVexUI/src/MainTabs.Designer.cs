@@ -31,10 +31,10 @@ namespace ZenneVio.RenmeVex.UI
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainTabs));
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
+            this.pictureBoxLogo = new System.Windows.Forms.PictureBox();
             this.btnClose = new ZenneVio.RenmeVex.Controls.BitmapButton();
             this.galleryTab = new ZenneVio.RenmeVex.UI.GalleryTab();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxLogo)).BeginInit();
             this.SuspendLayout();
             // 
             // toolTip1
@@ -42,14 +42,14 @@ namespace ZenneVio.RenmeVex.UI
             this.toolTip1.IsBalloon = true;
             this.toolTip1.ShowAlways = true;
             // 
-            // pictureBox1
+            // pictureBoxLogo
             // 
-            this.pictureBox1.Image = ((System.Drawing.Image)(resources.GetObject("pictureBox1.Image")));
-            this.pictureBox1.Location = new System.Drawing.Point(693, 4);
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new System.Drawing.Size(126, 46);
-            this.pictureBox1.TabIndex = 9;
-            this.pictureBox1.TabStop = false;
+            this.pictureBoxLogo.Image = ((System.Drawing.Image)(resources.GetObject("pictureBoxLogo.Image")));
+            this.pictureBoxLogo.Location = new System.Drawing.Point(693, 4);
+            this.pictureBoxLogo.Name = "pictureBoxLogo";
+            this.pictureBoxLogo.Size = new System.Drawing.Size(126, 46);
+            this.pictureBoxLogo.TabIndex = 9;
+            this.pictureBoxLogo.TabStop = false;
             // 
             // btnClose
             // 
@@ -100,14 +100,14 @@ namespace ZenneVio.RenmeVex.UI
             this.BackColor = System.Drawing.Color.Transparent;
             this.BackgroundImage = global::ZenneVio.RenmeVex.UI.Properties.Resources.background;
             this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-            this.Controls.Add(this.pictureBox1);
+            this.Controls.Add(this.pictureBoxLogo);
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.galleryTab);
             this.DoubleBuffered = true;
             this.Name = "MainTabs";
             this.Size = new System.Drawing.Size(1024, 768);
             this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.MainTabs_MouseMove);
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxLogo)).EndInit();
             this.ResumeLayout(false);
 
         }
@@ -117,6 +117,6 @@ namespace ZenneVio.RenmeVex.UI
         private GalleryTab galleryTab;
         private System.Windows.Forms.ToolTip toolTip1;
         private Controls.BitmapButton btnClose;
-        private System.Windows.Forms.PictureBox pictureBox1;
+        private System.Windows.Forms.PictureBox pictureBoxLogo;
     }
 }
