@@ -115,7 +115,7 @@ namespace ZenneVio.RenmeVex.ImageLib
             set { m_NewFWVer = value; }
         }
         private static string m_NewFWVer = "";
-        #region ItemFlag enumertion type.
+        #region ItemFlag enumeration type.
         public enum ItemFlag
         {
             FreeItemFlag = 0,
@@ -229,7 +229,7 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// <summary>
         /// 获取2个矩形框相交的部分
         /// </summary>
-        public static Rectangle GetInterRetangle(Rectangle selectedRectangle, Rectangle markRectangle)
+        public static Rectangle GetInterRectangle(Rectangle selectedRectangle, Rectangle markRectangle)
         {
 
             // Clamps the selection's corners into markRectangle. When the two don't overlap, the
@@ -440,12 +440,12 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// Results are appended pattern by pattern. A file that matches two patterns is listed
         /// twice. A "{" path gives an empty array.
         /// </summary>
-        public static string[] GetFiles(string dir, string[] serachPatterns)
+        public static string[] GetFiles(string dir, string[] searchPatterns)
         {
             List<string> list = new List<string>();
             if (IsLocalFileSystem(dir))
             {
-                foreach (string pattern in serachPatterns)
+                foreach (string pattern in searchPatterns)
                 {
                     string[] array = Directory.GetFiles(dir, pattern);
                     for (int i = 0; i < array.Length; i++)

@@ -538,7 +538,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		/// </summary>
         /// <param name="dirPath">File Directory</param>
         /// <param name="fileNames">File Name Collection</param>
-		public void CleanDiretory(string dirPath, string[] fileNames)
+		public void CleanDirectory(string dirPath, string[] fileNames)
 		{
             DataSet.Directory_TableRow dirData = Database.DataSource.FindDirectory(dirPath);
             if (dirData != null)
@@ -578,7 +578,7 @@ namespace ZenneVio.RenmeVex.ImageLib
                     this.SetProgressBar(percent);
                 }
             }
-		}	// CleanDiretory()
+		}	// CleanDirectory()
 
 		/// <summary>
 		/// This method with the invokerequest delegat will be called in this control.
@@ -709,7 +709,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		/// </summary>
 		/// <param name="dirPath">directory path</param>
 		/// <returns>dataRow of datadirectory</returns>
-		public static DataSet.Directory_TableRow FindDiretoryData(string dirPath)
+		public static DataSet.Directory_TableRow FindDirectoryData(string dirPath)
 		{
 			// A path ending in a separator has an empty short name and returns null without a
 			// lookup.
@@ -721,7 +721,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 
             DataSet.Directory_TableRow dirData = Database.DataSource.FindDirectory(dirPath);
 			return dirData;
-		}   // FindDiretoryData()
+		}   // FindDirectoryData()
 
 		/// <summary>
 		/// This method will search the file data in the local dirPath by fileName.
@@ -948,7 +948,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 		/// This method will clean all file data in a dirctory.
 		/// </summary>
 		/// <param name="dirPath">The clean directory local path</param>
-		public static void CleanDiretory(string dirPath)
+		public static void CleanDirectory(string dirPath)
 		{
             DataSet.Directory_TableRow dirData = Database.DataSource.FindDirectory(dirPath);
             if (dirData != null)
@@ -962,7 +962,7 @@ namespace ZenneVio.RenmeVex.ImageLib
                     fileData = dirData.Files(0);
                 }
             }
-		}	// CleanDiretory()
+		}	// CleanDirectory()
 
 		/// <summary>
 		/// This method will update the thumbnail when videoThumb.exe refresh the video's thumbnail

@@ -411,7 +411,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 				ImportExtendCompleted.BeginInvoke(this, new ImportEventArgs(SysParas.CancelImportedManual ? ImportStatus.Stoped : ImportStatus.Completed), null, null);
 		}
 
-		public void CleanDiretory(String dirPath, String[] fileNames)
+		public void CleanDirectory(String dirPath, String[] fileNames)
 		{
 			Directory_TableRow destDir = Database.DataSource.FindDirectory(dirPath);
 			if (destDir != null)
@@ -571,7 +571,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			}
 		}
 
-		public static Directory_TableRow FindDiretoryData(String dirPath)
+		public static Directory_TableRow FindDirectoryData(String dirPath)
 		{
 			String dirName = dirPath.Substring(dirPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			if (dirName == "")
@@ -774,7 +774,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 			return fileData != null;
 		}
 
-		public static void CleanDiretory(String dirPath)
+		public static void CleanDirectory(String dirPath)
 		{
 			Directory_TableRow dirdata = Database.DataSource.FindDirectory(dirPath);
 			if (dirdata != null)

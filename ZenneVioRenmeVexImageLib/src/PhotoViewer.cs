@@ -15,7 +15,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 {
     public class PhotoViewer : UserControl
     {
-        #region Private Veriable
+        #region Private Variable
         private IContainer components;
         private Timer m_MouseDragTimer;
         private string m_ConnectionString;
@@ -281,7 +281,7 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// </summary>
         /// <value>The colum count.</value>
         [Category("Appearance")]
-        public int ColumCount
+        public int ColumnCount
         {
             get { return m_ColumnCount; }
             set { m_ColumnCount = value; }
@@ -472,7 +472,7 @@ namespace ZenneVio.RenmeVex.ImageLib
                 if (m_DirectoryFilter != filter)
                 {
                     m_DirectoryFilter = filter;
-                    SetDirctoryFilter(filter);
+                    SetDirectoryFilter(filter);
                 }
             }
         }
@@ -517,7 +517,7 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// </summary>
         /// <returns></returns>
         /// <value>The current diretory path.</value>
-        public string GetCurrentDiretoryPath()
+        public string GetCurrentDirectoryPath()
         {
             if (SelectedDirectoryBox == null)
             {
@@ -762,7 +762,7 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// Sets the dirctory filter.
         /// </summary>
         /// <param name="filter">The filter.</param>
-        private void SetDirctoryFilter(string filter)
+        private void SetDirectoryFilter(string filter)
         {
             // Walks backwards because removing a box shifts the indices of the boxes after it.
             for (int i = Controls.Count - 1; i >= 0; i--)
@@ -993,7 +993,7 @@ namespace ZenneVio.RenmeVex.ImageLib
             Rectangle rect = Common.GetNormalizedRectangle(m_StartPoint, m_EndPoint);
             // The frame is clipped to the control's screen area so it never spills over
             // neighbouring windows.
-            rect = Common.GetInterRetangle(rect, RectangleToScreen(ClientRectangle));
+            rect = Common.GetInterRectangle(rect, RectangleToScreen(ClientRectangle));
             // DrawReversibleFrame inverts pixels, so drawing the same rectangle twice erases it.
             // m_IsDraged records whether a frame is on screen. Every draw must be paired with an
             // erase before the points change, or dashed lines stay behind.
@@ -1093,7 +1093,7 @@ namespace ZenneVio.RenmeVex.ImageLib
             box.ShowShadow = ShowShadow;
             box.ShowFavoriteIcon = ShowFavoriteIcon;
             box.RowCount = RowCount;
-            box.ColumnCount = ColumCount;
+            box.ColumnCount = ColumnCount;
             box.FixedThumbnailSize = FixedThumbnailSize;
             box.ViewerWidth = Width;
             box.ViewerHeight = Height;

@@ -196,7 +196,7 @@ namespace ZenneVio.RenmeVex.ImageLib
         }
 
         [Category("Appearance")]
-        public int ColumCount
+        public int ColumnCount
         {
             get { return this.m_ColumnCount; }
             set { this.m_ColumnCount = value; }
@@ -414,7 +414,7 @@ namespace ZenneVio.RenmeVex.ImageLib
                     this.m_DirectoryFilter = filter;
                     // This only removes boxes that the new filter hides. Folders that the new
                     // filter admits are not added here.
-                    this.SetDirctoryFilter(filter);
+                    this.SetDirectoryFilter(filter);
                 }
             }
         }
@@ -468,7 +468,7 @@ namespace ZenneVio.RenmeVex.ImageLib
         /// Gets the current diretory path of selected directory.
         /// </summary>
         /// <returns></returns>
-        public string GetCurrentDiretoryPath()
+        public string GetCurrentDirectoryPath()
         {
             if (SelectedDirectoryBox == null)
             {
@@ -766,7 +766,7 @@ namespace ZenneVio.RenmeVex.ImageLib
             return count;
         }
 
-        private void SetDirctoryFilter(string filter)
+        private void SetDirectoryFilter(string filter)
         {
             // This walks backwards because removing a control shifts the indexes of later ones.
             for (int i = Controls.Count - 1; i >= 0; --i)
@@ -859,7 +859,7 @@ namespace ZenneVio.RenmeVex.ImageLib
                 return;
             }
             Rectangle rect = Common.GetNormalizedRectangle(m_StartPoint, m_EndPoint);
-            rect = Common.GetInterRetangle(rect, this.RectangleToScreen(this.ClientRectangle));
+            rect = Common.GetInterRectangle(rect, this.RectangleToScreen(this.ClientRectangle));
             ControlPaint.DrawReversibleFrame(rect, this.BackColor, FrameStyle.Dashed);
         }
 
@@ -950,7 +950,7 @@ namespace ZenneVio.RenmeVex.ImageLib
             box.ShowShadow = this.ShowShadow;
             box.ShowFavoriteIcon = this.ShowFavoriteIcon;
             box.RowCount = this.RowCount;
-            box.ColumnCount = this.ColumCount;
+            box.ColumnCount = this.ColumnCount;
             box.FixedThumbnailSize = this.FixedThumbnailSize;
             box.ViewerWidth = this.Width;
             box.ViewerHeight = this.Height;
@@ -1011,7 +1011,7 @@ namespace ZenneVio.RenmeVex.ImageLib
             box.ShowShadow = this.ShowShadow;
             box.ShowFavoriteIcon = this.ShowFavoriteIcon;
             box.RowCount = this.RowCount;
-            box.ColumnCount = this.ColumCount;
+            box.ColumnCount = this.ColumnCount;
             box.FixedThumbnailSize = this.FixedThumbnailSize;
             box.ViewerWidth = this.Width;
             box.ViewerHeight = this.Height;

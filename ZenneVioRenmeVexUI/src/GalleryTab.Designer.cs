@@ -208,7 +208,7 @@ namespace ZenneVio.RenmeVex.UI
             this.m_PhotoViewer.AutoScroll = true;
             this.m_PhotoViewer.AutoValidate = System.Windows.Forms.AutoValidate.Disable;
             this.m_PhotoViewer.BackColor = System.Drawing.Color.FromArgb(228, 249, 255);
-            this.m_PhotoViewer.ColumCount = 6;
+            this.m_PhotoViewer.ColumnCount = 6;
             this.m_PhotoViewer.ConnectionString = null;
             this.m_PhotoViewer.DirectoryFilter = "*.*";
             this.m_PhotoViewer.EnableMouseWheel = true;

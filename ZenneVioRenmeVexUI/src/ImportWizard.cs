@@ -423,7 +423,7 @@ namespace ZenneVio.RenmeVex.UI
         {
             List<MediaFileList> fileList = m_PhotoViewer.GetAllSelectedFilesOfView();
             string destDirPath = m_DestDirPath;
-            string sourDirPath = m_PhotoViewer.GetCurrentDiretoryPath();
+            string sourDirPath = m_PhotoViewer.GetCurrentDirectoryPath();
             // An empty current directory means nothing can be imported, so the window just closes.
             if (sourDirPath == string.Empty)
             {
@@ -1022,7 +1022,7 @@ namespace ZenneVio.RenmeVex.UI
             this.m_PhotoViewer.AutoScroll = true;
             this.m_PhotoViewer.AutoValidate = System.Windows.Forms.AutoValidate.Disable;
             this.m_PhotoViewer.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(228)))), ((int)(((byte)(249)))), ((int)(((byte)(255)))));
-            this.m_PhotoViewer.ColumCount = 4;
+            this.m_PhotoViewer.ColumnCount = 4;
             this.m_PhotoViewer.ConnectionString = null;
             this.m_PhotoViewer.DirectoryFilter = "*.*";
             this.m_PhotoViewer.EnableMouseWheel = true;
