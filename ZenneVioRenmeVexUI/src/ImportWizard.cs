@@ -265,7 +265,7 @@ namespace ZenneVio.RenmeVex.UI
                     }
                 }
                 m_PhotoViewer.DirectoryFilter = m_SourceDirList;
-                ShowPhotoes();
+                ShowPhotos();
             }
 
 
@@ -500,7 +500,7 @@ namespace ZenneVio.RenmeVex.UI
             }
         }
 
-        private void ShowPhotoes()
+        private void ShowPhotos()
         {
             m_PhotoViewer.ShowNotImported(PCCfgObject.HideVideoAlreadyImported);
             m_PhotoViewer.SelectFirstDirectory();
@@ -603,12 +603,12 @@ namespace ZenneVio.RenmeVex.UI
             {
                 if (!LoadNextDirectory())
                 {
-                    ShowPhotoes();
+                    ShowPhotos();
                 }
             }
             else if (m_SelectedDeviceType == DeviceType.FolderOnDisk)
             {
-                ShowPhotoes();
+                ShowPhotos();
             }
 
             m_PhotoViewer.SelectAllFiles(true);
@@ -667,7 +667,7 @@ namespace ZenneVio.RenmeVex.UI
         }
         private void chkHide_CheckedChanged(object sender, EventArgs e)
         {
-            ShowPhotoes();
+            ShowPhotos();
         }
         private void tsmiRemovableDriver_Click(object sender, EventArgs e)
         {
@@ -689,7 +689,7 @@ namespace ZenneVio.RenmeVex.UI
             // another.
             m_PhotoViewer.RemoveAllNotImport();
             m_PendingDirList.Clear();
-            ShowPhotoes();
+            ShowPhotos();
             if (selectedType == DeviceType.RemovableDriver)
             {
                 isHaveFiles = false;

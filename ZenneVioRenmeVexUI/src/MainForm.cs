@@ -151,7 +151,7 @@ namespace ZenneVio.RenmeVex.UI
             ZenneVio.RenmeVex.ImageLib.Database.ConnectMDB(ZenneVio.RenmeVex.Utils.Folder.GetDatabasePath());
 
             //创建桌面快捷方式
-            ZenneVio.RenmeVex.Utils.Folder.CreatShortCut();
+            ZenneVio.RenmeVex.Utils.Folder.CreateShortCut();
         }
 
         private void SetTopMost()

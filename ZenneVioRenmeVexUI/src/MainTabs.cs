@@ -88,7 +88,7 @@ namespace ZenneVio.RenmeVex.UI
         }
         #endregion
 
-        #region MuliLanguage Change
+        #region MultiLanguage Change
         /// <summary>
         /// Get Multi-language, For Language change
         /// </summary>
@@ -97,7 +97,7 @@ namespace ZenneVio.RenmeVex.UI
 			ResourceCulture resCulture = new ResourceCulture();
 			// The culture must be set before Strings.Exit is read, so the tooltip replaces the
 			// designer's text in the chosen language.
-			Strings.Culture = resCulture.CI;//MuliLanguageChange
+			Strings.Culture = resCulture.CI;//MultiLanguageChange
             this.toolTip1.SetToolTip(this.btnClose, Strings.Exit);
             this.toolTip1.ShowAlways = true;
             // Centres the logo horizontally using the width at construction time, e.g. (1024 -

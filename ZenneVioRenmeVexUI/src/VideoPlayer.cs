@@ -27,7 +27,7 @@ namespace ZenneVio.RenmeVex.UI
         #endregion
 
 
-        #region Staitc Memeber
+        #region Static Member
         /// <summary>
         /// Bound used for all sizing. Larger sources are halved at most twice, so a source more
         /// than four times this size still exceeds it after reduction.

@@ -77,7 +77,7 @@ namespace ZenneVio.RenmeVex.Utils
         /// <summary>
         /// Puts a launcher for the video software on the desktop when there is none.
         /// </summary>
-        public static void CreatShortCut()
+        public static void CreateShortCut()
         {
             string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
             string shortcut = Path.Combine(desktop, "ZenneVio Video Software.desktop");
