@@ -460,7 +460,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
                             string filePath = Folder.GetUpdateFolder();
                             filePath = Path.Combine(filePath, fileName);
                             DownloadFile downFile = new DownloadFile(url, filePath, null);
-                            downFile.OverrdeFile = true;
+                            downFile.OverwriteFile = true;
                             downFile.StartSingle();
 
                             string output = Path.Combine(Folder.GetUpdateFolder(), @"FwData\");
@@ -501,7 +501,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
          
             updating = false;
         }
-        private void RestoreFile(string newVerion, RestoreType restoreType)
+        private void RestoreFile(string newVersion, RestoreType restoreType)
         {
             string filePath = Folder.GetUpdateFolder();
             filePath = Path.Combine(filePath, @"FwData\");
@@ -514,7 +514,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
             string newVerPath = Path.Combine(ImageLib.Common.DevicePath, "SQFWVER.txt");
             File.Delete(newVerPath);
             StreamWriter sw = new StreamWriter(newVerPath);
-            sw.Write(newVerion);
+            sw.Write(newVersion);
             sw.Close();
             File.SetAttributes(newVerPath, FileAttributes.Hidden);
             notifyIconMiddle.ShowBalloonTip(2000, Resources.Strings.notifyIconMiddleText, Resources.Strings.SystemRestoreSuccessfully, ToolTipIcon.Info);

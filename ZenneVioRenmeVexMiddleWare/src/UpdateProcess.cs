@@ -99,7 +99,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
                     return;
                 }
                 df_sw = new DownloadFile(url_sw, sw_file_path,null);
-                df_sw.OverrdeFile = true;
+                df_sw.OverwriteFile = true;
                 df_sw.Finished += new EventHandler(SwFinished);
                 // Both downloads share the firmware progress and error handlers.
                 df_sw.DataReceived += new EventHandler<DownLoadEventArgs>(FwDownloadEve);
@@ -126,7 +126,7 @@ namespace ZenneVio.RenmeVex.MiddleWare
                 return;
             }
             df_fw = new DownloadFile(url_fw, fw_file_path,null);
-            df_fw.OverrdeFile = true;
+            df_fw.OverwriteFile = true;
             df_fw.Finished += new EventHandler(FwFinished);
             df_fw.DataReceived += new EventHandler<DownLoadEventArgs>(FwDownloadEve);
             df_fw.ExceptionHandle += new EventHandler(FwExceptionHandle);

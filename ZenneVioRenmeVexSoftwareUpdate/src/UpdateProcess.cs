@@ -79,7 +79,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
                     return;
                 }
                 df_sw = new DownloadFile(url_sw, this.sw_file_path, null);
-                df_sw.OverrdeFile = true;
+                df_sw.OverwriteFile = true;
                 df_sw.Finished += new EventHandler(this.SwFinished);
                 df_sw.DataReceived += new EventHandler<DownLoadEventArgs>(FwDownloadEve);
                 df_sw.ExceptionHandle += new EventHandler(FwExceptionHandle);
@@ -103,7 +103,7 @@ namespace ZenneVio.RenmeVex.SoftwareUpdate
                 return;
             }
             df_fw = new DownloadFile(url_fw, this.fw_file_path, null);
-            df_fw.OverrdeFile = true;
+            df_fw.OverwriteFile = true;
             df_fw.Finished += new EventHandler(this.FwFinished);
             df_fw.DataReceived += new EventHandler<DownLoadEventArgs>(FwDownloadEve);
             df_fw.ExceptionHandle += new EventHandler(FwExceptionHandle);

@@ -41,7 +41,7 @@ namespace ZenneVio.RenmeVex.Utils.HttpDownload
         /// <summary>
         /// Whether an existing file is downloaded again.
         /// </summary>
-        public bool OverrdeFile { get; set; }
+        public bool OverwriteFile { get; set; }
 
         public void Start()
         {
@@ -64,7 +64,7 @@ namespace ZenneVio.RenmeVex.Utils.HttpDownload
 
         public void StartSingle()
         {
-            if (OverrdeFile || !File.Exists(_localPath))
+            if (OverwriteFile || !File.Exists(_localPath))
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(_url);
                 using (WebResponse response = request.GetResponse())
