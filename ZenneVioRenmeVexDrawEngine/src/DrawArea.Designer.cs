@@ -47,7 +47,7 @@ namespace ZenneVio.RenmeVex.DrawEngine
 
       
 
-        #region Controlers
+        #region Controllers
         public enum DrawAreaMode
         {
             Horizontal=0,

@@ -1311,14 +1311,14 @@ namespace ZenneVio.RenmeVex.DrawEngine
                 ActiveOption = null;
             }
 
-            // A project is only reported through ProjectDrog with its path. Loading it is left to
+            // A project is only reported through ProjectDrop with its path. Loading it is left to
             // the handler.
             if (CanDropProject && drgevent.Data.GetDataPresent(typeof(DragDropProject)))
             {
                 DragDropProject drgDrop = drgevent.Data.GetData(typeof(DragDropProject)) as DragDropProject;
-                if (ProjectDrog != null)
+                if (ProjectDrop != null)
                 {
-                    ProjectDrog.Invoke(this, new ProjectEventArgs(drgDrop.FilePath));
+                    ProjectDrop.Invoke(this, new ProjectEventArgs(drgDrop.FilePath));
                 }
             }
         }
@@ -1621,7 +1621,7 @@ namespace ZenneVio.RenmeVex.DrawEngine
         /// Raised when user drag a project.
         /// </summary>
         [Category("Behavior"), Description("Occurs when the drag a project")]
-        public event EventHandler ProjectDrog;
+        public event EventHandler ProjectDrop;
         #endregion
 
     }
