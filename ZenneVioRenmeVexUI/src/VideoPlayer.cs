@@ -323,7 +323,7 @@ namespace ZenneVio.RenmeVex.UI
 
             // The slider counts hundredths of GetDuration's unit, truncated. UpdateUI and the seek
             // handler use the same scale.
-            colorSliderProgress.Maximum = (int)(videoPlayerControl.GetDuration * 100);
+            colorSliderProgress.Maximum = (int)(videoPlayerControl.GetDuration * SPEED_RATE);
 
             updateTime = new System.Timers.Timer();
             updateTime.Elapsed += new ElapsedEventHandler(this.updateTime_Elapsed); // Uses an event handler
@@ -361,7 +361,7 @@ namespace ZenneVio.RenmeVex.UI
         /// <param name="e"></param>
         private void UpdateUI(object sender, EventArgs e)
         {
-            int durationCurrent = (int)(videoPlayerControl.GetDurationCurrent * 100);
+            int durationCurrent = (int)(videoPlayerControl.GetDurationCurrent * SPEED_RATE);
 
             // At the end of the clip while playing, the timer stops, the slider is pinned to its
             // maximum and playback pauses, which moves the state off Playing.
@@ -483,7 +483,7 @@ namespace ZenneVio.RenmeVex.UI
 
             if (result != 0)
             {
-                Thread.Sleep((int)SPEED_RATE);
+                Thread.Sleep(SPEED_RATE);
 
                 for (int i = 0; i < 10; i++)
                 {
@@ -534,7 +534,7 @@ namespace ZenneVio.RenmeVex.UI
 
             if (result != 0)
             {
-                Thread.Sleep((int)SPEED_RATE);
+                Thread.Sleep(SPEED_RATE);
 
                 for (int i = 0; i < 10; i++)
                 {
@@ -572,7 +572,7 @@ namespace ZenneVio.RenmeVex.UI
             // Integer division turns hundredths back into whole units, truncating. For example,
             // 1234 seeks to 12.
             int index = colorSliderProgress.Value /
-                (int)(SPEED_RATE);
+                SPEED_RATE;
 
             videoPlayerControl.SeekPosition(index);
             // Seeking while paused leaves the timer stopped.
