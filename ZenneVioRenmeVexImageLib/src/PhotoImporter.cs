@@ -941,7 +941,7 @@ namespace ZenneVio.RenmeVex.ImageLib
 					fileTable.Save();				
 				}
 			}
-			return (fileTable == null) ? false : true;
+			return fileTable != null;
 		}   // ImportFileData()
 
 		/// <summary>

@@ -589,11 +589,11 @@ namespace ZenneVio.RenmeVex.ImageLib
 
 			if (m_ImageSize.Width > m_ImageSize.Height)
 			{
-				prop = (double)m_ImageSize.Width / (double)maxSide;
+				prop = (double)m_ImageSize.Width / maxSide;
 			}
 			else
 			{
-				prop = (double)m_ImageSize.Height / (double)maxSide;
+				prop = (double)m_ImageSize.Height / maxSide;
 			}
 
 			int imageWidth = (int)(m_ImageSize.Width / prop);
@@ -644,11 +644,11 @@ namespace ZenneVio.RenmeVex.ImageLib
 
 			if (m_ImageSize.Width > m_ImageSize.Height)
 			{
-				prop = (double)m_ImageSize.Width / (double)(fixWidth - this.m_ShadowPixel * 2);
+				prop = (double)m_ImageSize.Width / (fixWidth - this.m_ShadowPixel * 2);
 			}
 			else
 			{
-				prop = (double)m_ImageSize.Height / (double)(fixWidth - this.m_ShadowPixel * 2);
+				prop = (double)m_ImageSize.Height / (fixWidth - this.m_ShadowPixel * 2);
 			}
 
 			int imageWidth = (int)(m_ImageSize.Width / prop);

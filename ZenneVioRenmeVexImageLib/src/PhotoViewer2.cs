@@ -533,7 +533,7 @@ namespace ZenneVio.RenmeVex.ImageLib
             }
 
             // Every value other than Ascending sorts folders newest first by DirectoryCreateDate.
-            bool desOrder = sort == SortDate.Ascending ? false : true;
+            bool desOrder = sort != SortDate.Ascending;
             IList<DirectoryBox> sortedBoxList = new IListSort<DirectoryBox>(boxList, "DirectoryCreateDate", desOrder).Sort();
             foreach (DirectoryBox box in sortedBoxList)
             {
