@@ -188,7 +188,7 @@ namespace ZenneVio.RenmeVex.UI
       this.btnApply.TextDropShadow = true;
       this.btnApply.UseCompatibleTextRendering = true;
       this.btnApply.UseVisualStyleBackColor = true;
-      this.btnApply.Click += new EventHandler(this.bitmapButton3_Click);
+      this.btnApply.Click += new EventHandler(this.btnApply_Click);
       // 
       // btnClose
       // 
@@ -221,7 +221,7 @@ namespace ZenneVio.RenmeVex.UI
       this.btnClose.TabIndex = 25;
       this.btnClose.TextDropShadow = true;
       this.btnClose.UseVisualStyleBackColor = false;
-      this.btnClose.Click += new EventHandler(this.bitmapButton2_Click);
+      this.btnClose.Click += new EventHandler(this.btnClose_Click);
       // 
       // crbPasswordOff
       // 
@@ -763,7 +763,7 @@ namespace ZenneVio.RenmeVex.UI
       crbSetScreenOff.Checked = !crbSetScreenOn.Checked;
     }
 
-    private void bitmapButton3_Click(object sender, EventArgs e)
+    private void btnApply_Click(object sender, EventArgs e)
     {
       if (crbPasswordOn.Checked)
       {
@@ -928,7 +928,7 @@ namespace ZenneVio.RenmeVex.UI
     }
 
 
-    private void bitmapButton2_Click(object sender, System.EventArgs e)
+    private void btnClose_Click(object sender, System.EventArgs e)
     {
       this.Close();
     }
@@ -954,9 +954,9 @@ namespace ZenneVio.RenmeVex.UI
       bPasswordChanged = true;
       txtPassword.Text = "";
       txtRePass.Text = "";
-      if (KeyBordHook.IslockedSpaceKye)
+      if (KeyBordHook.IsLockedSpaceKey)
       {
-        KeyBordHook.IslockedSpaceKye = false;
+        KeyBordHook.IsLockedSpaceKey = false;
       }
     }
 
@@ -972,7 +972,7 @@ namespace ZenneVio.RenmeVex.UI
 
     private void SetVolumePlay(int VolumeValues)
     {
-      VolumeControl.SetVolume((int)VolumeValues * 650);
+      VolumeControl.SetVolume(VolumeValues * 650);
       SfxSound.PlayLooping("SFX010");
     }
 
@@ -989,34 +989,33 @@ namespace ZenneVio.RenmeVex.UI
 
     private void txtPassword_KeyDown(object sender, KeyEventArgs e)
     {
-      int Length = txtPassword.Text.Length;
     }
 
     private void txtRePass_Enter(object sender, EventArgs e)
     {
-      if (KeyBordHook.IslockedSpaceKye)
+      if (KeyBordHook.IsLockedSpaceKey)
       {
-        KeyBordHook.IslockedSpaceKye = false;
+        KeyBordHook.IsLockedSpaceKey = false;
       }
 
     }
 
     private void txtPassword_Leave(object sender, EventArgs e)
     {
-      if (KeyBordHook.IslockedSpaceKye)
+      if (KeyBordHook.IsLockedSpaceKey)
       {
         return;
       }
-      KeyBordHook.IslockedSpaceKye = true;
+      KeyBordHook.IsLockedSpaceKey = true;
     }
 
     private void txtRePass_Leave(object sender, EventArgs e)
     {
-      if (KeyBordHook.IslockedSpaceKye)
+      if (KeyBordHook.IsLockedSpaceKey)
       {
         return;
       }
-      KeyBordHook.IslockedSpaceKye = true;
+      KeyBordHook.IsLockedSpaceKey = true;
     }
 
     private void btnDelCam_Click(object sender, EventArgs e)

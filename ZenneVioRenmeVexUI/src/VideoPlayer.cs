@@ -307,7 +307,7 @@ namespace ZenneVio.RenmeVex.UI
 
             Initialize();
 
-            if (!KeyBordHook.IslockedSpaceKye) KeyBordHook.IslockedSpaceKye = true;
+            if (!KeyBordHook.IsLockedSpaceKey) KeyBordHook.IsLockedSpaceKey = true;
             base.OnLoad(e);
         }
 

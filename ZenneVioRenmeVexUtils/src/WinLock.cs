@@ -13,7 +13,7 @@ namespace ZenneVio.RenmeVex.Utils
 
     /// <summary>
     /// The global keyboard hook: swallows the Windows keys while SysParas.WinKeyLock is on and the
-    /// space key while IslockedSpaceKye is set.
+    /// space key while IsLockedSpaceKey is set.
     /// </summary>
     public static class KeyBordHook
     {
@@ -32,7 +32,7 @@ namespace ZenneVio.RenmeVex.Utils
         private static IntPtr _hook;
         private static HookProc _proc = KeyboardProc;
 
-        public static bool IslockedSpaceKye { get; set; }
+        public static bool IsLockedSpaceKey { get; set; }
 
         public static void HookStart()
         {
@@ -45,7 +45,7 @@ namespace ZenneVio.RenmeVex.Utils
             if (nCode >= 0)
             {
                 int vkCode = Marshal.ReadInt32(lParam);
-                if ((IslockedSpaceKye && vkCode == VK_SPACE) || (SysParas.IsWinKeyLocked && (vkCode == VK_LWIN || vkCode == VK_RWIN)))
+                if ((IsLockedSpaceKey && vkCode == VK_SPACE) || (SysParas.IsWinKeyLocked && (vkCode == VK_LWIN || vkCode == VK_RWIN)))
                     return (IntPtr)1;
             }
             return CallNextHookEx(_hook, nCode, wParam, lParam);
